@@ -1,0 +1,16 @@
+using GarvoTix.libs.Charts;
+using GarvoTix.libs.DataModelIdentify;
+using UnityEngine;
+
+
+namespace Assets.ms.Extension
+{
+    public enum EAxisXType
+    {
+        Daily,
+        Weekly,
+        Monthly,
+        Annual,
+        Unknown
+    }
+}

@@ -1,0 +1,10 @@
+namespace GarvoTix.libs.Charts
+{
+    public enum textStyle
+    {
+        Normal,
+        Bold,
+        Italic,
+        BoldItalic
+    }
+}

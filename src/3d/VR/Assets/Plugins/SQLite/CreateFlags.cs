@@ -1,0 +1,14 @@
+using System;
+
+namespace SQLite
+{
+    [Flags]
+    public enum CreateFlags
+    {
+        None = 0,
+        ImplicitPK = 1,
+        ImplicitIndex = 2,
+        AllImplicit = 3,
+        AutoIncPK = 4
+    }
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+
+//-----------------------------------------------------------------------
+//
+//  MonoBehaviour for a Dimmable component
+//
+//-----------------------------------------------------------------------
+public class syvelinGui3dDimmer : MonoBehaviour
+{ 
+    //-------------------------------------------------------------------
+    // private members
+    //-------------------------------------------------------------------
+    private syvelinGui3dDimmerController _controller = new syvelinGui3dDimmerController();
+
+    //-------------------------------------------------------------------
+    // public properties
+    //-------------------------------------------------------------------
+    public syvelinGui3dDimmerController syvelinController
+    {
+        get { return _controller; }
+    }
+
+    //-------------------------------------------------------------------
+    // MonoBehaviour methods. Prefer Controller use to implement logic
+    //-------------------------------------------------------------------
+    void Awake()
+    {
+        //
+        // Avoids new Unity3D critical bug
+        // 
+        useGUILayout = false;
+        _controller.onAwake(gameObject);
+    }
+
+    //
+    // called on destroy of object
+    //
+    public void OnDestroy()
+    {
+        _controller.onDestroy();
+    }
+
+    //
+    // called once after awake
+    //
+    void Start()
+    {
+    }
+
+    //
+    // called every time the frame is updated
+    //
+    void Update()
+    {
+    }
+
+    void OnEnable()
+    {
+    }
+
+    void OnDisable()
+    {
+    }
+}

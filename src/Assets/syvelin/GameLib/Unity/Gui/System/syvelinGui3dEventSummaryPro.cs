@@ -1,0 +1,33 @@
+using UnityEngine;
+
+using syvelin;
+using syvelin.Localization;
+using syvelin.Timeline.Events;
+
+//--------------------------------------------------------------------------------------------------
+public class syvelinGui3dEventSummaryPro : MonoBehaviour
+{
+    //----------------------------------------------------------------------------------------------
+    public syvelinIGui3dEventSummaryProController syvelinController
+    {
+        get { return _controller; }
+    }
+
+    //----------------------------------------------------------------------------------------------
+    // behaviour events
+    void Awake()
+    {
+        useGUILayout = false;
+
+        _controller.onAwake( this );
+    }
+
+    void OnDestroy()
+    {
+        _controller.onDestroy();
+    }
+
+    //**********************************************************************************************
+    // Private attributes
+    private syvelinGui3dEventSummaryProController _controller = new syvelinGui3dEventSummaryProController();
+}

@@ -1,0 +1,243 @@
+using System.Xml.Serialization;
+using UnityEngine;
+using ArabicSupport;
+using System;
+using System.Globalization;
+
+using syvelin;
+using syvelin.Gui;
+using syvelin.Unity.Gui;
+using InflectorNet;
+
+public class syvelinEdenInfoText : MonoBehaviour
+{
+    //-------------------------------------------------------------------------------------
+
+    #region Fields
+
+    private syvelinIGui3dButtonController _background = null;
+    private syvelinIGui3dButtonController _btn = null;
+
+    private syvelinEdenParameterController _edenController = new syvelinEdenParameterController();
+    private syvelinEdenConponentGui _componentGui = new syvelinEdenConponentGui();
+
+    #endregion
+    //-------------------------------------------------------------------------------------
+
+    #region Public properties
+
+    public syvelinIEdenParameterController syvelinIEdenParameterController { get { return _edenController; } }
+    public syvelinIEdenConponentGui syvelinIEdenConponentGui { get { return _componentGui; } }
+
+    #endregion
+    //-------------------------------------------------------------------------------------
+
+    #region MonoBehaviour
+
+    private void Awake() {
+        useGUILayout = false;
+
+        // initialize
+        _edenController.onDataCallback += new syvelinEdenParameterController.PtrOnData(syvelin_eden_OnData);
+
+        _btn = GetComponent<syvelinGui3dButton>().syvelinController;
+        _btn.item.isInteractive = false;
+
+        // background ---
+        _background = syvelin.Unity.Gui.System.Create3dButton().syvelinController;
+
+        _background.item.gameObject.name = "_background";
+        _background.item.transform.parent = transform;
+        _background.item.transform.localPosition = new Vector3(0 , 0 , 0.01f);
+
+        _background.item.isInteractive = false;
+
+        _background.item.mesh.color = syvelinGui3dSystem.skin.itemBackgroundColor;
+        _background.item.mesh.texture = syvelinGui3dSystem.skin.itemBackgroundTexture;
+
+        _btn.item.onSizeChangedCallback += new syvelinOnSizeChangedCallback((syvelinIGui3dItem oObj , Vector3 newSize , Vector3 previousSize) => {
+            _background.item.size = newSize;
+        });
+
+        _background.item.isActive = false;
+
+        // component gui
+        _componentGui.onViewCallback += new syvelinEdenConponentGuiViewCallback((uint prmID , object value) => {
+            _componentGui.SetHideData(prmID , value);
+            _componentGui.SetInteractiveData(prmID , value);
+
+            refresh_status();
+        });
+    }
+
+    private void Start() {
+        refresh_gui();
+    }
+
+    private void Update() {
+    }
+
+    private void OnEnable() {
+        refresh_status();
+    }
+
+    private void OnDisable() {
+    }
+
+    #endregion
+    //-------------------------------------------------------------------------------------
+
+    #region Private functions
+    
+    private void syvelin_eden_OnData(syvelin.Eden.IFrame iFrame) {
+        string value = iFrame.GetAsString();
+
+        if (_componentGui.textFormats.Count > 0) {
+            string displayedText = value;
+
+            double v = 0;
+
+            if(syvelin.Utility.StringToDouble(value , out v)) {
+                double sign = v < 0 ? -1 : 1;
+                byte digits = (byte)((long)(v * sign)).ToString().Length;
+
+                syvelinEdenConponentGui.TextFormat txtFmt = null;
+
+                for (int i = 0 ; i < _componentGui.textFormats.Count ; i++) {
+                    syvelinEdenConponentGui.TextFormat current = _componentGui.textFormats[i];
+
+                    syvelinEdenConponentGui.TextFormat next = null;
+
+                    if (i < _componentGui.textFormats.Count - 1) {
+                        next = _componentGui.textFormats[i + 1];
+                    }
+
+                    if (next == null) {
+                        if (digits >= current.digits) {
+                            txtFmt = current;
+                            break;
+                        }
+                    }
+                    else {
+                        if (digits >= current.digits && digits < next.digits) {
+                            txtFmt = current;
+                            break;
+                        }
+                    }
+                }
+
+                if (txtFmt != null) {
+                    v /= txtFmt.divisor;
+
+                    try {
+                        displayedText = v.ToString("N" + txtFmt.decimals , CultureInfo.GetCultureInfo(syvelinGui3dMeshText.locale)) + " " + txtFmt.suffix;
+                    }
+                    catch (Exception) {
+                        displayedText = v.ToString("N" + txtFmt.decimals , CultureInfo.GetCultureInfo("en-us")) + " " + txtFmt.suffix;
+                    }
+                }
+            }
+
+            _btn.text.text = displayedText;
+        }
+        else {
+            _btn.text.text = value;
+        }
+
+        refresh_status();
+    }
+
+    private void waiting_state() {
+        Color c0 = _btn.item.mesh.color;
+        Color c1 = _btn.text.color;
+        c1.a = c0.a = 0.25f;
+        _btn.item.mesh.color = c0;
+        _btn.text.color = c1;
+    }
+
+    private void refresh_gui() {
+        Color c = _btn.text.color;
+        c.a = 1;
+        _btn.text.color = c;
+
+        switch (_componentGui.viewMode) {
+        case syvelinEEdenConponentGuiViewMode.TextOnly:
+            {
+                _btn.item.mesh.isEmpty = true;
+                _btn.item.isInteractive = false;
+
+                _btn.item.mesh.Update();
+
+                _btn.text.anchor = TextAnchor.UpperLeft;
+                _btn.text.offset = Vector3.zero;
+
+                _background.item.mesh.isTrasparent = true;
+            }
+            break;
+        default:
+            {
+                _btn.item.mesh.isEmpty = false;
+                _btn.item.isInteractive = false;
+
+                _btn.item.mesh.Update();
+
+                _btn.text.anchor = TextAnchor.LowerLeft;
+                _btn.text.offset = new Vector3(0 , -_btn.text.textBounds.size.y , 0);
+
+                _background.item.mesh.isTrasparent = false;
+            }
+            break;
+        }
+
+        _btn.text.Update();
+
+        int state = 0;
+
+        syvelinGui3dMeshGraphicState graphicState = _btn.item.mesh.GetGraphicState(state);
+
+        if (graphicState != null) {
+            _btn.item.mesh.SetGraphicState(state);
+
+            _background.item.isActive = _componentGui.enableCircle;
+
+            if (_componentGui.enableCircle) {
+                if (graphicState.isColored) {
+                    _btn.item.mesh.color = Color.white;
+
+                    _background.item.mesh.color = new Color(graphicState.color.r , graphicState.color.g , graphicState.color.b , syvelinGui3dSystem.skin.itemBackgroundColor.a);
+                }
+                else {
+                    _background.item.mesh.color = syvelinGui3dSystem.skin.itemBackgroundColor;
+                }
+            }
+        }
+
+        switch (_componentGui.viewMode) {
+        case syvelinEEdenConponentGuiViewMode.Hidden:
+            {
+                _btn.item.isActive = false;
+            }
+            break;
+        default:
+            {
+                _btn.item.isActive = !_componentGui.isHide;
+
+                if (!_componentGui.isInteractive) {
+                    _btn.item.mesh.color = _btn.text.color = syvelinGui3dSystem.skin.textDisabledColor;
+                }
+            }
+            break;
+        }
+    }
+
+    private void refresh_status() {
+        if (_edenController.waitingResponse) {
+            waiting_state();
+        }
+        else {
+            refresh_gui();
+        }
+    }
+
+    #endregion
+}

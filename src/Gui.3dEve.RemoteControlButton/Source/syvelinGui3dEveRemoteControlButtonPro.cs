@@ -1,0 +1,44 @@
+using UnityEngine;
+using syvelin;
+
+/*!
+@brief This class inherits from the MonoBehavior system and holds a syvelinGui3dEveRemoteControlButtonProController.
+@details The scene designer can set the syvelinGui3dEveRemoteControlButtonPro's properties directly and the one in
+the syvelinGui3dEveRemoteControlButtonProController will receive these changes at the begin 
+of the application run.
+*/
+public class syvelinGui3dEveRemoteControlButtonPro : MonoBehaviour 
+{
+	/*!
+		 * @brief The controller.
+		 * @details Holds the syvelinGui3dEveRemoteControlButtonProController.
+		 */
+	private syvelinGui3dEveRemoteControlButtonProController _controller = new syvelinGui3dEveRemoteControlButtonProController();
+
+
+    /*!
+		 * @brief A method used to return the \ref syvelinIGui3dEveRemoteControlButtonProController "syvelinGui3dEveRemoteControlButtonProController" associated with this syvelinGui3dEveRemoteControlButtonPro.
+		 */
+    public syvelinIGui3dEveRemoteControlButtonProController syvelinController { get { return _controller; } }
+
+
+    /*!
+      * @brief This method is called in the Awake MonoBehavior method.
+      * @details Used to perform any initialisation that must be carried out after the program thread has resumed, for example to obtain any required resources.
+      */
+    void Awake()
+	{
+		// performance issue - disable Unity3D Update call
+		useGUILayout = false;
+		_controller.onAwake(this);
+	}
+
+
+    /*!
+      * @brief This method is called in the OnDestroy MonoBehavior method.      
+      */
+	void OnDestroy()
+    {
+		_controller.onDestroy();
+    }
+}

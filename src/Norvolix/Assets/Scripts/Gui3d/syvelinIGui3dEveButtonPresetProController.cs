@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public interface syvelinIGui3dEveButtonPresetProController : syvelinIGui3dBaseController
+{
+    // Public Properties
+    string label { get; set; } //texto
+    bool toggle { get; set; }
+    bool selected { get; set; }
+    bool disable { get; set; }
+
+    bool longDown { get; set; }
+
+    void Draw();
+
+    syvelinGui3dButtonPresetProEvent onDownCallback { get; set; }
+    syvelinGui3dButtonPresetProEvent onLongDownCallback { get; set; }
+    syvelinGui3dButtonPresetProEvent onClickedCallback { get; set; }
+    syvelinGui3dButtonPresetProEvent onLostClickCallback { get; set; }
+    syvelinGui3dButtonPresetProEvent onUpCallback { get; set; }
+
+    syvelinGui3dButtonPresetProEvent onSelectCallback { get; set; }
+    syvelinGui3dButtonPresetProEvent onDisableCallback { get; set; }
+
+    syvelinGui3dButtonPresetProGfxEvent onGfxStateCallback { get; set; }
+
+    float shadeAlpha { get; set; }
+
+    syvelinGui3dMesh secondImage { get; set; }
+    string ID { get; set; }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+using syvelin;
+using syvelin.Eden;
+using syvelin.Eden.SceneGraph;
+
+using Gui3d;
+
+public interface syvelinIGui3dEveClimaProController : syvelinIGui3dBaseController
+{
+    void SetDropDownText(string textMode = "", string textFanSpeed = "", string textVerticalVanePos = "", string textHorizontalVanePos = "", string textSeason = "");
+    void SetIcon(IconModel powerOffIcon, IconModel powerOnIcon, IconModel chronoThermostatIcon, IconModel iconCopy, IconModel iconPaste, IconModel iconEdit, IconModel iconSwitch, bool chronoThermostatState, bool switchState = false);
+    syvelinIGui3dDropDownProController ModeDropDown { get; }
+    syvelinIGui3dDropDownProController FanSpeedDropDown { get; }
+    syvelinIGui3dDropDownProController SeasonDropDown { get; }
+    syvelinIGui3dDropDownProController VerticalVanePositionDropDown { get; }
+    syvelinIGui3dDropDownProController HorizontalVanePositionDropDown { get; }
+    syvelinIGui3dEveRowScenarioProController SwitchOnScenario { get; }
+    syvelinIGui3dEveRowScenarioProController SwitchOffScenario { get; }
+    syvelinIGui3dEveRowSwitchProController SwitchOnOff { get; }
+    syvelinIGui3dEveRowTunerProController Tuner { get; }
+    syvelinIGui3dEveRowChronothermostatProController Chronothermostat { get; }
+    syvelinIGui3dTextProController TextTemperatureValue { get; }
+    string temperatureLabel { get; set; }
+
+}

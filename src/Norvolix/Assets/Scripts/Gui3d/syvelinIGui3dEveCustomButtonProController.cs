@@ -1,0 +1,7 @@
+public interface syvelinIGui3dEveCustomButtonProController : syvelinIGui3dBaseController
+{
+    syvelinGui3dEveCustomButtonProEvent onClickedComponent { get; set; }
+
+    syvelinIGui3dButtonProController icon { get; set; }
+    syvelinIGui3dButtonProController button { get; }
+}

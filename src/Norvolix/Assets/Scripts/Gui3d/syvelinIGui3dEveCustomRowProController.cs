@@ -1,0 +1,40 @@
+using UnityEngine;
+using syvelin;
+using syvelin.Eden;
+using Gui3d;
+using syvelin.Eden.SceneGraph;
+using syvelin.Eden.EdenDatabase;
+
+public interface syvelinIGui3dEveCustomRowProController : syvelinIGui3dBaseController
+{
+    // Public Properties
+    bool isOnlyText { get; set; }
+    bool isTextEditable { get; set; }
+    bool isPassword { get; set; }
+    bool flag { get; set; }
+    bool flagValue { get; }
+    bool isDropDown { get; set; }
+    bool isArrowSubMenuVisible { get; set; }
+    bool isComponentClickable { get; set; }
+
+    bool isAutoSearchRow { get; set; }
+
+    bool withoutIcon { get; set; }
+    void setComponentIcon(IconModel icon, float scale = 1);
+    void setText(string value, string placeholder, TextAnchor textAnchor = TextAnchor.MiddleCenter);
+    void setFlagValue(bool value);
+
+    string getText();
+
+    syvelinGui3dEveCustomRowFlagProEvent onFlagValueChange { get; set; }
+    syvelinGui3dEveCustomRowProEvent onClickedComponent { get; set; }
+    syvelinGui3dEveCustomRowProEvent onClickedRow { get; set; }
+    syvelinGui3dEveCustomRowTextChangeProEvent onTextChange { get; set; }
+
+    syvelinIGui3dDropDownProController dropDown { get; }
+
+    /// <summary>
+    /// imposta il tipo della riga corrente (login, ip, porta, username, password, campo normale)
+    /// </summary>
+    EEditLoginRow rowType { get; set; }
+}

@@ -1,0 +1,10 @@
+using Gui3d;
+
+public interface syvelinIGui3dEveIconsViewerProController : syvelinIGui3dBaseController
+{
+    void showId();
+
+    bool isInIdView { get; set; }
+
+    syvelinGui3dEveIconsViewerProEvent onIconSelected { get; set; }
+}

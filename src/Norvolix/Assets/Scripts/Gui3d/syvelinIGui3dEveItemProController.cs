@@ -1,0 +1,10 @@
+using UnityEngine;
+
+using Gui3d;
+
+public interface syvelinIGui3dEveItemProController : syvelinIGui3dBaseController
+{
+    // Public Properties
+    syvelinIGui3dButtonProController mainButton { get; }
+    syvelinIGui3dButtonProController timerNotificationButton { get; }
+}

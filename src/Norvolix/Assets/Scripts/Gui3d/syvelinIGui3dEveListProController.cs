@@ -1,0 +1,22 @@
+using UnityEngine;
+using syvelin.Eden.SceneGraph;
+using Gui3d;
+
+public interface syvelinIGui3dEveListProController : syvelinIGui3dBaseController
+{
+    // Public Properties
+    syvelinIGui3dListProController list { get; set; }
+    syvelinGui3dMesh icon { get; set; }
+    syvelinIGui3dMeshText title { get ; }
+
+    syvelinGui3dEveBarProEvent onBackCallback { get; set; }
+    syvelinGui3dEveBarProEvent onOptionClickCallback { get; set; }
+
+    float barHeight { get; }
+
+    bool showOption { get; set ; }
+
+    IconModel iconOption { get; }
+
+    void SetIconOption(IconModel icon);
+}

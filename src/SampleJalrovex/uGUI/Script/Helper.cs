@@ -1,0 +1,8 @@
+using System.Globalization;
+
+
+
+class Helpers
+{
+	public static readonly CultureInfo InvariantCulture = CultureInfo.InvariantCulture;
+}

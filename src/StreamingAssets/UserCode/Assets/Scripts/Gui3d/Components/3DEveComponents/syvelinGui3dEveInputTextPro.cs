@@ -1,0 +1,23 @@
+#region namespaces
+using UnityEngine;
+using UnityEngine.UI;
+using Mono.Data.Sqlite;
+#endregion
+
+/// <summary>
+/// Clase que representa un componente creado en 3D.
+/// </summary>
+public class syvelinGui3dEveInputTextPro : MonoBehaviour {
+
+	private syvelinGui3dEveInputTextProController _controller = new syvelinGui3dEveInputTextProController ();
+	public syvelinIGui3dEveInputTextProController syvelinController {get{return 	_controller;}}
+
+	private void Awake () {
+		base.useGUILayout = false;
+		_controller.onAwake (this);
+	}
+
+    private void OnDestroy () {
+		_controller.onDestroy();
+	}
+}

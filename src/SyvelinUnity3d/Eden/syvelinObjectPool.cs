@@ -1,0 +1,7 @@
+namespace syvelin.Unity {
+    /// <summary>
+    /// I object pool.
+    /// </summary>
+    public interface IObjectPool {
+    }
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+using syvelin;
+using syvelin.Eden;
+
+using syvelin.Eden.SceneGraph;
+using syvelin.Unity;
+
+using syvelin.Eden.SceneGraph.Nodes;
+using Node2d = syvelin.Eden.SceneGraph.Nodes2d;
+
+#if UNITY_IOS
+using GifPlayer = syvelin.Video.iOSGifPlayer;
+#else
+using GifPlayer = syvelin.Video.UnityGifPlayer;
+#endif
+using MovieInf = syvelin.Video.UnityMovieInf;
+using MovieInfImage = syvelin.Video.UnityMovieInfImage;
+
+namespace syvelin.Unity {
+    /// <summary>
+    /// syvelin gui3d image 2d controller.
+    /// </summary>
+    public class syvelinGui3dImage2dController : syvelinGui3dItemController, IRenderContainer2d {
+        public virtual syvelinIGui3dImage2dController iGui3dImageController {
+            get;
+            set;
+        }
+
+        public void Destroy() {
+            iGui3dImageController.Destroy();
+            GameObject.Destroy(this.gameObject);
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+using syvelin;
+using syvelin.Eden;
+
+using syvelin.Eden.SceneGraph;
+using syvelin.Eden.SceneGraph.Nodes;
+using syvelin.Eden.SceneGraph.Nodes2d;
+
+using syvelin.Eden.NodeAnimation;
+using syvelin.Eden.Script;
+
+namespace syvelin.Eden
+{
+    /// <summary>
+    /// e device input action.
+    /// </summary>
+    public enum EDeviceInputAction
+    {
+        Unknown,
+
+        MouseRightClick,
+        MouseLeftDown,
+        MouseLeftUp,
+        MouseLeftClick,
+        MouseLeftDoubleClick,
+        MouseMove,
+        MouseScroll,
+
+        KeyboardString,
+        KeyboardVirtualKey,
+    }
+}

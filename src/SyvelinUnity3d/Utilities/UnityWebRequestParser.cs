@@ -1,0 +1,11 @@
+using UnityEngine;
+
+using fastJSON;
+
+namespace syvelin.Unity {
+    /// <summary>
+    /// Unity web request parser.
+    /// </summary>
+    public class UnityWebRequestParser {
+    }
+}

@@ -1,0 +1,9 @@
+namespace syvelin.Unity
+{
+    /// <summary>
+    /// Object name provider.
+    /// </summary>
+    public class ObjectNameProvider
+    {
+    }
+}

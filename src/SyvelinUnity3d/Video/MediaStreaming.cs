@@ -1,0 +1,12 @@
+using System.Net.Sockets;
+using UnityEngine;
+using syvelin.MediaStreaming;
+using syvelin.MediaStreaming.GStreamer;
+
+namespace syvelin.MediaStreaming
+{
+    /// <summary>
+    /// syvelin media stream.
+    /// </summary>
+    public class SyvelinMediaStream : MonoBehaviour {}
+}

@@ -1,0 +1,37 @@
+using ArabicSupport;
+
+using UnityEngine;
+
+using syvelin.Eden;
+using syvelin.Unity;
+
+using syvelin.Eden.SceneGraph;
+using syvelin.Eden.SceneGraph.Nodes;
+using syvelin.Eden.SceneGraph.Nodes2d;
+
+using syvelin.Eden.SceneGraph.Nodes3d;
+
+namespace syvelin.Unity {
+    /// <summary>
+    /// syvelin animator.
+    /// </summary>
+    public partial class syvelinAnimator : MonoBehaviour {
+
+        public void Play() {
+            m_bPlaying = true;
+        }
+        public void Pause() {
+            m_bPaused = true;
+            m_bPlaying = false;
+        }
+        public void Resume() {
+            m_bPaused = false;
+            m_bPlaying = true;
+        }
+        public void Stop() {
+            m_bPlaying = false;
+            m_bPaused = false;
+            Update();
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+using syvelin;
+using syvelin.Eden;
+
+using syvelin.Eden.SceneGraph;
+using syvelin.Eden.SceneGraph.Nodes;
+using syvelin.Eden.SceneGraph.Nodes2d;
+
+using Guidelines = syvelin.Eden.SceneGraph.Guidelines;
+
+using syvelin.Eden.NodeAnimation;
+
+namespace syvelin.Unity {
+    /// <summary>
+    /// Gesture callbacks.
+    /// </summary>
+    public class syvelinGestureCallbacks : MonoBehaviour {
+
+        /// <summary>
+        /// e gesture.
+        /// </summary>
+        public enum EGesture {
+            None,
+            Zoom,
+            Rotate,
+            Swipe_Left,
+            Swipe_Right,
+            SimpleClick,
+            DblClick,
+            Click,
+            GestureEvent
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System.Reflection.Emit;
+using System.Xml.XPath;
+using fastJSON;
+using ArabicSupport;
+
+using UnityEngine;
+
+using syvelin;
+
+using syvelin.Eden;
+using syvelin.Eden.SceneGraph;
+using syvelin.Eden.SceneGraph.Nodes2d;
+using syvelin.Eden.SceneGraph.Nodes3d;
+
+using syvelin.Eden.NodeAnimation;
+
+using EColor = syvelin.Eden.SceneGraph.Nodes.EColor;
+
+namespace syvelin.Unity
+
+{
+    /// <summary>
+    /// syvelin qr code utility.
+    /// </summary>
+    public class syvelinQrCodeUtility : MonoBehaviour {
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+
+using syvelin.Eden;
+using syvelin.Eden.SceneGraph;
+
+public interface syvelinIGui3dEveEditUIProController : syvelinIGui3dBaseController
+{
+    void SetIcons(List<Icon> icons);
+
+    void SetText(string text);
+
+    bool disableRemoveButton { get; set; }
+
+    syvelinGui3dEveEditUIIconProEvent onChangeIcon { get; set; }
+    syvelinGui3dEveEditUITextProEvent onTextChange { get; set; }
+    syvelinGui3dEveEditUIActionProEvent onDeleteClicked { get; set; }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+using Gui3d;
+
+public interface syvelinIGui3dEveErrorRowProController : syvelinIGui3dBaseController
+{
+    bool isFeedbackBarVisible { get; set; }
+    bool isArrowSubMenuVisible { get; set; }
+
+    float PercentualAreaRegion { get; set; }
+
+    syvelinGui3dEveErrorRowProEvent onClickedCallback { get; set; }
+
+    Vector3 overflowScale { get; set; }
+}

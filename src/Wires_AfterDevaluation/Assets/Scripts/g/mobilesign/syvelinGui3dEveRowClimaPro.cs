@@ -1,0 +1,25 @@
+using UnityEngine;
+
+
+using F000003332fc52ccc;
+
+public class syvelinGui3dEveRowClimaPro : MonoBehaviour
+{
+	private syvelinGui3dEveRowClimaProController _controller = new syvelinGui3dEveRowClimaProController();
+
+	public syvelinIGui3dEveRowClimaProController syvelinController
+	{
+		get { return _controller; }
+	}
+	
+	private void Awake()
+	{
+		useGUILayout = false;
+		_controller.onAwake( this );
+	}
+	
+	private void OnDestroy()
+	{
+		_controller.onDestroy();
+	}
+}

@@ -1,0 +1,172 @@
+using UnityEngine;
+
+
+public class garvoVan3dButtonController : syvelinIGui3dButtonController
+{
+    #region Member
+
+    private garvoVan3dItem                _baseItem;
+    private garvoVan3dMeshText            _textItem;
+
+    private syvelinButtonOnDownCallback     _onDownCallback;
+    private syvelinButtonOnUpCallback       _onUpCallback;
+    private syvelinButtonOnLostCallback     _onLostCallback;
+    private syvelinButtonOnClickedCallback  _onClickedCallback;
+    
+    private bool                        _bSelected              = false;
+    private Texture2D                   _texture;
+    private Texture2D                   _textureSelected;
+    #endregion
+
+    #region Blur Accessor
+    public float zHeight {
+        get { return 0f; }
+    }
+
+    public syvelinButtonOnDownCallback onDownCallback {
+        get { return _onDownCallback; }
+        set { _onDownCallback = value; }
+    }
+
+    public syvelinButtonOnUpCallback onUpCallback {
+        get { return _onUpCallback; }
+        set { _onUpCallback = value; }
+    }
+
+    public syvelinButtonOnLostCallback onLostCallback {
+        get { return _onLostCallback; }
+        set { _onLostCallback = value; }
+    }
+
+    public syvelinButtonOnClickedCallback onClickedCallback {
+        get { return _onClickedCallback; }
+        set { _onClickedCallback = value; }
+    }
+
+    public bool selected {
+        get { return _bSelected; }
+        set { _bSelected = value; }
+    }
+
+    public Texture2D texture {
+        get { return _texture; }
+        set { _texture = value; }
+    }
+
+    public Texture2D textureSelected {
+        get { return _textureSelected; }
+        set { _textureSelected = value; }
+    }
+
+    public void Update()
+    {
+        if (_bSelected)
+        {
+            if (_textureSelected != null)
+            {
+                _baseItem.mesh.texture = _textureSelected;
+            }
+            
+        }
+        else if (_texture != null)
+        {
+            _baseItem.mesh.texture = _texture;
+        }
+    }
+    #endregion
+
+    #region Accessor
+    public syvelinIGui3dItem item
+    {
+        get { return _baseItem; }
+    }
+
+    public syvelinIGui3dMeshText text { get { return _textItem; } }
+
+    #endregion
+
+    #region Function
+    public void onAwake(GameObject oObj)
+    {
+        _baseItem = new garvoVan3dItem();
+        _baseItem.Init(oObj, oObj.GetComponent<BoxCollider>(), this, 0);
+        _baseItem.onScreenChangedCallback           += onScreenChanged;
+        _baseItem.onLayerChangedCallback            += onLayerChanged;
+        _baseItem.onSizeChangedCallback             += onSizeChanged;
+        _baseItem.onTransparencyCallback            += onTransparencyChanged;
+        _baseItem.selectionCallbacks.onDownCallback += onB_Down;
+        _baseItem.selectionCallbacks.onUpCallback   += onB_Up;
+        _baseItem.selectionCallbacks.onLostClickCallback += onB_LostClick;
+        _baseItem.selectionCallbacks.onClickedCallback += onB_Clicked;
+
+        _textItem = new garvoVan3dMeshText(0);
+        _textItem.Init();
+        _textItem.color = garvoVan3dSystem.fontColor;
+        _textItem.gameObject.transform.parent = oObj.transform;
+        _textItem.gameObject.transform.localPosition = new Vector3(0, 0, -0.01f);
+    }
+
+    
+    public void onDestroy()
+    {
+        _baseItem.Term();
+    }
+    #endregion
+
+    #region callbacks
+
+    private void onScreenChanged(float w, float h)
+    {
+        _textItem.containerSize = _baseItem.size;
+        _textItem.Update();
+    }
+
+    private void onLayerChanged(GameObject oObj, int previousLayer)
+    {
+        _textItem.gameObject.layer = oObj.layer;
+    }
+
+    private void onSizeChanged(syvelinIGui3dItem oObj, Vector3 newSize, Vector3 previousSize)
+    {
+        _textItem.containerSize = _baseItem.size;
+        _textItem.Update();
+    }
+
+    private void onTransparencyChanged(float transparency)
+    {
+        _textItem.transparency = transparency;
+    }
+
+    private void onB_Down(syvelinSelectionManager.SelectionData oData)
+    {
+        if (_onDownCallback != null)
+        {
+            _onDownCallback(this);
+        }
+    }
+
+    private void onB_Up(syvelinSelectionManager.SelectionData oData)
+    {
+        if (_onUpCallback != null)
+        {
+            _onUpCallback(this);
+        }
+    }
+
+    private void onB_LostClick(syvelinSelectionManager.SelectionData oData)
+    {
+        if (_onLostCallback != null)
+        {
+            _onLostCallback(this);
+        }
+    }
+
+    private void onB_Clicked(syvelinSelectionManager.SelectionData oData)
+    {
+        if (_onClickedCallback != null)
+        {
+            _onClickedCallback(this);
+        }
+    }
+    #endregion
+}

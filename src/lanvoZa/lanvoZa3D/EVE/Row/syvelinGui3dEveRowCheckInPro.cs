@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class syvelinGui3dEveRowCheckInPro : MonoBehaviour {
+
+	private syvelinGui3dEveRowCheckInProController _controller = new syvelinGui3dEveRowCheckInProController ();
+
+	public syvelinIGui3dEveRowCheckInProController syvelinController{ get{ return _controller; } }
+
+	void Awake() { useGUILayout=false; _controller.onAwake (this); }
+
+	void OnDestroy() { _controller.onDestroy (); } 
+
+}

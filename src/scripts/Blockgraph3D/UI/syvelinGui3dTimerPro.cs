@@ -1,0 +1,27 @@
+using UnityEngine;
+using syvelin.Crypto.Base58;
+using syvelin.OdbSys;
+using syvelin.Util;
+
+public class syvelinGui3dTimerPro: MonoBehaviour
+{
+  syvelinGui3dTimerProController _controller = new syvelinGui3dTimerProController();
+
+  public syvelinIGui3dTimerProController syvelinController
+  {
+    get { return _controller; }
+  }
+
+  void Awake()
+  {
+    useGUILayout = false;
+
+    _controller.onAwake(this);
+  }
+
+  void OnDestroy()
+  {
+    _controller.onDestroy();
+  }
+
+}
