@@ -1,0 +1,28 @@
+using System;
+using System.IO;
+using UnityEngine.StandIn;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Eden.Tests
+{
+	/// A fresh scene for each test: the player loop emptied, the console captured.
+	public abstract class Scene : IDisposable
+	{
+		readonly TextWriter m_console = Console.Out;
+		protected readonly StringWriter output = new StringWriter();
+
+		protected Scene()
+		{
+			PlayerLoop.Reset();
+			Console.SetOut(output);
+		}
+
+		public void Dispose()
+		{
+			Console.SetOut(m_console);
+			PlayerLoop.Reset();
+		}
+	}
+}
