@@ -27,19 +27,3 @@ public interface syvelinIGui3dEveSafeButtonProController : syvelinIGui3dBaseCont
 	void DisableAllInteraction ( bool value );
 }
 
-public class syvelinGui3dEveSafeButtonPro : MonoBehaviour {
-	#region variables and properties
-	syvelinGui3dEveSafeButtonProController _controller = new syvelinGui3dEveSafeButtonProController();
-	public syvelinIGui3dEveSafeButtonProController syvelinController {
-		get { return _controller; }
-	}
-	#endregion
-
-	void Awake () {
-		useGUILayout = false;
-		_controller.onAwake( this );
-	}
-	void OnDestroy () {
-		_controller.onDestroy();
-	}
-}

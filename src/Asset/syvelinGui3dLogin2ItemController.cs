@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Tdk;
 
 using syvelinButton = syvelinGui3dButtonController;
 

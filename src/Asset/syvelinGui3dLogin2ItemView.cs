@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Tdk;
 
 public class syvelinGui3dLogin2ItemView : MonoBehaviour
 {

@@ -3,8 +3,8 @@ using syvelin;
 using syvelin.Unity;
 using UnityEngine;
 using syvelin.Eden;
-using syvelin.Storage.Data;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Storage.Data;
+using static syvelin.Eden.SceneGraph;
 using syvelin.Eden.TcpClientEve;
 using syvelin.Eden.TcpClient;
 

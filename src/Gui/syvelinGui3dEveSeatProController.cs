@@ -2,14 +2,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using Blindfold.Everything;
-using Blindfold.Everything.Gui3d;
-using Blindfold.Everything.Gui3d.Item;
-using Blindfold.Everything.Gui3d.Project;
-using Blindfold.Everything.Gui3d.ProjectRuntime;
-using Blindfold.Everything.Model;
-using Blindfold.Everything.Gui3d.Collider;
-using Blindfold.Everything.Gui3d.Manager;
 
 public class syvelinGui3dEveSeatProController : syvelinIGui3dEveSeatProController
 {

@@ -2,9 +2,6 @@
 using UnityEngine;
 
 /* Remove the next 3 lines to remove default namespace. */
-using Blindfold.Everything;
-using Blindfold.Everything.Gui3d;
-using Blindfold.Everything.Gui3d.Item;
 
 /// <summary>
 /// This script is not necessary to run when using the generated GUI,

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 
 public class syvelinGui3dEveEventSummaryProController : syvelinIGui3dEveEventSummaryProController, syvelinIGui3dBaseController
 {

@@ -5,11 +5,8 @@ using UnityEngine;
 using syvelin.Eden;
 using syvelin.Unity;
 
-using syvelin.Eden.SceneGraph;
-using syvelin.Eden.SceneGraph.Nodes;
-using syvelin.Eden.SceneGraph.Nodes2d;
+using static syvelin.Eden.SceneGraph;
 
-using syvelin.Eden.SceneGraph.Nodes3d;
 
 namespace syvelin.Unity {
     /// <summary>

@@ -8,9 +8,7 @@ using UnityEngine;
 using syvelin;
 
 using syvelin.Eden;
-using syvelin.Eden.SceneGraph;
-using syvelin.Eden.SceneGraph.Nodes2d;
-using syvelin.Eden.SceneGraph.Nodes3d;
+using static syvelin.Eden.SceneGraph;
 
 using syvelin.Eden.NodeAnimation;
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 using syvelin.Eden;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 
 public interface syvelinIGui3dEveEditUIProController : syvelinIGui3dBaseController
 {

@@ -217,7 +217,7 @@ namespace syvelin.Unity
 		IEnumerator co_align_camera()
 		{
 			Vector3 posCamera = Gui.System.mainCamera.camera.transform.position;
-			Bounds bndObject = syvelinGui3dTextController.currentCursorTextObject.item.bounds;
+			Bounds bndObject = global::syvelinGui3dTextController.currentCursorTextObject.item.bounds;
 
 			posCamera.y = bndObject.max.y - (Gui.System.mainCamera.worldViewMax.y * 0.8f);
 

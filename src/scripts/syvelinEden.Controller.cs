@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using syvelin.Eden;
 using syvelin.Eden.Unity;
-using syvelin.Storage.Data;
+using static syvelin.Storage.Data;
 using syvelin.Unity.Gui;
 
 

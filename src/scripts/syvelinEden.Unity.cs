@@ -2,7 +2,7 @@ using syvelin;
 using syvelin.Eden;
 using syvelin.Eden.Unity;
 using syvelin.Unity;
-using syvelin.Utility;
+using static syvelin.Utility;
 using syvelin.Unity.Gui;
 using syvelin.Unity.Gui.iVMS;
 using syvelin.Unity.Controller;

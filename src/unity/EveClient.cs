@@ -1,4 +1,4 @@
-using syvelin.Storage.Data;
+using static syvelin.Storage.Data;
 using UnityEngine;
 
 using System;

@@ -63,30 +63,24 @@ namespace Eden.Tests
 		}
 
 		[Fact]
-		public void SceneWeekTimerReadsItsEventsAndWritesThemBack()
+		public void WeekTimersAreReadFromTheirJsonAndWrittenBack()
 		{
-			SceneWeekTimer timer = new SceneWeekTimer();
-			timer.BuildFromJsonData(new Dictionary<string, object>
-			{
-				{ "tid", "7" }, { "pid", "3" }, { "name", "heating" }, { "enable", "0" },
-				{ "events", new List<object>
-					{
-						new Dictionary<string, object> { { "time", "0730001F" }, { "value", "21" } },
-						new Dictionary<string, object> { { "time", "22000060" }, { "value", "16" } },
-					}
-				},
-			});
+			const string json = "{\"timers\":[{\"tid\":\"7\",\"name\":\"heating\",\"enable\":\"0\",\"pid\":\"3\",\"events\":[{\"time\":\"0730001F\",\"value\":\"21\"},{\"time\":\"22000060\",\"value\":\"16\"}]}]}";
+			SceneWeekTimerCollection timers = new SceneWeekTimerCollection();
+			timers.BuildFromJsonData(json);
 
-			Assert.Equal(7u, timer.tid);
+			SceneWeekTimer timer = timers.GetTimerWeekByID(7);
 			Assert.False(timer.enable);
 			List<SceneWeekTimer.Event> monday = timer.GetEventsByDaysMask(0x01);
 			Assert.Single(monday);
 			Assert.Equal("21", monday[0].value);
 			Assert.Equal(2, timer.GetEventsByDaysMask(0x00).Count);
-			Assert.Equal("{\"tid\":\"7\",\"name\":\"heating\",\"enable\":\"0\",\"pid\":\"3\",\"events\":[{\"time\":\"0730001F\",\"value\":\"21\"},{\"time\":\"22000060\",\"value\":\"16\"}]}", timer.ToString());
+			Assert.Equal(json, timers.ToString());
 
-			timer.BuildFromJsonData(new Dictionary<string, object> { { "pid", "3" } });
-			Assert.Equal(0, timer.EventsCount);
+			timers.BuildFromJsonData("{\"timers\":[{\"pid\":\"3\"}]}");
+			Assert.Equal(0, timers.GetTimerWeekByIndex(0).EventsCount);
+			timers.BuildFromJsonData("{\"timers\":[");
+			Assert.Equal(0, timers.timerWeekCount);
 		}
 
 		[Fact]

@@ -2,9 +2,7 @@ using ArabicSupport;
 using UnityEngine;
 
 using syvelin.Eden;
-using syvelin.Eden.SceneGraph;
-using syvelin.Eden.SceneGraph.Nodes;
-using syvelin.Eden.SceneGraph.Nodes2d;
+using static syvelin.Eden.SceneGraph;
 using syvelin.Eden.TcpClientEve;
 
 namespace syvelin.Unity {

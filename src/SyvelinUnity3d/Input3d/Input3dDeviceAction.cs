@@ -3,9 +3,7 @@ using UnityEngine;
 using syvelin;
 using syvelin.Eden;
 
-using syvelin.Eden.SceneGraph;
-using syvelin.Eden.SceneGraph.Nodes;
-using syvelin.Eden.SceneGraph.Nodes2d;
+using static syvelin.Eden.SceneGraph;
 
 using syvelin.Eden.NodeAnimation;
 using syvelin.Eden.Script;

@@ -1,6 +1,6 @@
 using syvelin;
 using syvelin.Eden;
-using syvelin.Storage.Data;
+using static syvelin.Storage.Data;
 using syvelin.Unity;
 using syvelinServer.Messaging;
 using System;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using fastJSON;
 using syvelin.Unity;
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using syvelin.Unity;
 using UnityEngine;
 using syvelin.Eden;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 
 public class seekerMVController : IBaseMVController
 {

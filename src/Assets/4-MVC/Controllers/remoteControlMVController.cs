@@ -7,7 +7,6 @@ using syvelin.Eden.States;
 using syvelin.Eden.SynapticPath.Trigger;
 using syvelin.Eden.SynapticMessageProcessor;
 using syvelin.Eden.SynapticMessageProcessor.Subscriber;
-using syvelin.Eden.SceneGraph.Compiler;
 
 using syvelin.Eden.Xml;
 using syvelin.Eden.Xml.NodeMapper;
@@ -20,10 +19,7 @@ public partial class remoteControlMVController : IBaseMVController
 {
 	#region Private Members
 	
-	private syvelin.Eden.SceneGraph.RemoteControl _remoteNode;
 	
-	private syvelinIGui3dEveRowRemoteControlProController _remoteRowGfx;
-	private msSceneController _msSceneController;
 	
 	private void Clean()
 	{

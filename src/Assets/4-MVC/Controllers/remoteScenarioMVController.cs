@@ -8,8 +8,7 @@ using syvelin.Eden;
 using syvelin.Eden.SynapticPath.Trigger;
 using syvelin.Eden.SynapticMessageProcessor;
 using syvelin.Eden.SynapticMessageProcessor.Subscriber;
-using syvelin.Eden.SceneGraph;
-using syvelin.Eden.SceneGraph.Compiler;
+using static syvelin.Eden.SceneGraph;
 
 using syvelin.Eden.Xml;
 using syvelin.Eden.Xml.NodeMapper;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using syvelin.Eden;
 using syvelin.Unity;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using syvelin.Eden.Network;
 
 public partial class msSceneController {

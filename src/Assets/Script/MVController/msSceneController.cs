@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using syvelin.Eden.XmlElements;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using syvelin.Eden.Remote;
 
 public partial class msSceneController

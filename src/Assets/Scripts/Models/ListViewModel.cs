@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 
 /// <summary>
 /// ListViewModel implementation of <see cref="BaseModel"/>

@@ -4,7 +4,7 @@ using syvelin.Unity.Gui.Managers;
 
 using UnityEngine;
 
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 
 /// <summary>
 /// NavigationPadModel model

@@ -4,8 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using syvelin;
 using syvelin.Unity;
-using syvelin.Unity.Gui.System;
-using syvelinGui3dEveRowProEvent = syvelin.Unity.Gui.System.syvelinGui3dBaseController.syvelinOnClickedCallback;
+using static syvelin.Unity.Gui.System;
 using baseUnitySystemEvent = syvelin.Unity.Gui.System.syvelinBaseUnitySystemEvents.syvelinEventCallback;
 using SceneModel = syvelin.Eden.SceneGraph.Base;
 using syvelinGui3dEveRowScenarioController = syvelin.Unity.Gui.System.syvelinGui3dEveIconProController;
@@ -13,7 +12,6 @@ using ErrorException = syvelin.Eden.Error;
 using newStreamMessageHandler = syvelin.Eden.IO.newStreamMessage.syvelinMessageEventCallback;
 using SceneGraph = syvelin.Eden.SceneGraph;
 
-using Viewer.Net;
 
 public partial class msSceneController
 {

@@ -7,9 +7,8 @@ using syvelin;
 using syvelin.Eden;
 using syvelin.Eden.PrototypeReceiver;
 using syvelin.Eden.PrototypeSender;
-using syvelin.Storage.Data;
+using static syvelin.Storage.Data;
 using syvelin.Storage.Database;
-using syvelin.Storage.Data.Interfaces;
 //-----------------------------------------------------------
 public class syvelinEdenClient : MonoBehaviour
 {

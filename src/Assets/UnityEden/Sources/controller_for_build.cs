@@ -12,8 +12,6 @@ using syvelin.Eden;
 using syvelin.Storage;
 using syvelin.Storage.Database.Communicate;
 using syvelin.Storage.Database.Sqlite;
-using syvelin.Storage.Data.Interfaces;
-using syvelin.Storage.Data.Collections;
 using syvelin.Eden.Sender;
 using syvelin.Eden.Receiver;
 using syvelin.Eden.Receiver.XmlData;

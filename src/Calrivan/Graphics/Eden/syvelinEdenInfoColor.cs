@@ -5,7 +5,6 @@ using ArabicSupport;
 using syvelin;
 using syvelin.Gui;
 using syvelin.Unity.Gui;
-using InflectorNet;
 
 public class syvelinEdenInfoColor : MonoBehaviour
 {

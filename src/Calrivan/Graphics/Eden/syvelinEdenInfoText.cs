@@ -7,7 +7,6 @@ using System.Globalization;
 using syvelin;
 using syvelin.Gui;
 using syvelin.Unity.Gui;
-using InflectorNet;
 
 public class syvelinEdenInfoText : MonoBehaviour
 {

@@ -1,10 +1,9 @@
 using syvelin;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using syvelin.Unity;
 using syvelin.Unity.Gui;
 using System.Collections.Generic;
 using UnityEngine;
-using msUtility = syvelin.Unity.Gui.msUtility;
 
 public partial class msSceneController
 {

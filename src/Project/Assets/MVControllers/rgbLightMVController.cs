@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using syvelin.Unity;
 using syvelin.Unity.Gui;
 
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 
 public class rgbLightMVController : IBaseMVController
 {

@@ -5,11 +5,9 @@ using UnityEngine;
 using syvelin;
 using syvelin.Eden;
 
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using syvelin.Unity;
 
-using syvelin.Eden.SceneGraph.Nodes;
-using syvelin.Eden.SceneGraph.Nodes2d;
 using Guidelines = syvelin.Eden.SceneGraph.Guidelines;
 
 namespace syvelin.Unity {

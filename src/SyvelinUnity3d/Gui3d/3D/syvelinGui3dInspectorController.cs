@@ -3,10 +3,9 @@ using UnityEngine;
 using syvelin;
 using syvelin.Eden;
 
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using syvelin.Unity;
 
-using syvelin.Eden.SceneGraph.Nodes;
 using Node2d = syvelin.Eden.SceneGraph.Nodes2d;
 
 #if UNITY_IOS

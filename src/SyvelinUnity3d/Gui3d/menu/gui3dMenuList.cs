@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 
 namespace syvelin.Unity {
     /// <summary>

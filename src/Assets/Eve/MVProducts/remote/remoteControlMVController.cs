@@ -1,16 +1,10 @@
 using UnityEngine;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using syvelin.GuiEve;
 using syvelin.Unity;
 
 public partial class remoteControlMVController : IBaseMVController
 {
-    private RemoteControl _remoteNode;
-    private IEveClientController _eve;
-    private syvelinIGui3dEveRowRemoteControlProController _remoteRowGfx;
-    private syvelinIGui3dEveRemoteControlProController _remotePopUpGfx;
-    private syvelinIGui3dEvePopUpProController _popUpGfx;
-    private syvelinIGui3dEvePopUpProController _popUp2Gfx;
     public RemoteControl RemoteNode
     {
         get { return _remoteNode; }

@@ -3,11 +3,14 @@ using System.Security.Cryptography;
 using System.Text;
 using System;
 using syvelin;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Web;
 using syvelin.Unity;
 using UnityEngine;
+
+public delegate void msUtilityEvent (EEditMode mode);
 
 public class msUtility : MonoBehaviour {
     /*members*/

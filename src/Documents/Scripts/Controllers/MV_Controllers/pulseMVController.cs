@@ -1,6 +1,6 @@
 using UnityEngine;
 using syvelin.Eden;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using syvelin.Unity;
 using syvelin.Unity.Threads;
 using syvelin.Unity.Gui;

@@ -2,7 +2,7 @@ using UnityEngine;
 using syvelin;
 using syvelin.Eden;
 using Gui3d;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using syvelin.Eden.EdenDatabase;
 
 public interface syvelinIGui3dEveCustomRowProController : syvelinIGui3dBaseController

@@ -1,6 +1,6 @@
 using syvelin;
 using syvelin.Eden;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using UnityEngine;
 
 public interface syvelinIGui3dEveDynamicProController : syvelinIGui3dBaseController

@@ -2,7 +2,7 @@ using UnityEngine;
 
 using Gui3d;
 
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using syvelin.Eden;
 
 public interface syvelinIGui3dEveIconProController : syvelinIGui3dBaseController

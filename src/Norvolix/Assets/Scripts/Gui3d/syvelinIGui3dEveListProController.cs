@@ -1,5 +1,5 @@
 using UnityEngine;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using Gui3d;
 
 public interface syvelinIGui3dEveListProController : syvelinIGui3dBaseController

@@ -2,7 +2,7 @@ using syvelin.Unity;
 using syvelin.Unity.Gui;
 using syvelin.Unity.Gui.Managers;
 
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Symbol.Plugin;
 using UnityEngine;
 
 public class syvelinGui3dEveBarGraphRowPro : MonoBehaviour

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using UnityEngine;
-using syvelin.Unity.Gui.System;
+using static syvelin.Unity.Gui.System;
 
 public class IconModel
 {

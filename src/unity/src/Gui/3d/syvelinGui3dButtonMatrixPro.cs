@@ -428,3 +428,30 @@ public class syvelinGui3dButtonMatrixProController : syvelinIGui3dButtonMatrixPr
         }
     }
 }
+
+public class syvelinGui3dButtonMatrixPro : MonoBehaviour {
+
+    syvelinGui3dButtonMatrixProController   _controller = new syvelinGui3dButtonMatrixProController();
+	
+		//-----------------------------------------------------------------------------
+    /// Manager    
+	void Awake ()
+	{
+        useGUILayout = false;
+		_controller.onAwake(this);
+	}
+	
+	void OnDestroy () 
+	{
+        _controller.onDestroy();
+    }
+
+    #region Interfaces
+    public syvelinIGui3dButtonMatrixProController   syvelinController
+    {
+        get { 
+            return _controller; 
+        }
+    }
+    #endregion   
+}

@@ -8,12 +8,9 @@ using ArabicSupport;
 
 using syvelin.Unity;
 using syvelin.Eden;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 
-using syvelin.Eden.SceneGraph.Nodes2d;
-using syvelin.Eden.SceneGraph.Nodes3d;
 
-using syvelin.Eden.SceneGraph.Nodes;
 using syvelin.Eden.NodeAnimation;
 using syvelin.Eden.Reader3d;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using syvelin.Unity;
 using UnityEngine;
 using syvelin.Unity.Gui;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using syvelin.Unity;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using syvelin.Eden;
 
 public class thermostatMVController: IBaseMVController{

@@ -1,13 +1,11 @@
 using System;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using UnityEngine;
-using syvelin.Eden.SceneGraph.Base;
+using static syvelin.Eden.SceneGraph.Base;
 using syvelin.Unity;
 using syvelin.Unity.Gui;
 using System.Timers;
-using syvelin.Utility;
-using syvelin.Eden.SceneGraph.Utils;
-using syvelin.Eden.SceneGraph.Descriptions;
+using static syvelin.Utility;
 
 public class chartMVController : IBaseMVController
 {

@@ -1,9 +1,7 @@
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using UnityEngine;
-using syvelin.Eden.SceneGraph.Base;
+using static syvelin.Eden.SceneGraph.Base;
 using syvelin.Unity;
-using syvelin.Eden.SceneGraph.Utils;
-using syvelin.Eden.SceneGraph.Descriptions;
 
 /// <summary>
 /// restituisce solo la view della checkin sopra il chart principale

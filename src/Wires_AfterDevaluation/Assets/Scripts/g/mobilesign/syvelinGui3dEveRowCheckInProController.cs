@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using F000003332fc52ccc;
 
 public class syvelinGui3dEveRowCheckInProController : syvelinIGui3dEveRowCheckInProController, syvelinIGui3dBaseController
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 
-using F000003332fc52ccc;
 
 public class syvelinGui3dEveRowDropDownPro : MonoBehaviour
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using syvelin.Eden.SceneTriggers;
 
 public class shutterMVController : IBaseMVController

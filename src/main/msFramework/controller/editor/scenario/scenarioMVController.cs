@@ -1,7 +1,7 @@
 using syvelinGui3d;
 using syvelinGui3dEve;
 using syvelin.Unity;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 using syvelin.Eden;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 
-using syvelin.Eden.SceneGraph;
-using syvelin.Eden.SceneGraph.Nodes3d;
+using static syvelin.Eden.SceneGraph;
 
 namespace msHelpers
 {

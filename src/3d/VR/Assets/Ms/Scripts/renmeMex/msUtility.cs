@@ -3,7 +3,7 @@ using syvelin;
 using syvelin.Eden;
 using syvelin.Unity;
 using syvelin.Eden.TcpClientEve;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 
 public enum EEditMode
 {
@@ -14,7 +14,6 @@ public enum EEditMode
 }
 	
 	
-public delegate void msUtilityEvent (EEditMode mode);
 
 /// <summary>
 /// ms object icon.

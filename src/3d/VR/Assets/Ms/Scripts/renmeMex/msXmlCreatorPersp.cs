@@ -2,8 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using syvelin;
 
-using syvelin.Eden.SceneGraph;
-using syvelin.Eden.SceneGraph.Nodes3d;
+using static syvelin.Eden.SceneGraph;
 
 public enum EIBOARD
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using syvelin.Unity;
 using syvelin.Eden;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 
 public class lockMVController : IBaseMVController
 {

@@ -1,5 +1,5 @@
 using syvelin.Unity;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 
 public class mainBarMVController : IBaseMVController
 {

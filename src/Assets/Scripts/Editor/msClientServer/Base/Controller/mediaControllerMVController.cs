@@ -1,6 +1,6 @@
 using System;
 using syvelin.Unity;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 
 public class mediaControllerMVController : IBaseMVController
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using syvelin.Unity;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 
 public class dynamicMVController : IBaseMVController {
 

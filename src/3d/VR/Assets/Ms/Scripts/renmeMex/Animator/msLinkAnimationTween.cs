@@ -1,8 +1,7 @@
 using UnityEngine;
 using NodeAnimation = syvelin.Eden.NodeAnimation;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 
-using syvelin.Eden.SceneGraph.Nodes3d;
 
 public class msLinkAnimationTween : MonoBehaviour 
 {

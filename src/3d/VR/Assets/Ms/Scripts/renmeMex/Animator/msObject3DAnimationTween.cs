@@ -1,9 +1,8 @@
 using UnityEngine;
 
 using NodeAnimation = syvelin.Eden.NodeAnimation;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 
-using syvelin.Eden.SceneGraph.Nodes3d;
 
 public class msObject3DAnimationTween : MonoBehaviour {
 	

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using syvelin.Unity;
-using syvelin.Utility;
+using static syvelin.Utility;
 
 //******************************************************************************
 public class syvelinGui3dEveRowChartPro : MonoBehaviour 

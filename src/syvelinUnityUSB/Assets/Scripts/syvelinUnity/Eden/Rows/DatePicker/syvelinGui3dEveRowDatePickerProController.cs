@@ -1,7 +1,7 @@
 using UnityEngine;
 
 using syvelin.Unity;
-using syvelin.Utility;
+using static syvelin.Utility;
 
 //******************************************************************************
 public class syvelinGui3dEveRowDatePickerPro : MonoBehaviour 

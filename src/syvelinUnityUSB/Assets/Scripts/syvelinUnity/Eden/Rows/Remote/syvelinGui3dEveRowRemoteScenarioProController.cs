@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using syvelin.Eden;
 using syvelin.Unity;
-using syvelin.Utility;
+using static syvelin.Utility;
 
 //******************************************************************************
 public class syvelinGui3dEveRowRemoteScenarioPro : MonoBehaviour 

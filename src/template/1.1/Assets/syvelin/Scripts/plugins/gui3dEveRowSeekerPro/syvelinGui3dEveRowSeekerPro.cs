@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 
 public class syvelinGui3dEveRowSeekerPro : MonoBehaviour 
 {

@@ -4,7 +4,7 @@ using syvelin.Util;
 using syvelin.Unity;
 using syvelin.Unity.Gui.Type;
 using syvelin.Unity.Signal;
-using syvelin.Eden.SceneGraph;
+using static syvelin.Eden.SceneGraph;
 
 public class syvelinGui3dEveRowSeekerProController : syvelinIGui3dEveRowSeekerProController, syvelinIGui3dBaseController
 {
