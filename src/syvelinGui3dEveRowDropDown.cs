@@ -5,6 +5,8 @@ using UnityEngine;
 using System.Security.Cryptography;
 using System.Security;
 using System.Xml.Serialization;
+
+public delegate void syvelinGui3dEveRowDropDownProEvent(syvelinIGui3dEveRowDropDownProController sender);
 #endregion
 
 public interface syvelinIGui3dEveRowDropDownProController : syvelinIGui3dBaseController {

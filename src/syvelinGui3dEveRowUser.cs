@@ -5,6 +5,8 @@ using UnityEngine;
 using System.Security.Cryptography;
 using System.Security;
 using System.Xml.Serialization;
+
+public delegate void syvelinGui3dEveRowUserProEvent(syvelinIGui3dEveRowUserProController sender);
 #endregion
 
 public interface syvelinIGui3dEveRowUserProController : syvelinIGui3dBaseController {
@@ -54,6 +56,7 @@ public class syvelinGui3dEveRowUserPro : MonoBehaviour {
 
 public class syvelinGui3dEveRowUserProController : syvelinIGui3dEveRowUserProController {
 	#region variables and properties
+
 	syvelinGui3dEveRowProController _baseItem = new syvelinGui3dEveRowProController();
 	syvelinIGui3dButtonProController _editButton;
 	CheckInUserModel _data = null;

@@ -627,7 +627,7 @@ public class    syvelinGui3dItem : syvelinIGui3dItem
     }
     #endregion
 
-    public void     AlignToScreen (syvelinAlignUtility.EMode    eMode)
+    public void     AlignToScreen (syvelinAlignUtility.EMode    eMode = syvelinAlignUtility.EMode.Center)
     {
         bool                    bChangeScene   = !isActive;
         if (bChangeScene)

@@ -4,7 +4,6 @@ using System.Globalization;
 using syvelin;
 using syvelin.Eden;
 using syvelin.Unity.Gui;
-using syvelin.Unity.Gui.Controller;
 
 public class syvelinEdenDatePicker : MonoBehaviour {
 	private syvelinIGui3dButtonController _background;

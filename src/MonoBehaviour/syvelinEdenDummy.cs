@@ -1,7 +1,6 @@
 using UnityEngine;
 using syvelin.Eden;
 using syvelin.Unity.Gui;
-using syvelin.Unity.Gui.Controller;
 
 public class syvelinEdenDummy : MonoBehaviour {
 	private syvelinIGui3dButtonController _background;

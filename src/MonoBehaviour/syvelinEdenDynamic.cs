@@ -4,7 +4,6 @@ using fastJSON;
 using syvelin;
 using syvelin.Eden;
 using syvelin.Unity.Gui;
-using syvelin.Unity.Gui.Controller;
 
 public class syvelinEdenDynamic : MonoBehaviour {
 	private syvelinIGui3dButtonController _background;

@@ -2,7 +2,6 @@ using UnityEngine;
 using syvelin;
 using syvelin.Eden;
 using syvelin.Unity.Gui;
-using syvelin.Unity.Gui.Controller;
 
 public class syvelinEdenGoTo : MonoBehaviour {
 	private syvelinIGui3dButtonController _background;

@@ -3,7 +3,6 @@ using System.Collections;
 using syvelin;
 using syvelin.Eden;
 using syvelin.Unity.Gui;
-using syvelin.Unity.Gui.Controller;
 
 public class syvelinEdenHDScenario : MonoBehaviour {
 	public class State {

@@ -7,7 +7,6 @@ using static syvelin.Eden.SceneGraph;
 
 using Guidelines = syvelin.Eden.SceneGraph.Guidelines;
 
-using syvelin.Eden.NodeAnimation;
 
 namespace syvelin.Unity {
     /// <summary>

@@ -10,7 +10,6 @@ using syvelin;
 using syvelin.Eden;
 using static syvelin.Eden.SceneGraph;
 
-using syvelin.Eden.NodeAnimation;
 
 using EColor = syvelin.Eden.SceneGraph.Nodes.EColor;
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 
-using Gui3d;
+
+public delegate void syvelinGui3dEveErrorRowProEvent(syvelinIGui3dEveErrorRowProController sender);
 
 public interface syvelinIGui3dEveErrorRowProController : syvelinIGui3dBaseController
 {

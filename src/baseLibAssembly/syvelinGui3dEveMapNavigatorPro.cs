@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using syvelin.Unity.Gui;
-using syvelin.Unity.Gui.Core;
 
 public class syvelinGui3dEveMapNavigatorPro : MonoBehaviour {
 

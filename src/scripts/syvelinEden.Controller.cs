@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using syvelin.Eden;
-using syvelin.Eden.Unity;
 using static syvelin.Storage.Data;
 using syvelin.Unity.Gui;
 

@@ -1,11 +1,8 @@
 using syvelin;
 using syvelin.Eden;
-using syvelin.Eden.Unity;
 using syvelin.Unity;
 using static syvelin.Utility;
 using syvelin.Unity.Gui;
-using syvelin.Unity.Gui.iVMS;
-using syvelin.Unity.Controller;
 using UnityEngine;
 
 

@@ -10,11 +10,8 @@ using UnityEngine;
 
 using UTNotifications;
 
-using syvelin.Eden.LogicData;
 using syvelin.Unity;
-using syvelin.Unity.Cloud;
 using syvelin.Unity.Gui;
-using syvelin.Unity.Gui.Managers;
 
 class msNotificationManager
 {

@@ -1,11 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using syvelin.SQLite;
 using syvelin.Unity.Gui;
-using syvelin.IO;
 using syvelin.Unity;
-using syvelin.Network;
-using syvelin.Network.Mime;
 		
 public class syvelinGui3dEveMapNavigatorProController : syvelinIGui3dEveMapNavigatorProController, syvelinIGui3dBaseController
 {

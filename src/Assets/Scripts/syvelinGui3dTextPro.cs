@@ -1,5 +1,4 @@
 using UnityEngine;
-using syvelin.XGui;
 
 public class syvelinGui3dTextPro : MonoBehaviour
 {

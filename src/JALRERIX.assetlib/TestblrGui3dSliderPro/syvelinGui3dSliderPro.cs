@@ -1,7 +1,5 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
-using syvelin.Core;
 
 ////////////////////////////////////////////////////////////////////////////////
 public class syvelinGui3dSliderPro : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using syvelin.Core;
 
 public class syvelinGui3dSliderProController : syvelinIGui3dSliderProController, syvelinIGui3dBaseController
 {

@@ -82,4 +82,26 @@ namespace syvelin
         Response,
         Physical
     }
+
+    /// <summary>
+    /// e value: the type of a frame's value.
+    /// </summary>
+    public enum EValue
+    {
+        UChar,
+        UInt,
+        Float,
+        CharString,
+        BinaryData
+    }
+
+    /// <summary>
+    /// e priority level of a broadcast message (its "level" attribute).
+    /// </summary>
+    public enum EPriorityLevel
+    {
+        Level_Info,
+        Level_Warning,
+        Level_Alert
+    }
 }

@@ -5,8 +5,6 @@ using syvelin.Eden;
 
 using static syvelin.Eden.SceneGraph;
 
-using syvelin.Eden.NodeAnimation;
-using syvelin.Eden.Script;
 
 namespace syvelin.Eden
 {

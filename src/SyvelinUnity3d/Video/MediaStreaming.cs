@@ -1,7 +1,6 @@
 using System.Net.Sockets;
 using UnityEngine;
 using syvelin.MediaStreaming;
-using syvelin.MediaStreaming.GStreamer;
 
 namespace syvelin.MediaStreaming
 {

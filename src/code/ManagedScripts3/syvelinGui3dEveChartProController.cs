@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using syvelin.Unity.Base;
 using syvelin.Unity.Gui;
 using System.Globalization;
 

@@ -2,7 +2,6 @@ using syvelin;
 using syvelin.Eden;
 using static syvelin.Storage.Data;
 using syvelin.Unity;
-using syvelinServer.Messaging;
 using System;
 using System.Collections;
 using System.Collections.Generic;

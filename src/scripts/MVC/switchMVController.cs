@@ -1,8 +1,3 @@
-using syvelinGaia;
-using syvelinGui3dConfMobile;
-using syvelinGui3dEveProMobile;
-using syvelinInterfaceConfMobile;
-using syvelinInterfaceEveProMobile;
 using UnityEngine;
 
     public class switchMVController : IBaseMVController {

@@ -1,6 +1,3 @@
-using syvelinGui3dConfMobile;
-using syvelinGui3dEveProMobile;
-using syvelinInterfaceEveProMobile;
 using UnityEngine;
 
     public class tabBarMVController : IBaseMVController {

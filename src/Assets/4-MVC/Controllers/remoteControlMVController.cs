@@ -3,17 +3,9 @@ using syvelin.Unity;
 using syvelin.Unity.Gui;
 
 using syvelin.Eden;
-using syvelin.Eden.States;
-using syvelin.Eden.SynapticPath.Trigger;
-using syvelin.Eden.SynapticMessageProcessor;
-using syvelin.Eden.SynapticMessageProcessor.Subscriber;
-
-using syvelin.Eden.Xml;
-using syvelin.Eden.Xml.NodeMapper;
 
 
-using syvelin.Eden.Shell;
-using syvelin.Eden.Shell.Command;
+
 
 public partial class remoteControlMVController : IBaseMVController
 {

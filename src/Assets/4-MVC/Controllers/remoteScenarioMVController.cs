@@ -5,17 +5,10 @@ using syvelin.Unity;
 using syvelin.Unity.Gui;
 
 using syvelin.Eden;
-using syvelin.Eden.SynapticPath.Trigger;
-using syvelin.Eden.SynapticMessageProcessor;
-using syvelin.Eden.SynapticMessageProcessor.Subscriber;
 using static syvelin.Eden.SceneGraph;
 
-using syvelin.Eden.Xml;
-using syvelin.Eden.Xml.NodeMapper;
 
 
-using syvelin.Eden.Shell;
-using syvelin.Eden.Shell.Command;
 
 public class remoteScenarioMVController : IBaseMVController
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using syvelin.Eden;
 using syvelin.Unity;
 using static syvelin.Eden.SceneGraph;
-using syvelin.Eden.Network;
 
 public partial class msSceneController {
 

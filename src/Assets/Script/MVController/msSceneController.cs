@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using syvelin.Eden.XmlElements;
 using static syvelin.Eden.SceneGraph;
-using syvelin.Eden.Remote;
 
 public partial class msSceneController
 {

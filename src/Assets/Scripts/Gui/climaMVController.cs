@@ -2,10 +2,6 @@ using UnityEngine;
 using static syvelin.Eden.SceneGraph;
 using syvelin.Unity;
 using syvelin.Unity.Gui;
-using msNodeRow.SceneGraph;
-using msNodeRow;
-using msGui3d;
-using syvelinGui3dEve2;
 
 public class climaMVController : IBaseMVController
 {

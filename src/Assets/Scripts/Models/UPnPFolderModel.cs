@@ -5,8 +5,6 @@ using fastJSON;
 
 using UnityEngine;
 
-using syvelin.Eden.LogicData;
-using syvelin.Unity.Gui.Managers;
 
 /// <summary>
 /// UPnP browse model

@@ -1,5 +1,4 @@
 using UnityEngine;
-using syvelin.Unity.Math;
 using syvelin.Unity.Gui;
 using syvelinGui = syvelin.Unity.Gui.System;
 

@@ -1,21 +1,11 @@
 using System;
 using UnityEngine;
 using syvelin;
-using syvelin.Core;
-using syvelin.Gui.Core;
-using syvelin.Unity.Core;
 using syvelin.Unity.Gui;
-using syvelin.Unity.Gui.Core;
-using syvelin.Unity.Gui.Core.Event;
-using syvelin.Unity.Gui.Level5;
-using syvelin.Unity.Gui.Level7;
-using syvelin.Unity.Gui.Level7.Pro;
 using System.Collections.Generic;
 using Assets.ms.Models.Chart.ChartModel;
 using Assets.ms.Extension;
 using Assets.ms.Models.Chart;
-using Assets.ms.Models.TimeLine;
-using Assets.ms.Models.BarGraph;
 public class msFactory : MonoBehaviour 
 {
 	void Awake()

@@ -5,10 +5,7 @@ using System.Collections.Generic;
 //-----------------------------------------------------------
 using syvelin;
 using syvelin.Eden;
-using syvelin.Eden.PrototypeReceiver;
-using syvelin.Eden.PrototypeSender;
 using static syvelin.Storage.Data;
-using syvelin.Storage.Database;
 //-----------------------------------------------------------
 public class syvelinEdenClient : MonoBehaviour
 {

@@ -10,11 +10,6 @@ using UnityEngine.UI;
 using syvelin;
 using syvelin.Eden;
 using syvelin.Storage;
-using syvelin.Storage.Database.Communicate;
-using syvelin.Storage.Database.Sqlite;
-using syvelin.Eden.Sender;
-using syvelin.Eden.Receiver;
-using syvelin.Eden.Receiver.XmlData;
 //-----------------------------------------------------------
 public class syvelinEdenParameterController : syvelinIEdenParameterController
 {

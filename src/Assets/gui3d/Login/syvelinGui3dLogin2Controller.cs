@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using syvelin.Unity.Gui;
 
-using syvelin.Forms;
 
 public class  syvelinGui3dLogin2Controller : syvelinIGui3dLogin2Controller, syvelinIGui3dBaseController
   {

@@ -5,7 +5,6 @@ using System;
 using System.Globalization;
 
 using syvelin;
-using syvelin.Gui;
 using syvelin.Unity.Gui;
 
 public class syvelinEdenInfoText : MonoBehaviour

@@ -3,7 +3,6 @@ using UnityEngine;
 using ArabicSupport;
 
 using syvelin;
-using syvelin.Gui;
 using syvelin.Unity.Gui;
 
 public class syvelinEdenInfoTextColor : MonoBehaviour

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ArabicSupport;
 using syvelin;
-using syvelin.Gui;
 using syvelin.Unity.Gui;
 using System.Xml.Serialization;
 

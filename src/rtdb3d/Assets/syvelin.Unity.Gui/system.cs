@@ -1,6 +1,8 @@
 using System;
 using UnityEngine;
 
+public delegate void OverlayLayerEvent();
+
 namespace syvelin.Unity.Gui
 {
 	public class System

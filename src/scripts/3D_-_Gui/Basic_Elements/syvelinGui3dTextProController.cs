@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
-using syvelin.Crypto.Base58;
-using syvelin.Util;
 using syvelin.Unity;
-using syvelin.OdbSys;
 using syvelinGuiSystem = syvelin.Unity.Gui.System;
 
 public class syvelinGui3dTextProController: syvelinIGui3dTextProController, syvelinIGui3dBaseController

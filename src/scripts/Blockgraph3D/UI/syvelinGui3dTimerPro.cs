@@ -1,7 +1,4 @@
 using UnityEngine;
-using syvelin.Crypto.Base58;
-using syvelin.OdbSys;
-using syvelin.Util;
 
 public class syvelinGui3dTimerPro: MonoBehaviour
 {

@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void syvelinGui3dEveTabListAnimationProEvent();
+
 public class syvelinGui3dEveTabListProController : syvelinIGui3dEveTabListProController
 {
     private syvelinIGui3dListProController _list = null;

@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void syvelinGui3dEveRowListAnimationProEvent();
+
 public class syvelinGui3dEveRowListProController : syvelinIGui3dEveRowListProController, syvelinIGui3dBaseController
     {
         public syvelinGui3dEveRowListProController()

@@ -1,6 +1,5 @@
 using UnityEngine;
 using static syvelin.Eden.SceneGraph;
-using syvelin.GuiEve;
 using syvelin.Unity;
 
 public partial class remoteControlMVController : IBaseMVController

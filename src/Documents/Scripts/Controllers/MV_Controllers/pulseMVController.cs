@@ -2,9 +2,7 @@ using UnityEngine;
 using syvelin.Eden;
 using static syvelin.Eden.SceneGraph;
 using syvelin.Unity;
-using syvelin.Unity.Threads;
 using syvelin.Unity.Gui;
-using syvelin.Unity.Utility;
 
 
 public class pulseMVController : IBaseMVController

@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using syvelin;
 using syvelin.Eden;
-using syvelin.Util;
 using syvelin.Unity;
 using syvelin.Unity.Gui;
-using syvelin.Unity.Eden;
 
 /// <summary>
 /// bly eden switch.

@@ -1,4 +1,5 @@
-using Gui3d;
+
+public delegate void syvelinGui3dDaysProControllerEvent(syvelinIGui3dDaysProController sender);
 
 public interface syvelinIGui3dDaysProController : syvelinIGui3dBaseController
 {

@@ -1,5 +1,8 @@
 using UnityEngine;
 
+public delegate void syvelinButtonsBoxDeselectCallback(syvelinIGui3dButtonController oBtn, int id);
+public delegate void syvelinButtonsBoxSelectCallback(syvelinIGui3dButtonController oBtn, int id);
+
 public interface syvelinIGui3dButtonsBoxController : syvelinIGui3dBaseController
 {
     // Public Properties

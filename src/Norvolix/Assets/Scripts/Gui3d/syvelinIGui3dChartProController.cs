@@ -2,6 +2,8 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
+public delegate void syvelinGui3dChartProManipulationEvent(syvelinIGui3dChartProController sender, float min, float max);
+
 public interface syvelinIGui3dChartProController : syvelinIGui3dBaseController
 {
     // Public Properties

@@ -1,3 +1,7 @@
+using UnityEngine;
+
+public delegate void syvelinGui3dDeviceInputProEvent(syvelinIGui3dDeviceInputProController sender, Vector2 pixelPosition, Vector2 pixelDeltaPosition);
+
 public interface syvelinIGui3dDeviceInputProController : syvelinIGui3dBaseController
 {
     syvelinGui3dDeviceInputProController.EMode eMode { get; set; }

@@ -1,6 +1,7 @@
 using UnityEngine;
 
-using Gui3d;
+
+public delegate void syvelinGui3dDropDownProEvent(syvelinIGui3dDropDownProController sender);
 
 
 public interface syvelinIGui3dDropDownItemProController : syvelinIGui3dBaseController

@@ -1,5 +1,8 @@
 using UnityEngine;
 
+public delegate void syvelinGui3dButtonPresetProEvent(syvelinIGui3dEveButtonPresetProController sender);
+public delegate void syvelinGui3dButtonPresetProGfxEvent(syvelinIGui3dEveButtonPresetProController sender, syvelinGui3dEveButtonPresetProController.EGfxState eState);
+
 public interface syvelinIGui3dEveButtonPresetProController : syvelinIGui3dBaseController
 {
     // Public Properties

@@ -1,6 +1,9 @@
 using syvelin;
-using Gui3d;
 using UnityEngine;
+
+public delegate void syvelinGui3dEveChronothermostatStateChangeProEvent(syvelinIGui3dEveChronothermostatProController sender);
+public delegate void syvelinGui3dEveChronothermostatTemperatureChangeProEvent(syvelinIGui3dEveChronothermostatProController sender, int day, int hour, float value);
+public delegate void syvelinGui3dEveChronothermostatTemperaturesChangeProEvent(syvelinIGui3dEveChronothermostatProController sender);
 
 public interface syvelinIGui3dEveChronothermostatProController : syvelinIGui3dBaseController
 {

@@ -3,7 +3,6 @@ using syvelin;
 using syvelin.Eden;
 using static syvelin.Eden.SceneGraph;
 
-using Gui3d;
 
 public interface syvelinIGui3dEveClimaProController : syvelinIGui3dBaseController
 {

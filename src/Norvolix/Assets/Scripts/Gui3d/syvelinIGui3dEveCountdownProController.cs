@@ -1,5 +1,6 @@
 using System;
-using Gui3d;
+
+public delegate void syvelinGui3dEveRowCountdownProEvent(syvelinIGui3dEveCountdownProController sender);
 
 public interface syvelinIGui3dEveCountdownProController : syvelinIGui3dBaseController
 {

@@ -1,9 +1,11 @@
 using UnityEngine;
 using syvelin;
 using syvelin.Eden;
-using Gui3d;
 using static syvelin.Eden.SceneGraph;
-using syvelin.Eden.EdenDatabase;
+
+public delegate void syvelinGui3dEveCustomRowFlagProEvent(syvelinIGui3dEveCustomRowProController sender, bool value);
+public delegate void syvelinGui3dEveCustomRowProEvent(syvelinIGui3dEveCustomRowProController sender);
+public delegate void syvelinGui3dEveCustomRowTextChangeProEvent(syvelinIGui3dEveCustomRowProController sender, string value);
 
 public interface syvelinIGui3dEveCustomRowProController : syvelinIGui3dBaseController
 {

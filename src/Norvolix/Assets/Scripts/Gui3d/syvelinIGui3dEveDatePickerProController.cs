@@ -1,5 +1,6 @@
 using System;
-using Gui3d;
+
+public delegate void syvelinGui3dEveDatePickerProEvent(syvelinIGui3dEveDatePickerProController sender);
 
 public interface syvelinIGui3dEveDatePickerProController : syvelinIGui3dBaseController
 {

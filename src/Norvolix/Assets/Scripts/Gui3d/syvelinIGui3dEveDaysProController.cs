@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Gui3d;
+
+public delegate void syvelinGui3dEveDaysChangeProEvent(syvelinIGui3dEveDaysProController sender);
 
 public interface syvelinIGui3dEveDaysProController : syvelinIGui3dBaseController
 {

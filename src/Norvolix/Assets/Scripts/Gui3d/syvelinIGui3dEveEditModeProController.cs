@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 
 using syvelin.Eden;
-using Gui3d;
+
+public delegate void syvelinGui3dEveEditModeProEvent(syvelinIGui3dEveEditModeProController sender, EEditMode value);
 
 public interface syvelinIGui3dEveEditModeProController : syvelinIGui3dBaseController
 {

@@ -1,3 +1,5 @@
+public delegate void syvelinGui3dEveEventSummaryProControllerEvent(syvelinIGui3dEveEventSummaryProController sender);
+
 public interface syvelinIGui3dEveEventSummaryProController : syvelinIGui3dBaseController
 {
     // Public Properties

@@ -1,7 +1,8 @@
 using UnityEngine;
 using static syvelin.Eden.SceneGraph;
 using syvelin.Eden;
-using Gui3d;
+
+public delegate void syvelinGui3dEveIPCameraProControllerEvent(syvelinIGui3dEveIPCameraProController sender);
 
 public interface syvelinIGui3dEveIPCameraProController : syvelinIGui3dBaseController
 {

@@ -1,9 +1,10 @@
 using UnityEngine;
 
-using Gui3d;
 
 using static syvelin.Eden.SceneGraph;
 using syvelin.Eden;
+
+public delegate void syvelinGui3dEveIconProEvent(syvelinIGui3dEveIconProController sender);
 
 public interface syvelinIGui3dEveIconProController : syvelinIGui3dBaseController
 {

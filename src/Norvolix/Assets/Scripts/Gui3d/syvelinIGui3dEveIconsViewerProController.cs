@@ -1,4 +1,3 @@
-using Gui3d;
 
 public interface syvelinIGui3dEveIconsViewerProController : syvelinIGui3dBaseController
 {

@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void syvelinGui3dImageProEvent(syvelinIGui3dEveImageProController sender, int id);
+
 public interface syvelinIGui3dEveImageProController : syvelinIGui3dBaseController
 {
     // Public Properties

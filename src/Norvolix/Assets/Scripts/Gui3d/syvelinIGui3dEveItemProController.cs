@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Gui3d;
 
 public interface syvelinIGui3dEveItemProController : syvelinIGui3dBaseController
 {

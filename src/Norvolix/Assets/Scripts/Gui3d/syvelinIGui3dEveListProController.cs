@@ -1,6 +1,7 @@
 using UnityEngine;
 using static syvelin.Eden.SceneGraph;
-using Gui3d;
+
+public delegate void syvelinGui3dEveBarProEvent(syvelinIGui3dEveListProController sender);
 
 public interface syvelinIGui3dEveListProController : syvelinIGui3dBaseController
 {

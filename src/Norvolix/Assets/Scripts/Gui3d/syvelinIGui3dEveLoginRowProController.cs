@@ -1,5 +1,8 @@
 using UnityEngine;
 
+public delegate void syvelinGui3dEveLoginRowFavoriteProEvent(syvelinIGui3dEveLoginRowProController sender, bool value);
+public delegate void syvelinGui3dEveLoginRowProEvent(syvelinIGui3dEveLoginRowProController sender);
+
 public interface syvelinIGui3dEveLoginRowProController : syvelinIGui3dBaseController
 {
     void setData(string name, string ip, string username, string password, Texture2D image, Color32 nameColor, Color32 imageColor, bool isFavourite);

@@ -1,6 +1,5 @@
 using syvelin.Unity;
 using syvelin.Unity.Gui;
-using syvelin.Unity.Gui.Managers;
 
 using static syvelin.Eden.SceneGraph;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using syvelin.Unity.Animation;
 using syvelin.Unity.Gui;
-using syvelin.Unity.Animation.Attributes;
 
 public class syvelinGui3dEveRowProController : syvelinIGui3dEveRowProController, syvelinIGui3dBaseController
 {

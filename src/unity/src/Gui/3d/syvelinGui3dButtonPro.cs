@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void syvelinGui3dButtonProGfxEvent(syvelinIGui3dButtonProController sender, syvelinGui3dButtonProController.EGfxState eState);
+
 public delegate void syvelinGui3dButtonProEvent( syvelinIGui3dButtonProController oController );
 
 /// <summary>

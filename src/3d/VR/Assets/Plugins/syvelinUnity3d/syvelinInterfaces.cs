@@ -11,8 +11,6 @@ using syvelin.Eden;
 using static syvelin.Eden.SceneGraph;
 
 
-using syvelin.Eden.NodeAnimation;
-using syvelin.Eden.Reader3d;
 
 /// <summary>
 /// syvelin gui3d text editor controller.

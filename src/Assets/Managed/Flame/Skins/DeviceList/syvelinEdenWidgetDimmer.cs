@@ -1,7 +1,6 @@
 using syvelin;
 using syvelin.Eden;
 using syvelin.Unity.Gui;
-using syvelin.Units;
 using System;
 using UnityEngine;
 

@@ -1,6 +1,8 @@
 using System.Xml.Schema; 
 using UnityEngine;
 
+public delegate void syvelinColorOnChangeCallback(Color color);
+
 public class syvelinEdenColor : MonoBehaviour 
 {
 	syvelinIRecorder						_recorder =null;

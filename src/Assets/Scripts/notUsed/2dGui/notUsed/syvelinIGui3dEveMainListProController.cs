@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void syvelinGui3dEveMainListProEvent(syvelinIGui3dEveMainListProController sender);
+
 public delegate void syvelinGui3dEveMainListAnimationProEvent (syvelinIGui3dEveMainListProController	sender);
 
 public interface syvelinIGui3dEveMainListProController : syvelinIGui3dBaseController

@@ -1,5 +1,4 @@
 using UnityEngine;
-using syvelin.Util;
 using System.Collections.Generic;
 
 public delegate void syvelinIGui3dEveMapNavigatorProEvent 		  ( syvelinIGui3dEveMapNavigatorProController sender );

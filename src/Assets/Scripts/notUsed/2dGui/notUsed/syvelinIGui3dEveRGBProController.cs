@@ -1,5 +1,9 @@
 using UnityEngine;
 
+public delegate void syvelinGui3dEveColorProEvent(syvelinIGui3dEveRGBProController sender, Color color);
+public delegate void syvelinGui3dEveColorProPresetEvent(syvelinIGui3dEveRGBProController sender, int id, Color color);
+public delegate void syvelinGui3dEveColorUpEvent(syvelinIGui3dEveRGBProController sender, Color color);
+
 public interface syvelinIGui3dEveRGBProController : syvelinIGui3dBaseController
 {
 	Color color { get; }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using syvelin.Util;
 using System.Collections.Generic;
 
 public interface syvelinIGui3dEveRemoteControlButtonMatrixProController : syvelinIGui3dBaseController		

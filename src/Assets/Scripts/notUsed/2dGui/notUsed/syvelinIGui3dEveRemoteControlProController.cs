@@ -1,6 +1,11 @@
 using UnityEngine;
 using syvelin.Eden;
 
+public delegate void syvelinGui3dEveRemoteControlBuilListViewProEvent(syvelinIGui3dEveRemoteControlProController sender, ListViewModel model, int id, float height);
+public delegate void syvelinGui3dEveRemoteControlDestroyListViewProEvent(syvelinIGui3dEveRemoteControlProController sender);
+public delegate void syvelinGui3dEveRemoteControlNavigatorProEvent(syvelinIGui3dEveRemoteControlProController sender, int id, ENavigatorCommand command);
+public delegate void syvelinGui3dEveRemoteControlNumericPadProEvent(syvelinIGui3dEveRemoteControlProController sender, int id, int number, EKeyPadType eType);
+
 public interface syvelinIGui3dEveRemoteControlProController : syvelinIGui3dBaseController {
 	
 	syvelinGui3dEveRemoteControlProEvent 			onDownElementClick { get; set; }

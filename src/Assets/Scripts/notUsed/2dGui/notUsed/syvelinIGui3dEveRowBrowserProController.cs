@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void syvelinGui3dEveRowBrowserProEvent(syvelinIGui3dEveRowBrowserProController sender);
+
 public interface syvelinIGui3dEveRowBrowserProController : syvelinIGui3dBaseController {
 	bool isFeedbackBarVisible { get; set; }
 	bool isArrowSubMenuVisible { get; set; }

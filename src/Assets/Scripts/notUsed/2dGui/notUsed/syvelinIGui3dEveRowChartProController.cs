@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void syvelinGui3dEveRowChartProEvent(syvelinIGui3dEveRowChartProController sender);
+
 public interface syvelinIGui3dEveRowChartProController : syvelinIGui3dBaseController {	
 	//////////////////////////////////////////
 	//Properties

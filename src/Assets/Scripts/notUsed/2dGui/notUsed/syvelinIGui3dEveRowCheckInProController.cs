@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void syvelinGui3dEveRowCheckInProEvent(syvelinIGui3dEveRowCheckInProController sender);
+
 public interface syvelinIGui3dEveRowCheckInProController : syvelinIGui3dBaseController {	
 	//////////////////////////////////////////
 	//Properties

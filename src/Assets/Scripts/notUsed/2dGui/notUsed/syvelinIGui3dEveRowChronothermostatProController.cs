@@ -1,5 +1,6 @@
 using UnityEngine;
-using syvelin.Util;
+
+public delegate void syvelinGui3dEveChronothermostatRowProEvent(syvelinIGui3dEveRowChronothermostatProController sender);
 
 public interface syvelinIGui3dEveRowChronothermostatProController : syvelinIGui3dBaseController {
 	//////////////////////////////////////////

@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void syvelinGui3dEveRowClimaProEvent(syvelinIGui3dEveRowClimaProController sender);
+
 public interface syvelinIGui3dEveRowClimaProController : syvelinIGui3dBaseController {	
 	//////////////////////////////////////////
 	//Properties

@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void syvelinGui3dEveRowDatePickerProEvent(syvelinIGui3dEveRowDatePickerProController sender);
+
 public interface syvelinIGui3dEveRowDatePickerProController : syvelinIGui3dBaseController {	
 	//////////////////////////////////////////
 	//Properties

@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void syvelinGui3dEveRowListProEvent(syvelinIGui3dEveRowListProController sender);
+
 public interface syvelinIGui3dEveRowListProController : syvelinIGui3dBaseController
 {
 	void AddItem(syvelinIGui3dBaseController item);

@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void syvelinGui3dEveRowListViewProEvent(syvelinIGui3dEveRowListViewProController sender);
+
 public interface syvelinIGui3dEveRowListViewProController : syvelinIGui3dBaseController {	
 	//////////////////////////////////////////
 	//Properties

@@ -1,5 +1,6 @@
 using UnityEngine;
-using syvelin.Util;
+
+public delegate void syvelinGui3dEveRowLockProEvent(syvelinIGui3dEveRowLockProController sender);
 
 public interface syvelinIGui3dEveRowLockProController : syvelinIGui3dBaseController {
 	//////////////////////////////////////////

@@ -1,5 +1,4 @@
 using UnityEngine;
-using syvelin.Util;
 using System.Collections.Generic;
 
 ////////////////////////////////////////

@@ -1,5 +1,6 @@
 using UnityEngine;
-using syvelin.Util;
+
+public delegate void syvelinGui3dEveRowPulseProEvent(syvelinIGui3dEveRowPulseProController sender);
 
 public interface syvelinIGui3dEveRowPulseProController : syvelinIGui3dBaseController {
 	//////////////////////////////////////////

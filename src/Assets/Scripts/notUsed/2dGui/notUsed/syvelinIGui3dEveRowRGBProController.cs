@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+public delegate void syvelinGui3dEveRGBRowProEvent(syvelinIGui3dEveRowRGBProController sender);
+
 public interface syvelinIGui3dEveRowRGBProController : syvelinIGui3dBaseController {	
 	//////////////////////////////////////////
 	//Properties

@@ -1,6 +1,8 @@
 using UnityEngine;
 using syvelin.Eden;
 
+public delegate void syvelinGui3dEveRemoteControlRowProEvent(syvelinIGui3dEveRowRemoteControlProController sender);
+
 public interface syvelinIGui3dEveRowRemoteControlProController : syvelinIGui3dBaseController {	
 	//////////////////////////////////////////
 	//Properties

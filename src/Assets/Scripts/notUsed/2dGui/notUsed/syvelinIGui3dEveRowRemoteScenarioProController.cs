@@ -1,6 +1,8 @@
 using UnityEngine;
 using syvelin.Eden;
 
+public delegate void syvelinGui3dEveRowRemoteScenarioProEvent(syvelinIGui3dEveRowRemoteScenarioProController sender, ESceneRecorderState eState);
+
 public interface syvelinIGui3dEveRowRemoteScenarioProController : syvelinIGui3dBaseController {
 	//////////////////////////////////////////
 	//Properties

@@ -1,6 +1,7 @@
 using UnityEngine;
 using static syvelin.Eden.SceneGraph;
-using syvelin.Util;
+
+public delegate void syvelinGui3dEveRowSeekerProEvent(syvelinIGui3dEveRowSeekerProController sender, ESeekerValue value);
 
 public interface syvelinIGui3dEveRowSeekerProController : syvelinIGui3dBaseController {
 	//////////////////////////////////////////

@@ -1,6 +1,9 @@
 using System;
 using UnityEngine;
 
+public delegate void syvelinGui3dCameraSnapshotImageProEvent(syvelinIGui3dCameraSnapshotProController sender);
+public delegate void syvelinGui3dCameraSnapshotProEvent(syvelinIGui3dCameraSnapshotProController sender);
+
 /// <summary>
 /// 相机快照(Pro)控制器
 /// </summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using static syvelin.Eden.SceneGraph;
-using syvelin.Eden.SceneTriggers;
 
 public class shutterMVController : IBaseMVController
 {

@@ -1,5 +1,3 @@
-using syvelinGui3d;
-using syvelinGui3dEve;
 using syvelin.Unity;
 using static syvelin.Eden.SceneGraph;
 using syvelin.Eden;

@@ -1,13 +1,8 @@
 using UnityEngine;
 
 using syvelin;
-using syvelin.Localization;
 using syvelin.Unity.Gui;
 using syvelin.Unity;
-using syvelin.AsyncEvents;
-using syvelin.Database;
-using syvelin.Timeline;
-using syvelin.Timeline.Events;
 
 //--------------------------------------------------------------------------------------------------
 public class syvelinGui3dEventProController : syvelinIGui3dEventProController, syvelinIGui3dBaseController

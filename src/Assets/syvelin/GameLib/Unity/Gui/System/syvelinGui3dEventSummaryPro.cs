@@ -1,8 +1,6 @@
 using UnityEngine;
 
 using syvelin;
-using syvelin.Localization;
-using syvelin.Timeline.Events;
 
 //--------------------------------------------------------------------------------------------------
 public class syvelinGui3dEventSummaryPro : MonoBehaviour

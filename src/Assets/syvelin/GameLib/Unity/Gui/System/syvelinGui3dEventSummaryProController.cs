@@ -2,13 +2,8 @@ using UnityEngine;
 using System.Globalization;
 
 using syvelin;
-using syvelin.Localization;
-using syvelin.AsyncEvents;
-using syvelin.Database;
 using syvelin.Unity.Gui;
 using syvelin.Unity;
-using syvelin.Timeline;
-using syvelin.Timeline.Events;
 
 //--------------------------------------------------------------------------------------------------
 public class syvelinGui3dEventSummaryProController : syvelinIGui3dEventSummaryProController, syvelinIGui3dBaseController

@@ -1,7 +1,5 @@
 using System.Security.Cryptography;
 using UnityEngine;
-using syvelin.Unity.Utility;
-using syvelin.Unity.Utility.Coding;
 using syvelin.Unity.Gui;
 
 public class syvelinGui3dLogin2ItemViewController : syvelinIGui3dLogin2ItemViewController

@@ -1,6 +1,5 @@
 using System.Security.Cryptography;
 using UnityEngine;
-using syvelin.Unity.Utility;
 using syvelin.Unity.Gui;
 
 public class syvelinGui3dLoginProController : syvelinIGui3dLoginProController

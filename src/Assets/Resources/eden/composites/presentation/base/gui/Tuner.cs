@@ -2,7 +2,6 @@ using UnityEngine;
 using syvelin.Eden;
 using static syvelin.Eden.SceneGraph;
 using syvelin.Unity;
-using syvelinUnityGui;
 using System.Collections.Generic;
 
 public class tunerMVController : IBaseMVController

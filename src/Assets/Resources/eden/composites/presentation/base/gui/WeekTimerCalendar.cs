@@ -4,7 +4,6 @@ using UnityEngine;
 using syvelin.Eden;
 using static syvelin.Eden.SceneGraph;
 using syvelin.Unity;
-using syvelinUnityGui;
 
 public class weekTimerCalendarMVController : IBaseMVController
 {

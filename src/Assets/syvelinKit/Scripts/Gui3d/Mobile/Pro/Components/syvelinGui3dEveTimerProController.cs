@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using syvelin.Unity.MobileKit;
 using UnityEngine;
 
 public class syvelinGui3dEveTimerProController : syvelinIGui3dEveTimerProController

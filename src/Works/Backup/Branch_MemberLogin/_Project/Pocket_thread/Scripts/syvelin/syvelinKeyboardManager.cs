@@ -2,6 +2,8 @@ using UnityEngine;
 
 using syvelin.Unity;
 
+public delegate void syvelinKeyboardManagerEvent(syvelinIKeyboardManagerController sender, syvelinKeyboardManagerController.EKeybordAction eAction, syvelinIGui3dTextProController textController);
+
 public class syvelinKeyboardManagerController : syvelinIKeyboardManagerController {
   public enum EKeybordAction {
     Init,

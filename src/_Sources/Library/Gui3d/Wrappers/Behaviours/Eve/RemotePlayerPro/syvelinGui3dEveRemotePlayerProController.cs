@@ -3,6 +3,8 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
+public delegate void syvelinGui3dEveRemotePlayerProEvent();
+
 public class syvelinGui3dEveRemotePlayerProController : syvelinIGui3dEveRemotePlayerProController, syvelinIGui3dBaseController
 {
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using syvelin.Api;
 using System.Collections.Generic;
 
 public delegate void syvelinGui3dEveRowScenarioProEvent (syvelinIGui3dEveRowScenarioProController sender);

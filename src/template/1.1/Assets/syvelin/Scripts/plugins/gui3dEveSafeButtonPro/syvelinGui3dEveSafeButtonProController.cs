@@ -1,7 +1,4 @@
 using UnityEngine;
-using syvelin.Api;
-using syvelin.Script.Eden.Nebula;
-using syvelin.Eden.Gui.Presentation;
 
 public delegate void syvelinGui3dEveSafeButtonProControllerEvent (syvelinIGui3dEveSafeButtonProController sender);
 

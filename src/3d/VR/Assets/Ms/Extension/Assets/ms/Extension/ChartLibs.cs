@@ -1,5 +1,4 @@
 using GarvoTix.libs.Charts;
-using GarvoTix.libs.DataModelIdentify;
 using UnityEngine;
 
 

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using syvelin.Util;
 using syvelin.Unity;
-using syvelin.Unity.Gui.Type;
-using syvelin.Unity.Signal;
 using static syvelin.Eden.SceneGraph;
 
 public class syvelinGui3dEveRowSeekerProController : syvelinIGui3dEveRowSeekerProController, syvelinIGui3dBaseController

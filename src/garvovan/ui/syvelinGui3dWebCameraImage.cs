@@ -1,16 +1,15 @@
 using UnityEngine;
 
-public class garvoVan3dTunerWeek : MonoBehaviour
+public class syvelinGui3dWebCameraImage : MonoBehaviour
 {
     #region Member
-
-    private garvoVan3dTunerWeekController          _controller     = new garvoVan3dTunerWeekController();
+    private syvelinGui3dWebCameraImageController          _controller     = new syvelinGui3dWebCameraImageController();
 
     #endregion
 
     #region Blur Accessor
 
-    public syvelinIGui3dTunerWeekController syvelinController {
+    public syvelinIGui3dWebCameraImageController syvelinController {
         get { return _controller; }
     }
     #endregion
@@ -25,7 +24,7 @@ public class garvoVan3dTunerWeek : MonoBehaviour
     {
         useGUILayout        = false;
 
-        _controller.onAwake(gameObject);
+        _controller.onAwake(this);
     }
 
     public void OnDestroy()
@@ -35,13 +34,13 @@ public class garvoVan3dTunerWeek : MonoBehaviour
 
 	void Start ()
     {
-	    
+        
 	}
 	
 	// Update is called once per frame
 	void Update ()
     {
-
+        _controller.onUpdate();
 	}
 
     void OnEnable()

@@ -1,15 +1,16 @@
 using UnityEngine;
 
-public class garvoVan3dWebCameraImage : MonoBehaviour
+public class syvelinGui3dTunerWeek : MonoBehaviour
 {
     #region Member
-    private garvoVan3dWebCameraImageController          _controller     = new garvoVan3dWebCameraImageController();
+
+    private syvelinGui3dTunerWeekController          _controller     = new syvelinGui3dTunerWeekController();
 
     #endregion
 
     #region Blur Accessor
 
-    public syvelinIGui3dWebCameraImageController syvelinController {
+    public syvelinIGui3dTunerWeekController syvelinController {
         get { return _controller; }
     }
     #endregion
@@ -24,7 +25,7 @@ public class garvoVan3dWebCameraImage : MonoBehaviour
     {
         useGUILayout        = false;
 
-        _controller.onAwake(this);
+        _controller.onAwake(gameObject);
     }
 
     public void OnDestroy()
@@ -34,13 +35,13 @@ public class garvoVan3dWebCameraImage : MonoBehaviour
 
 	void Start ()
     {
-        
+	    
 	}
 	
 	// Update is called once per frame
 	void Update ()
     {
-        _controller.onUpdate();
+
 	}
 
     void OnEnable()

@@ -1,13 +1,13 @@
 using UnityEngine;
 
-public class garvoVan3dBarController : syvelinIGui3dBarController
+public class syvelinGui3dBarController : syvelinIGui3dBarController
 {
     #region Member
 
     MonoBehaviour _behaviour;
 
-    private garvoVan3dItem _baseItem;
-    private garvoVan3dMeshText _textItem;
+    private syvelinGui3dItem _baseItem;
+    private syvelinGui3dMeshText _textItem;
 
     private syvelinIGui3dButtonController _leftButton;
     private syvelinIGui3dButtonController _centerButton;
@@ -46,7 +46,7 @@ public class garvoVan3dBarController : syvelinIGui3dBarController
         GameObject oObj = _behaviour.gameObject;
         Vector3 vPos = new Vector3(0, 0, -0.01f);
 
-        _baseItem = new garvoVan3dItem();
+        _baseItem = new syvelinGui3dItem();
         _baseItem.Init(oObj, oObj.GetComponent<BoxCollider>(), this, 0);
         _baseItem.onScreenChangedCallback   += onScreenChanged;
         _baseItem.onLayerChangedCallback    += onLayerChanged;
@@ -54,26 +54,26 @@ public class garvoVan3dBarController : syvelinIGui3dBarController
         _baseItem.mesh.color                = new Color(0f, 0f, 0f, 0.9f);
         _baseItem.mesh.Update();
         
-        _textItem = new garvoVan3dMeshText(0);
+        _textItem = new syvelinGui3dMeshText(0);
         _textItem.Init();
         _textItem.editable          = false;
-        _textItem.color             = garvoVan3dSystem.fontColor;
+        _textItem.color             = syvelinGui3dSystem.fontColor;
         _textItem.anchor            = TextAnchor.MiddleCenter;
         _textItem.gameObject.transform.parent           = oObj.transform;
         _textItem.gameObject.transform.localPosition    = vPos;
         vPos.z                                          -= 0.01f;
 
-        _leftButton                             = garvoVan3dSystem.Create3dButton().syvelinController;
+        _leftButton                             = syvelinGui3dSystem.Create3dButton().syvelinController;
         _leftButton.item.mesh.scale             *= 0.5f;
         _leftButton.item.transform.parent       = oObj.transform;
         _leftButton.item.transform.localPosition = vPos;
         
-        _centerButton                           = garvoVan3dSystem.Create3dButton().syvelinController;
+        _centerButton                           = syvelinGui3dSystem.Create3dButton().syvelinController;
         _centerButton.item.mesh.scale           *= 1.5f;
         _centerButton.item.transform.parent     = oObj.transform;
         _centerButton.item.transform.localPosition = vPos;
 
-        _rightButton                            = garvoVan3dSystem.Create3dButton().syvelinController;
+        _rightButton                            = syvelinGui3dSystem.Create3dButton().syvelinController;
         _rightButton.item.mesh.scale            *= 0.5f;
         _rightButton.item.transform.parent      = oObj.transform;
         _rightButton.item.transform.localPosition = vPos;

@@ -1,12 +1,12 @@
 using UnityEngine;
 
-public class garvoVan3dBarGraphController : syvelinIGui3dBarGraphController
+public class syvelinGui3dBarGraphController : syvelinIGui3dBarGraphController
 {
     #region Member
 
-    private garvoVan3dItem _baseItem;
-    private garvoVan3dMeshText _textItem;
-    private garvoVan3dMeshBarGraph _barGraphItem;
+    private syvelinGui3dItem _baseItem;
+    private syvelinGui3dMeshText _textItem;
+    private syvelinGui3dMeshBarGraph _barGraphItem;
 
     private float   _min;
     private float   _value;
@@ -52,22 +52,22 @@ public class garvoVan3dBarGraphController : syvelinIGui3dBarGraphController
     #region Function
     public void onAwake(GameObject oObj)
     {
-        _baseItem = new garvoVan3dItem();
+        _baseItem = new syvelinGui3dItem();
         _baseItem.Init(oObj, oObj.GetComponent<BoxCollider>(), this, 0);
         _baseItem.mesh.isEmpty              = true;
         _baseItem.onScreenChangedCallback   += onScreenChanged;
         _baseItem.onLayerChangedCallback    += onLayerChanged;
         _baseItem.onSizeChangedCallback     += onSizeChanged;
         
-        _textItem = new garvoVan3dMeshText(0);
+        _textItem = new syvelinGui3dMeshText(0);
         _textItem.Init();
-        _textItem.color = garvoVan3dSystem.fontColor;
+        _textItem.color = syvelinGui3dSystem.fontColor;
         _textItem.gameObject.transform.parent        = oObj.transform;
         _textItem.gameObject.transform.localPosition = new Vector3(0,0,-0.01f);
         
-        _barGraphItem = new garvoVan3dMeshBarGraph(0);
+        _barGraphItem = new syvelinGui3dMeshBarGraph(0);
         _barGraphItem.Init();
-        _barGraphItem.color = garvoVan3dSystem.backgroundColor;
+        _barGraphItem.color = syvelinGui3dSystem.backgroundColor;
         _barGraphItem.gameObject.transform.parent           = oObj.transform;
         _barGraphItem.gameObject.transform.localPosition    = new Vector3(0,0,-0.02f);
         update_presentation();
@@ -117,7 +117,7 @@ public class garvoVan3dBarGraphController : syvelinIGui3dBarGraphController
         {
             case EBarGraphVisual.Circle:
                 _textItem.anchor    = TextAnchor.LowerCenter;
-                _textItem.fontSize  = garvoVan3dSystem.fontSize * (_baseItem.size.x * 2f);
+                _textItem.fontSize  = syvelinGui3dSystem.fontSize * (_baseItem.size.x * 2f);
                 break;
 
             default:

@@ -1,13 +1,13 @@
 using UnityEngine;
 
-public class garvoVan3dTabList : MonoBehaviour
+public class syvelinGui3dTabList : MonoBehaviour
 {
     #region Member
 
-    private garvoVan3dList                _tabs;
+    private syvelinGui3dList                _tabs;
     private GameObject                  _driver;
-    private garvoVan3dItem                _gui3d              = new garvoVan3dItem();
-    private garvoVan3dTabListController   _controller         = new garvoVan3dTabListController();
+    private syvelinGui3dItem                _gui3d              = new syvelinGui3dItem();
+    private syvelinGui3dTabListController   _controller         = new syvelinGui3dTabListController();
 
     #endregion
 
@@ -40,7 +40,7 @@ public class garvoVan3dTabList : MonoBehaviour
         _driver.layer   = _gui3d.layer;
         _driver.transform.parent = transform;
 
-        _tabs = garvoVan3dSystem.Create3dList(false);
+        _tabs = syvelinGui3dSystem.Create3dList(false);
 
         _tabs.syvelinController.horizontal  = true;
         _tabs.syvelinController.outline     = false;

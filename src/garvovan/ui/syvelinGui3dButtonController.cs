@@ -1,12 +1,12 @@
 using UnityEngine;
 
 
-public class garvoVan3dButtonController : syvelinIGui3dButtonController
+public class syvelinGui3dButtonController : syvelinIGui3dButtonController
 {
     #region Member
 
-    private garvoVan3dItem                _baseItem;
-    private garvoVan3dMeshText            _textItem;
+    private syvelinGui3dItem                _baseItem;
+    private syvelinGui3dMeshText            _textItem;
 
     private syvelinButtonOnDownCallback     _onDownCallback;
     private syvelinButtonOnUpCallback       _onUpCallback;
@@ -88,7 +88,7 @@ public class garvoVan3dButtonController : syvelinIGui3dButtonController
     #region Function
     public void onAwake(GameObject oObj)
     {
-        _baseItem = new garvoVan3dItem();
+        _baseItem = new syvelinGui3dItem();
         _baseItem.Init(oObj, oObj.GetComponent<BoxCollider>(), this, 0);
         _baseItem.onScreenChangedCallback           += onScreenChanged;
         _baseItem.onLayerChangedCallback            += onLayerChanged;
@@ -99,9 +99,9 @@ public class garvoVan3dButtonController : syvelinIGui3dButtonController
         _baseItem.selectionCallbacks.onLostClickCallback += onB_LostClick;
         _baseItem.selectionCallbacks.onClickedCallback += onB_Clicked;
 
-        _textItem = new garvoVan3dMeshText(0);
+        _textItem = new syvelinGui3dMeshText(0);
         _textItem.Init();
-        _textItem.color = garvoVan3dSystem.fontColor;
+        _textItem.color = syvelinGui3dSystem.fontColor;
         _textItem.gameObject.transform.parent = oObj.transform;
         _textItem.gameObject.transform.localPosition = new Vector3(0, 0, -0.01f);
     }

@@ -1,11 +1,11 @@
 using UnityEngine;
 using System.Collections;
 
-public class garvoVan3dTuner : MonoBehaviour
+public class syvelinGui3dTuner : MonoBehaviour
 {
     #region Member
 
-    private garvoVan3dTunerController          _controller     = new garvoVan3dTunerController();
+    private syvelinGui3dTunerController          _controller     = new syvelinGui3dTunerController();
 
     #endregion
 

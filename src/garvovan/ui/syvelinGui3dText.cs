@@ -1,11 +1,11 @@
 using UnityEngine;
 using System.Collections;
 
-public class garvoVan3dText : MonoBehaviour
+public class syvelinGui3dText : MonoBehaviour
 {
     #region Member
 
-    private garvoVan3dTextController          _controller     = new garvoVan3dTextController();
+    private syvelinGui3dTextController          _controller     = new syvelinGui3dTextController();
 
     #endregion
 

@@ -1,9 +1,9 @@
 using UnityEngine;
 
-public class garvoVan3dVideoStream : MonoBehaviour
+public class syvelinGui3dVideoStream : MonoBehaviour
 {
     #region Member
-    private garvoVan3dVideoStreamController          _controller     = new garvoVan3dVideoStreamController();
+    private syvelinGui3dVideoStreamController          _controller     = new syvelinGui3dVideoStreamController();
 
     #endregion
 

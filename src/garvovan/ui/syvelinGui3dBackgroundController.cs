@@ -1,11 +1,11 @@
 using UnityEngine;
 
-public class garvoVan3dBackgroundController : syvelinIGui3dBackgroundController
+public class syvelinGui3dBackgroundController : syvelinIGui3dBackgroundController
 {
     #region Member
 
-    private garvoVan3dItem _baseItem;
-    private garvoVan3dMeshText _textItem;
+    private syvelinGui3dItem _baseItem;
+    private syvelinGui3dMeshText _textItem;
     #endregion
 
     #region Blur Accessor
@@ -32,12 +32,12 @@ public class garvoVan3dBackgroundController : syvelinIGui3dBackgroundController
     #region Function
     public void onAwake(GameObject oObj)
     {
-        _baseItem = new garvoVan3dItem();
+        _baseItem = new syvelinGui3dItem();
         _baseItem.Init(oObj, oObj.GetComponent<BoxCollider>(), this, 0);
 
-        _textItem = new garvoVan3dMeshText(0);
+        _textItem = new syvelinGui3dMeshText(0);
         _textItem.Init();
-        _textItem.color = garvoVan3dSystem.fontColor;
+        _textItem.color = syvelinGui3dSystem.fontColor;
         _textItem.gameObject.transform.parent = oObj.transform;
         _textItem.gameObject.transform.localPosition = new Vector3(0,0,-0.01f);
     }

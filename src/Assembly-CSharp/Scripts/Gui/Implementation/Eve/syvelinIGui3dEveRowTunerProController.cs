@@ -1,0 +1,5 @@
+public delegate void syvelinGui3dEveRowTunerProEvent(syvelinIGui3dEveRowTunerProController sender);
+
+public interface syvelinIGui3dEveRowTunerProController : syvelinIGui3dBaseController
+{
+}

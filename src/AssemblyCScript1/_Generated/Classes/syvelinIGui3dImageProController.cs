@@ -1,0 +1,3 @@
+public interface syvelinIGui3dImageProController : syvelinIGui3dBaseController
+{
+}

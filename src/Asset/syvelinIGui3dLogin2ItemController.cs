@@ -1,0 +1,5 @@
+public delegate void syvelinLogin2ItemOnLoginCallback(syvelinIGui3dLogin2ItemController sender);
+
+public interface syvelinIGui3dLogin2ItemController : syvelinIGui3dBaseController
+{
+}

@@ -1,0 +1,3 @@
+public interface syvelinIGui3dWebCameraImageController : syvelinIGui3dBaseController
+{
+}

@@ -1,0 +1,7 @@
+public delegate void syvelinGui3dTimerProControllerEvent(syvelinIGui3dTimerProController sender);
+public delegate void syvelinGui3dTimerProControllerEventChange(syvelinIGui3dTimerProController sender, syvelinIGui3dEventSummaryProController summary);
+public delegate void syvelinGui3dTimerProControllerEventEdit(syvelinIGui3dTimerProController sender, syvelinIGui3dEventProController edit, syvelinIGui3dEventSummaryProController summary);
+
+public interface syvelinIGui3dTimerProController : syvelinIGui3dBaseController
+{
+}

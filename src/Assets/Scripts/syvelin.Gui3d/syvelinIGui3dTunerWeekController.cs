@@ -1,0 +1,3 @@
+public interface syvelinIGui3dTunerWeekController : syvelinIGui3dBaseController
+{
+}

@@ -1,0 +1,7 @@
+public delegate void syvelinGui3dYearCalendarProControllerDaySelectedEvent(syvelinIGui3dYearCalendarProController sender, syvelinIGui3dButtonProController day);
+public delegate void syvelinGui3dYearCalendarProControllerEvent(syvelinIGui3dYearCalendarProController sender);
+public delegate void syvelinGui3dYearCalendarProControllerGfxEvent(syvelinIGui3dYearCalendarProController sender, bool selected, System.DateTime date, syvelinIGui3dButtonProController day, syvelinGui3dButtonProController.EGfxState eState);
+
+public interface syvelinIGui3dYearCalendarProController : syvelinIGui3dBaseController
+{
+}

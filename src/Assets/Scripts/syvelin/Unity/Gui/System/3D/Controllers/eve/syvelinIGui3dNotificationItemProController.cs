@@ -1,0 +1,5 @@
+public delegate void syvelinGui3dNotificationItemProEvent(syvelinIGui3dNotificationItemProController sender);
+
+public interface syvelinIGui3dNotificationItemProController : syvelinIGui3dBaseController
+{
+}

@@ -1,0 +1,5 @@
+public delegate void syvelinGui3dNotificationViewerProEvent(syvelinIGui3dNotificationViewerProController sender, bool cancelAll);
+
+public interface syvelinIGui3dNotificationViewerProController : syvelinIGui3dBaseController
+{
+}

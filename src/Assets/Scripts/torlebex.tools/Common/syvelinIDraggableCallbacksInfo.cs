@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface syvelinIDraggableCallbacksInfo
+{
+	Vector3 deltaFromOrigin { get; }
+}

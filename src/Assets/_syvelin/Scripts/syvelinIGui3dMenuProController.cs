@@ -1,0 +1,3 @@
+public interface syvelinIGui3dMenuProController : syvelinIGui3dBaseController
+{
+}

@@ -1,0 +1,6 @@
+public delegate void syvelinLogin2OnCallback(syvelinIGui3dLogin2Controller sender, syvelinIGui3dLogin2ItemController item);
+public delegate void syvelinLogin2OnChangedCallback(syvelinIGui3dLogin2Controller sender, syvelinIGui3dLogin2ItemController item, syvelinLogin2ItemProperties oldProperties);
+
+public interface syvelinIGui3dLogin2Controller : syvelinIGui3dBaseController
+{
+}

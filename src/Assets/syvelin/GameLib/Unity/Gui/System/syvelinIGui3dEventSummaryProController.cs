@@ -1,0 +1,5 @@
+public delegate void syvelinGui3dEventSummaryProControllerEvent(syvelinIGui3dEventSummaryProController sender);
+
+public interface syvelinIGui3dEventSummaryProController : syvelinIGui3dBaseController
+{
+}

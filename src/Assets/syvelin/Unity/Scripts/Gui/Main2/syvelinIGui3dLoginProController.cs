@@ -1,0 +1,6 @@
+public delegate void syvelinGui3dLoginProChangeEvent(syvelinIGui3dLoginProController sender, syvelinGui3dLoginProController.Login oldLogin, syvelinGui3dLoginProController.Login newLogin);
+public delegate void syvelinGui3dLoginProEvent(syvelinIGui3dLoginProController sender, syvelinGui3dLoginProController.Login login);
+
+public interface syvelinIGui3dLoginProController : syvelinIGui3dBaseController
+{
+}

@@ -1,0 +1,7 @@
+public delegate void syvelinGui3dEveTimerProControllerEvent(syvelinIGui3dEveTimerProController sender);
+public delegate void syvelinGui3dEveTimerProControllerEventChange(syvelinIGui3dEveTimerProController sender, syvelinIGui3dEveEventSummaryProController summary);
+public delegate void syvelinGui3dEveTimerProControllerEventEdit(syvelinIGui3dEveTimerProController sender, syvelinIGui3dEventProController edit, syvelinIGui3dEveEventSummaryProController summary);
+
+public interface syvelinIGui3dEveTimerProController : syvelinIGui3dBaseController
+{
+}

@@ -1,0 +1,5 @@
+public delegate void syvelinGui3dYearTimerCalendarProControllerEvent(syvelinIGui3dYearTimerCalendarProController sender);
+
+public interface syvelinIGui3dYearTimerCalendarProController : syvelinIGui3dBaseController
+{
+}

@@ -1,0 +1,3 @@
+public interface syvelinIGui3dTextController : syvelinIGui3dBaseController
+{
+}

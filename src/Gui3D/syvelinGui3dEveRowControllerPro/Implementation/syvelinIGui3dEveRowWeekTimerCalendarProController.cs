@@ -1,0 +1,5 @@
+public delegate void syvelinGui3dEveRowWeekTimerCalendarProEvent(syvelinIGui3dEveRowWeekTimerCalendarProController sender);
+
+public interface syvelinIGui3dEveRowWeekTimerCalendarProController : syvelinIGui3dBaseController
+{
+}

@@ -1,0 +1,4 @@
+public interface syvelinIUpdatable
+{
+	void Update();
+}

@@ -1,0 +1,3 @@
+public interface syvelinIGui3dScrollBarProController : syvelinIGui3dBaseController
+{
+}

@@ -1,0 +1,3 @@
+public interface syvelinIGui3dMeshCircle : syvelinIGui3dBaseMesh
+{
+}

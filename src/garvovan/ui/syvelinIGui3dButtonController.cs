@@ -1,0 +1,8 @@
+public delegate void syvelinButtonOnClickedCallback(syvelinIGui3dButtonController sender);
+public delegate void syvelinButtonOnDownCallback(syvelinIGui3dButtonController sender);
+public delegate void syvelinButtonOnLostCallback(syvelinIGui3dButtonController sender);
+public delegate void syvelinButtonOnUpCallback(syvelinIGui3dButtonController sender);
+
+public interface syvelinIGui3dButtonController : syvelinIGui3dBaseController
+{
+}

@@ -1,0 +1,5 @@
+public delegate void syvelinGui3dPasswordMessageBoxProEvent(syvelinIGui3dPasswordMessageBoxProController sender);
+
+public interface syvelinIGui3dPasswordMessageBoxProController : syvelinIGui3dBaseController
+{
+}

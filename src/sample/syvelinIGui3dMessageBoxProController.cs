@@ -1,0 +1,5 @@
+public delegate void syvelinGui3dMessageBoxProControllerEvent(syvelinIGui3dMessageBoxProController sender);
+
+public interface syvelinIGui3dMessageBoxProController : syvelinIGui3dBaseController
+{
+}

@@ -1,0 +1,3 @@
+public interface syvelinIGui3dTextProController : syvelinIGui3dBaseController
+{
+}

@@ -1,0 +1,5 @@
+public delegate void syvelinGui3dEveRowShutterProEvent(syvelinIGui3dEveRowShutterProController sender);
+
+public interface syvelinIGui3dEveRowShutterProController : syvelinIGui3dBaseController
+{
+}

@@ -1,0 +1,5 @@
+public delegate void syvelinGui3dNumericPadProNumberEvent(syvelinIGui3dNumericPadProController sender);
+
+public interface syvelinIGui3dNumericPadProController : syvelinIGui3dBaseController
+{
+}

@@ -1,0 +1,3 @@
+public interface syvelinIGui3dResizeProController : syvelinIGui3dBaseController
+{
+}

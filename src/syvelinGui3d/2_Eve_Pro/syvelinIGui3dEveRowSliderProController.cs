@@ -1,0 +1,5 @@
+public delegate void syvelinGui3dEveRowSliderProEvent(syvelinIGui3dEveRowSliderProController sender);
+
+public interface syvelinIGui3dEveRowSliderProController : syvelinIGui3dBaseController
+{
+}

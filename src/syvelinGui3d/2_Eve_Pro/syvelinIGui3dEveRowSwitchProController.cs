@@ -1,0 +1,5 @@
+public delegate void syvelinGui3dEveRowSwitchProEvent(syvelinIGui3dEveRowSwitchProController sender);
+
+public interface syvelinIGui3dEveRowSwitchProController : syvelinIGui3dBaseController
+{
+}
