@@ -4,8 +4,6 @@ using syvelin;
 using syvelin.Unity;
 using syvelin.Eden;
 
-public delegate void syvelinEdenConponentGuiViewCallback(uint prmID, object value);
-
 public class syvelinEdenChart : MonoBehaviour
 {
     private syvelinIGui3dButtonController _btn;

@@ -1,3 +1,5 @@
+public delegate void syvelinIGui3dEveScreenOrientationSelectorProEvent(syvelinIGui3dEveScreenOrientationSelectorProController sender, EMsScreenOrientation eOrientation);
+
 public interface syvelinIGui3dEveScreenOrientationSelectorProController : syvelinIGui3dBaseController
 {
 }

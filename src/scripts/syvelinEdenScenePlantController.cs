@@ -114,7 +114,7 @@ public class syvelinEdenScenePlantController : syvelinIEdenScenePlantController
     Color m_userZoneColor = new Color(0.3f, 0, 0, 1.0f);
 
     EdenLogicShellCallback m_logicShellCallback = null;             // Callback per variabili di shell
-    syvelinTimerWeekCollection m_timers = new syvelinTimerWeekCollection(); // Collezione per i timers
+    SceneWeekTimerCollection m_timers = new SceneWeekTimerCollection(); // Collezione per i timers
     syvelinRecorder m_recorder = new syvelinRecorder();                     // Recorder dei comandi
     #endregion
 
@@ -306,7 +306,7 @@ public class syvelinEdenScenePlantController : syvelinIEdenScenePlantController
                 if (m_recorder != null)
                     m_client.driver.logic.ReadGeneral();
 
-                if (m_timers.TimerWeekCount > 0)
+                if (m_timers.timerWeekCount > 0)
                     m_client.driver.logic.ReadTimers(m_timers.GetDefaultTimerID());
             }
         }
@@ -1847,17 +1847,17 @@ public class syvelinEdenScenePlantController : syvelinIEdenScenePlantController
 
 
                         // setto le voci del timer che voglio mostrare e le registro
-                        if (m_timers.TimerWeekCount > 0)
+                        if (m_timers.timerWeekCount > 0)
                         {
                             syvelinSelectionCallbacks oSelection = oButton.syvelinController.item.selectionCallbacks;
                             oSelection.downThresholdTime = syvelinGui3dSystem.downThresholdTime;
                             oSelection.enableLongDown = true;
 
-                            syvelinTimerWeekCollection oTimersCollection = new syvelinTimerWeekCollection(m_timers);
+                            SceneWeekTimerCollection oTimersCollection = new SceneWeekTimerCollection(m_timers);
                             oTimersCollection.SetParameterID(UId);
                             oSwitch.syvelinTimerWeekCollection = oTimersCollection;
 
-                            for (int i = 0; i < m_timers.TimerWeekCount; i++)
+                            for (int i = 0; i < m_timers.timerWeekCount; i++)
                             {
                                 uint lTimeWeek = m_timers.GetTimerWeekByIndex(i).tid;
                                 m_client.driver.logic.AddReference(lTimeWeek, UId, oSwitch.logicTimersCallbacks);

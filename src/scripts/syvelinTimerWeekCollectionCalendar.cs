@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using syvelin.Eden;
 
 public class syvelinTimerWeekCollectionCalendar
 {
@@ -13,11 +14,11 @@ public class syvelinTimerWeekCollectionCalendar
 	{
 	}
 	
-	public syvelinTimerWeekCollectionCalendar(syvelinTimerWeekCollection collectionTimers)
+	public syvelinTimerWeekCollectionCalendar(SceneWeekTimerCollection collectionTimers)
 	{
-		for(int i=0; i<collectionTimers.TimerWeekCount; i++)
+		for(int i=0; i<collectionTimers.timerWeekCount; i++)
 		{
-			syvelinTimerWeek timerCurrent = collectionTimers.GetTimerWeekByIndex(i);
+			SceneWeekTimer timerCurrent = collectionTimers.GetTimerWeekByIndex(i);
 			if(timerCurrent!=null)
 			{
 				if(collectionTimers.IsDefaultTimerWeek(timerCurrent)==false)

@@ -230,6 +230,49 @@ public class UPnPGraph
         }
     }
 
+    public enum EUPnPType
+    {
+        Base,
+        Device,
+        MethodBase,
+        Browse,
+        Play,
+        Pause,
+        Stop,
+        NextTrack,
+        PreviousTrack,
+        Volume,
+        Mute,
+        ThumbsUp,
+        ThumbsDown,
+        Bookmark,
+        Power,
+        VolumeUp,
+        VolumeDown,
+        Preset1,
+        Preset2,
+        Preset3,
+        Preset4,
+        Preset5,
+        Preset6,
+        AuxInput,
+        ShuffleOn,
+        ShuffleOff,
+        RepeatOff,
+        RepeatOne,
+        RepeatAll,
+        PlayPause,
+        AddFavorite,
+        RemoveFavorite,
+        PlayModeNormal,
+        PlayModeRepeatAll,
+        PlayModeRepeatOne,
+        PlayModeShuffleNoRepeat,
+        PlayModeShuffle,
+        PlayModeShuffleRepeatOne,
+        PlayUrl,
+    }
+
     public enum EUPnPDeviceType
     {
         Server,

@@ -16,7 +16,7 @@ public class monitor_main : MonoBehaviour
     string eve_classic_version = "1.0.0 (07/09/2016) 11:00";
 
     #region GuiSkin  
-    private syvelinEGui3dSkinPro skin = null;
+    private syvelinEGui3dSkinPro skin = syvelinEGui3dSkinPro.Unknown;
     private bool forceInput;
     #endregion
 

@@ -188,6 +188,14 @@ class UPnPBrowseModel
 
 }
 
+public enum EUPnPItemType
+{
+    Other,
+    Audio,
+    Video,
+    Image,
+}
+
 public class UPnPItemModel
 {
     private string _title = string.Empty;

@@ -1,3 +1,6 @@
+public delegate void syvelinIGui3dEveSelectionListProSelectionEvent(syvelinIGui3dEveSelectionListProController sender, int id);
+public delegate void syvelinIGui3dEveSelectionListProTextEvent(syvelinIGui3dEveSelectionListProController sender, string value, int id);
+
 public interface syvelinIGui3dEveSelectionListProController : syvelinIGui3dBaseController
 {
 }

@@ -55,7 +55,7 @@ public class syvelinEdenSwitch : MonoBehaviour
 	// INTERNAL
 	//
 
-	private syvelinTimerWeekCollection		_timers	= null;
+	private SceneWeekTimerCollection		_timers	= null;
 	private syvelinIRecorder				_recorder	= null;
 	private syvelinIGui3dButtonController	_background	= null;
 	private syvelinIGui3dButtonController	_btn		= null;
@@ -68,7 +68,7 @@ public class syvelinEdenSwitch : MonoBehaviour
 	/// <value>
 	/// The syvelin timers week.
 	/// </value>
-	public syvelinTimerWeekCollection	syvelinTimerWeekCollection	{	set { _timers = value; } }
+	public SceneWeekTimerCollection	syvelinTimerWeekCollection	{	set { _timers = value; } }
 
 	/// <summary>
 	/// Sets the syvelin I recorder.
@@ -344,7 +344,7 @@ public class syvelinEdenSwitch : MonoBehaviour
 			_waitingRead	= true;
 
 			// Ask
-			for(int t=0; t<_timers.TimerWeekCount; t++)
+			for(int t=0; t<_timers.timerWeekCount; t++)
 			{
 				var oTimer	= _timers.GetTimerWeekByIndex(t);
 				_edenLogicTimersCallbacks.onReadCallback(oTimer.tid, _edenController.uid);
@@ -500,7 +500,7 @@ public class syvelinEdenSwitch : MonoBehaviour
 		        // Save to
 				show_loader("Save...", 1.5f);
 				_callCounter		= 0;
-					for(int t=0; t<_timers.TimerWeekCount; t++)
+					for(int t=0; t<_timers.timerWeekCount; t++)
 			        {
 			            // Get current timer and save to
 			            var oTimerWeek = _timers.GetTimerWeekByIndex(t);
@@ -566,7 +566,7 @@ public class syvelinEdenSwitch : MonoBehaviour
 			oTimer.onEventRemoveCallback	+= delegate(syvelinIGui3dTimerProController sender, syvelinIGui3dEventSummaryProController summary) {
 				// Get event and remove
 				var oTimerWeek	= _timers.GetTimerWeekByName(sender.GetTimerName(sender.currentTimer));
-				var oEvent = (syvelinTimerWeek.Event)sender.GetEventUserData(summary);
+				var oEvent = (SceneWeekTimer.Event)sender.GetEventUserData(summary);
 				if(oEvent != null)		oTimerWeek.RemoveEvent(oEvent);
 			};
 			oTimer.onEventStateCallback	= delegate(syvelinIGui3dTimerProController sender, syvelinIGui3dEventSummaryProController summary) {
@@ -574,7 +574,7 @@ public class syvelinEdenSwitch : MonoBehaviour
 				if(summary.disable)		vDays &= ~(0x80);
 				else					vDays |= (4 << 5);
 				var oTimerWeek	= _timers.GetTimerWeekByName(sender.GetTimerName(sender.currentTimer));
-				var oEvent = (syvelinTimerWeek.Event)sender.GetEventUserData(summary);
+				var oEvent = (SceneWeekTimer.Event)sender.GetEventUserData(summary);
 				if(oEvent != null)
 				{
 					// Copy value
@@ -594,7 +594,7 @@ public class syvelinEdenSwitch : MonoBehaviour
 				if(summary.disable)		vDays &= ~(0x80);
 				else					vDays |= (4 << 5);
 				var oTimerWeek	= _timers.GetTimerWeekByName(sender.GetTimerName(sender.currentTimer));
-				var oEvent = (syvelinTimerWeek.Event)sender.GetEventUserData(summary);
+				var oEvent = (SceneWeekTimer.Event)sender.GetEventUserData(summary);
 				if(oEvent != null)
 				{
 					// Copy value
@@ -616,7 +616,7 @@ public class syvelinEdenSwitch : MonoBehaviour
 
 				// Get event
 				var oTimerWeek	= _timers.GetTimerWeekByName(sender.GetTimerName(sender.currentTimer));
-				var oEvent = (syvelinTimerWeek.Event)sender.GetEventUserData(summary);
+				var oEvent = (SceneWeekTimer.Event)sender.GetEventUserData(summary);
 				if(oEvent != null)
 				{
 					// Copy values
@@ -634,7 +634,7 @@ public class syvelinEdenSwitch : MonoBehaviour
 
 				// Update
 				oBtnValueCtrl.onGfxStateCallback	= delegate(syvelinIGui3dButtonProController button, syvelinGui3dButtonProController.EGfxState eState) {		
-					var oEventNew2	= (syvelinTimerWeek.Event)sender.GetEventUserData(summary);
+					var oEventNew2	= (SceneWeekTimer.Event)sender.GetEventUserData(summary);
 					byte vValue		= byte.Parse(oEventNew2.value);
 					var oState 	= _btn.item.mesh.GetGraphicState(vValue);
 					if(oState != null)

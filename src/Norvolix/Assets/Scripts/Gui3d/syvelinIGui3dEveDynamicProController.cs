@@ -3,6 +3,8 @@ using syvelin.Eden;
 using static syvelin.Eden.SceneGraph;
 using UnityEngine;
 
+public delegate void syvelinGui3dEveDynamicProEvent(syvelinIGui3dEveDynamicProController sender);
+
 public interface syvelinIGui3dEveDynamicProController : syvelinIGui3dBaseController
 {
     // Public Properties

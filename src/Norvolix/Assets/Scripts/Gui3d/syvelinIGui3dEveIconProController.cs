@@ -4,6 +4,8 @@ using UnityEngine;
 using static syvelin.Eden.SceneGraph;
 using syvelin.Eden;
 
+public delegate void syvelinGui3dEveIconProEventOptions(syvelinIGui3dEveIconProController sender);
+
 public delegate void syvelinGui3dEveIconProEvent(syvelinIGui3dEveIconProController sender);
 
 public interface syvelinIGui3dEveIconProController : syvelinIGui3dBaseController

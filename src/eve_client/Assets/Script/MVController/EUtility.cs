@@ -209,3 +209,83 @@ public enum EEditLoginRow
 	IsArabic,
 	AutoResolveIP
 }
+
+public enum ESafeButtonMode
+{
+    Normal,
+    Reload,
+}
+
+public enum ETabBarPosition
+{
+    Up,
+    Down,
+}
+
+public enum EMainBarPosition
+{
+    Left,
+    Right,
+}
+
+public enum EShutterState
+{
+    unknown,
+    left,
+    center,
+    right,
+}
+
+public enum EScrollBarOrientation
+{
+    LeftVertical,
+    RightVertical,
+    TopHorizontal,
+    BottomHorizontal,
+}
+
+public enum ELogin2TitelBarMode
+{
+    Normal,
+    Edit,
+    Back,
+}
+
+public enum ESelectionRowItemType
+{
+    RadiusOnly,
+    InputOnly,
+    RadiusAndInput,
+}
+
+public enum ENavigatorCommand
+{
+    unknow,
+    up,
+    down,
+    left,
+    rigth,
+    click,
+    preset,
+    preset0,
+    preset1,
+    preset2,
+    preset3,
+    preset4,
+    preset5,
+    function0,
+    function1,
+    function2,
+    function3,
+}
+
+public enum EMsScreenOrientation
+{
+    Unknown,
+    Portrait,
+    PortraitUpsideDown,
+    LandscapeLeft,
+    LandscapeRight,
+    AutoRotation,
+    Eve,
+}

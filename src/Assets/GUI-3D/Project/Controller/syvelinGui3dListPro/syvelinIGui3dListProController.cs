@@ -1,3 +1,8 @@
+using UnityEngine;
+
+public delegate void syvelinGui3dListProEvenContentUpdate(syvelinIGui3dListProController sender, Vector3 normalizedPosition);
+public delegate void syvelinGui3dListProEvenSelectionChanged(syvelinIGui3dListProController sender, syvelinIGui3dBaseController selected, syvelinIGui3dBaseController lost);
+
 public interface syvelinIGui3dListProController : syvelinIGui3dBaseController
 {
 }

@@ -1,6 +1,8 @@
 using UnityEngine;
 using syvelin.Eden;
 
+public delegate void syvelinGui3dEveRemoteControlProEvent(syvelinIGui3dEveRemoteControlProController sender);
+
 public delegate void syvelinGui3dEveRemoteControlBuilListViewProEvent(syvelinIGui3dEveRemoteControlProController sender, ListViewModel model, int id, float height);
 public delegate void syvelinGui3dEveRemoteControlDestroyListViewProEvent(syvelinIGui3dEveRemoteControlProController sender);
 public delegate void syvelinGui3dEveRemoteControlNavigatorProEvent(syvelinIGui3dEveRemoteControlProController sender, int id, ENavigatorCommand command);

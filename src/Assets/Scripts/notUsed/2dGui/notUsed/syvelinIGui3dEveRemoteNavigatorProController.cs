@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void syvelinGui3dEveRemoteNavigatorEvent(syvelinIGui3dEveRemoteNavigatorProController sender);
+
 public delegate void syvelinGui3dEveRemoteNavigatorCommandEvent(syvelinIGui3dEveRemoteNavigatorProController sender, ENavigatorCommand command);
 
 public interface syvelinIGui3dEveRemoteNavigatorProController : syvelinIGui3dBaseController

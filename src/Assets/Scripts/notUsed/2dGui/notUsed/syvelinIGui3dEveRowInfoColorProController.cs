@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void syvelinGui3dEveRowInfoColorProEvent(syvelinIGui3dEveRowInfoColorProController sender);
+
 public interface syvelinIGui3dEveRowInfoColorProController : syvelinIGui3dBaseController
 {
 	//////////////////////////////////////////

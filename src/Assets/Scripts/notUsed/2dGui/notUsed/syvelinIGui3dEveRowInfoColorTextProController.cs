@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void syvelinGui3dEveRowInfoColorTextProEvent(syvelinIGui3dEveRowInfoColorTextProController sender);
+
 public interface syvelinIGui3dEveRowInfoColorTextProController : syvelinIGui3dBaseController
 {
 	//////////////////////////////////////////

@@ -1,0 +1,11 @@
+using syvelin.Eden;
+
+public interface syvelinIEdenClientController
+{
+	DriverEve driver { get; }
+	syvelinIGui3dButtonController view { get; }
+	string beginAddress { get; set; }
+	string logPrefix { get; set; }
+	void LoginStart(string strHost = "demo.example", ushort usPort = 18000, string strUserName = "demo", string strPassword = "<password>", string strName = "");
+	void LoginStop();
+}

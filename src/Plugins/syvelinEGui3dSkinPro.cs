@@ -1,0 +1,10 @@
+public enum syvelinEGui3dSkinPro
+{
+	Unknown,
+	Eve,
+	Quadera,
+	Daltenia,
+	Bravotro,
+	GalteNex,
+	TecnoSpa
+}

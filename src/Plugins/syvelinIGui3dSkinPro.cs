@@ -1,0 +1,87 @@
+using UnityEngine;
+
+public interface syvelinIGui3dSkinPro
+{
+	syvelinEGui3dSkinPro eSkin { get; }
+	Material rgbaUvMaterial { get; }
+	Material maskStencil1Material { get; }
+	Material rgbaUvStencil1Material { get; }
+	Material fontStencil1Material { get; }
+	Material fontMaterial { get; }
+	Color alertColor { get; }
+	Color warningColor { get; }
+	Color selectionColor { get; }
+	Color eveRedJalrovex { get; }
+	Texture2D backgroundSceneTexture { get; }
+	Color backgroundSceneColor { get; }
+	Texture2D backgroundTexture { get; }
+	Color backgroundColor { get; }
+	Color backgroundSelectedColor { get; }
+	Color backgroundDisabledColor { get; }
+	Color textColor { get; }
+	Color textSelectedColor { get; }
+	Color textDisabledColor { get; }
+	Font font { get; }
+	char fontPasswordChar { get; }
+	Texture2D itemBackgroundTexture { get; }
+	Color itemBackgroundColor { get; }
+	Color lineColor { get; }
+	string[] iconsNames { get; }
+	syvelinGui3dAtlas icons { get; }
+	syvelinGui3dAtlas iconsSelected { get; }
+	Texture2D loaderTexture { get; }
+	Texture2D colorMapTexture { get; }
+	Texture2D listCursorTexture { get; }
+	Texture2D shadowCircleTexture { get; }
+	float showFadeTime { get; }
+	float titelBarHeight { get; }
+	Texture2D eveBackgroundTexture { get; }
+	Texture2D eveBarBackground { get; }
+	Texture2D eveHomeBackground { get; }
+	Texture2D evePresetTexture { get; }
+	Texture2D evePresetShadeTexture { get; }
+	Texture2D eveChronothermostatTexture { get; }
+	Texture2D eveAxisTexture { get; }
+	Texture2D eveRemoteTexture { get; }
+	Texture2D eveBackgroundgButtonLogin { get; }
+	Texture2D eveCircleEmptyBackground { get; }
+	Texture2D eveAxisXTexture { get; }
+	Texture2D eveAxisYTexture { get; }
+	Texture2D eveNavigatorTexture { get; }
+	Texture2D eveErrorTexture { get; }
+	Texture2D eveCameraTexture { get; }
+	Texture2D eveSwitchCameraTexture { get; }
+	Texture2D eveColorChangeTexture { get; }
+	Texture2D evePinTexture { get; }
+	Texture2D eveCheckmarkOffTexture { get; }
+	Texture2D eveCheckmarkOnTexture { get; }
+	Texture2D eveCheckmarkTexture { get; }
+	Texture2D eveScreenOrientationTexture { get; }
+	Texture2D eveTimerTexture { get; }
+	Texture2D eveMobileTexture { get; }
+	Texture2D logoTexture { get; }
+	Texture2D trashTexture { get; }
+	Texture2D zWaveTexture { get; }
+	Texture2D accessSchedulingTexture { get; }
+	Texture2D accessZoneTexture { get; }
+	Texture2D calendarTexture { get; }
+	Texture2D radiusTexture { get; }
+	Texture2D notificationDefaultTexture { get; }
+	Texture2D radiusSelectedTexture { get; }
+	Color eveSelectionColor { get; }
+	Color eveBackgroundColorA { get; }
+	Color eveBackgroundColorB { get; }
+	Color eveBackgroundColorC { get; }
+	Color eveLineColor { get; }
+	Color eveFeedbackColor { get; }
+	Color eveListBackgroundColor { get; }
+	Color eveRecordingModeColor { get; }
+	Color eveTimerModeColor { get; }
+	Color eveItemLoginRow { get; }
+	Color eveNotificationBackgroundColor { get; }
+	string[] eveIconsNames { get; }
+	syvelinGui3dAtlas eveIcons { get; }
+	syvelinGui3dAtlas eveIconsSelected { get; }
+	void Init(syvelinEGui3dSkinPro eSkin);
+	void Term();
+}

@@ -1,0 +1,6 @@
+public interface syvelinIEdenSceneController
+{
+	bool autoConnect { get; set; }
+	syvelinIEdenClientController client { get; }
+	syvelinIGui3dLogin2Controller login { get; }
+}
