@@ -317,7 +317,7 @@ namespace syvelin.Eden
                 if (iFrame.typeValue != EValue.CharString)
                     throw new syvelinException(EError.InvalidArgument, "Invalid frame format");
                 
-                if (iFrame.scope == ESize.Single)
+                if (iFrame.scope == EProtocolDataFrameScope.Read)
                     throw new syvelinException(EError.NoError, string.Empty);
 
                 Parse(iFrame.parameterID, iFrame.GetAsString());

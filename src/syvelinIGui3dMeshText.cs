@@ -20,6 +20,14 @@ public interface syvelinIGui3dMeshText
 	string textPlaceholder { get; set; }
 	Transform transform { get; }
 	void Update();
+	syvelinGui3dMeshTextGraphicState GetGraphicState(int id);
+	Vector3 MeasureText(string text);
+	void SaveCurrentGraphicStateAs(int id);
+	void SetGraphicState(int id);
+	TextAlignment alignment { get; set; }
+	GameObject gameObject { get; }
+	bool richText { get; set; }
+	float transparency { get; set; }
 }
 
 public delegate void syvelinGui3dMeshTextOnGraphicStateSavedCallback(syvelinIGui3dMeshText sender, int id);

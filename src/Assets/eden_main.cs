@@ -4,8 +4,8 @@ using syvelin;
 using syvelin.Eden;
 using static syvelin.Storage.Data;
 using static syvelin.Eden.SceneGraph;
-using syvelin.Eden.TcpClientEve;
-using syvelin.Eden.TcpClient;
+using static syvelin.Eden.TcpClientEve;
+using static syvelin.Eden.TcpClient;
 using syvelin.Unity;
 
 public class eden_main : MonoBehaviour

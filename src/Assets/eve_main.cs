@@ -7,8 +7,8 @@ using syvelin.Unity;
 using syvelin.Eden;
 using static syvelin.Storage.Data;
 using static syvelin.Eden.SceneGraph;
-using syvelin.Eden.TcpClientEve;
-using syvelin.Eden.TcpClient;
+using static syvelin.Eden.TcpClientEve;
+using static syvelin.Eden.TcpClient;
 
 public class eve_main : MonoBehaviour
 {

@@ -5,8 +5,8 @@ using UnityEngine;
 using syvelin.Eden;
 using static syvelin.Storage.Data;
 using static syvelin.Eden.SceneGraph;
-using syvelin.Eden.TcpClientEve;
-using syvelin.Eden.TcpClient;
+using static syvelin.Eden.TcpClientEve;
+using static syvelin.Eden.TcpClient;
 
 public class quadera_main : MonoBehaviour
 {

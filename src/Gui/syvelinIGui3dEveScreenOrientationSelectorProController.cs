@@ -2,4 +2,5 @@ public delegate void syvelinIGui3dEveScreenOrientationSelectorProEvent(syvelinIG
 
 public interface syvelinIGui3dEveScreenOrientationSelectorProController : syvelinIGui3dBaseController
 {
+	syvelinIGui3dEveScreenOrientationSelectorProEvent onChangeRotation { get; set; }
 }

@@ -8,6 +8,7 @@ public interface syvelinIGui3dEveTreeNavigatorProController : syvelinIGui3dBaseC
   syvelin.Tree currentNode { get; }
   syvelinIGui3dEveTreeNavigatorProEvent onElementClicked { get; set; }
   // Methods //
+	void setTree(syvelin.Tree tree, syvelin.Unity.ResourcesManager resources, msUtility.EInterfaceLayer interfaceLayer);
 }//syvelinIGui3dEveTreeNavigatorProController//
 
 

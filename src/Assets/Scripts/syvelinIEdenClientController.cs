@@ -1,5 +1,7 @@
 using syvelin.Eden;
 
+public delegate void PtrEdenClientControllerOnResolveIP(syvelinIEdenClientController sender, string ip);
+
 public interface syvelinIEdenClientController
 {
 	DriverEve driver { get; }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 using syvelin.Eden;
 using static syvelin.Eden.SceneGraph;
-using syvelin.Eden.TcpClientEve;
+using static syvelin.Eden.TcpClientEve;
 
 namespace syvelin.Unity {
     /// <summary>

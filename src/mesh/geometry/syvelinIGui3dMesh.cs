@@ -14,6 +14,17 @@ public interface syvelinIGui3dMesh
 	Vector2 textureSize { get; set; }
 	float transparency { get; set; }
 	void Update();
+	syvelinGui3dMeshGraphicState GetGraphicState(int id);
+	void SaveCurrentGraphicStateAs(int id);
+	void SetGraphicState(int id);
+	Color alphaColor { get; set; }
+	int cornerMask { get; set; }
+	Color maskColor { get; set; }
+	float maskColorWeight { get; set; }
+	syvelinGui3dMeshOnGraphicStateSavedCallback onGraphicStateSaved { get; set; }
+	Vector3 size { get; set; }
+	RenderTexture textureRender { get; set; }
+	WebCamTexture textureWebCam { get; set; }
 }
 
 public delegate void syvelinGui3dMeshOnGraphicStateSavedCallback(syvelinIGui3dMesh sender, int id);

@@ -2,4 +2,6 @@ public delegate void syvelinGui3dNumericPadProNumberEvent(syvelinIGui3dNumericPa
 
 public interface syvelinIGui3dNumericPadProController : syvelinIGui3dBaseController
 {
+	int lastNumber { get; }
+	syvelinGui3dNumericPadProNumberEvent onNumberCallback { get; set; }
 }

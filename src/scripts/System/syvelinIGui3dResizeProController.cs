@@ -1,3 +1,4 @@
 public interface syvelinIGui3dResizeProController : syvelinIGui3dBaseController
 {
+	void AttachTo(syvelinIGui3dBaseController oItem);
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using syvelin.Unity;
 using ArabicSupport;
+using Gui = syvelin.Unity.Gui;
 
 public class syvelinGui3dSystem : object
 {

@@ -6,6 +6,7 @@ using syvelin.Unity;
 using syvelin.Unity.Gui;
 
 using static syvelin.Eden.SceneGraph;
+using Gui = syvelin.Unity.Gui;
 
 public class rgbLightMVController : IBaseMVController
 {

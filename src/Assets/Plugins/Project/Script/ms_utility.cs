@@ -9,6 +9,7 @@ using System.Globalization;
 using System.Web;
 using syvelin.Unity;
 using UnityEngine;
+using Gui = syvelin.Unity.Gui;
 
 public delegate void msUtilityEvent (EEditMode mode);
 

@@ -95,6 +95,7 @@ public interface syvelinIGui3dButtonProController
     /// This function is called on destroy to release button.
     /// </summary>
     void onDestroy();
+	void Update();
 }
 
 public class syvelinGui3dButtonPro : MonoBehaviour

@@ -6,6 +6,7 @@ using syvelin.Unity;
 using syvelin.Unity.Gui;
 using System.Timers;
 using static syvelin.Utility;
+using Gui = syvelin.Unity.Gui;
 
 public class chartMVController : IBaseMVController
 {

@@ -2,6 +2,7 @@ using static syvelin.Eden.SceneGraph;
 using UnityEngine;
 using static syvelin.Eden.SceneGraph.Base;
 using syvelin.Unity;
+using Gui = syvelin.Unity.Gui;
 
 /// <summary>
 /// restituisce solo la view della checkin sopra il chart principale

@@ -2,7 +2,7 @@ using UnityEngine;
 using syvelin;
 using syvelin.Eden;
 using syvelin.Unity;
-using syvelin.Eden.TcpClientEve;
+using static syvelin.Eden.TcpClientEve;
 using static syvelin.Eden.SceneGraph;
 
 public enum EEditMode

@@ -68,7 +68,7 @@ public class syvelinEdenConponentGui : syvelinIEdenConponentGui
 				break;
 			case syvelinEEdenComponentGuiHideMode.Logic:
 				if(prmID==_hidePrmID)
-					_isHide = syvelinMathUtility.SimpleLogic(syvelinMathUtility.EOperands.Equal,_hidePrmValue,prmValue);
+					_isHide = syvelin.Eden.SceneMath.SimpleLogic(syvelin.Eden.SceneMath.EOperands.Equal,_hidePrmValue,prmValue);
 				break;
 		}
 	}
@@ -95,7 +95,7 @@ public class syvelinEdenConponentGui : syvelinIEdenConponentGui
 				break;
 			case syvelinEEdenComponentGuiInteractiveMode.Logic:
 				if(prmID==_interactivePrmID)
-					_isInteractive = !(syvelinMathUtility.SimpleLogic(syvelinMathUtility.EOperands.Equal,_interactivePrmValue,prmValue));
+					_isInteractive = !(syvelin.Eden.SceneMath.SimpleLogic(syvelin.Eden.SceneMath.EOperands.Equal,_interactivePrmValue,prmValue));
 				break;
 		}
 	}

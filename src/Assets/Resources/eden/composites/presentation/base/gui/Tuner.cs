@@ -3,6 +3,7 @@ using syvelin.Eden;
 using static syvelin.Eden.SceneGraph;
 using syvelin.Unity;
 using System.Collections.Generic;
+using Gui = syvelin.Unity.Gui;
 
 public class tunerMVController : IBaseMVController
 {

@@ -4,6 +4,7 @@ using UnityEngine;
 using syvelin.Eden;
 using static syvelin.Eden.SceneGraph;
 using syvelin.Unity;
+using Gui = syvelin.Unity.Gui;
 
 public class weekTimerCalendarMVController : IBaseMVController
 {
