@@ -269,9 +269,9 @@ public class syvelinEdenSceneController : syvelinIEdenSceneController
         {
             if (m_scene != null)
             {
-                syvelinGui3dSystem.mainCamera.background.backgroundColor = syvelinGui3dSystem.skin.backgroundColor;
-                syvelinGui3dSystem.mainCamera.background.imageColor = syvelinGui3dSystem.skin.backgroundSceneColor;
-                syvelinGui3dSystem.mainCamera.background.image = syvelinGui3dSystem.skin.backgroundSceneTexture;
+                syvelin.Unity.Gui.System.mainCamera.background.backgroundColor = syvelinGui3dSystem.skin.backgroundColor;
+                syvelin.Unity.Gui.System.mainCamera.background.imageColor = syvelinGui3dSystem.skin.backgroundSceneColor;
+                syvelin.Unity.Gui.System.mainCamera.background.image = syvelinGui3dSystem.skin.backgroundSceneTexture;
 
                 m_scene.gameObject.SetActive(false);             
                 UnityEngine.GameObject.Destroy(m_scene.gameObject, Time.deltaTime);
@@ -342,7 +342,7 @@ public class syvelinEdenSceneController : syvelinIEdenSceneController
     {
         float width = 1.5f;
         int   size = Mathf.Min(Screen.width, Screen.height);
-        float wt = syvelinGui3dSystem.mainCamera.camera.ScreenToWorldPoint(new Vector3(size, 0, 0)).x * 2.0f;
+        float wt = syvelin.Unity.Gui.System.mainCamera.camera.ScreenToWorldPoint(new Vector3(size, 0, 0)).x * 2.0f;
 
         switch(syvelin.Unity.syvelinSystem.type)
         {
@@ -353,7 +353,7 @@ public class syvelinEdenSceneController : syvelinIEdenSceneController
 
         if (bView)
         {
-            wt = syvelinGui3dSystem.mainCamera.worldViewDelta.x;       
+            wt = syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x;       
         }
 
         if(wt > width)

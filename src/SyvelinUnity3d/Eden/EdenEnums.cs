@@ -104,4 +104,14 @@ namespace syvelin
         Level_Warning,
         Level_Alert
     }
+
+    /// <summary>
+    /// e parameter id: the frames of the parameters' collection and configuration (a monitor reads them).
+    /// </summary>
+    public enum EParameterID : uint
+    {
+        Collection = EEveCommand.CmdQueryParametersUID,
+        ConfigurationResponse = EEveCommand.CmdQueryParameterConfiguration,
+        ConfigurationQuery = EEveCommand.CmdSystemReload
+    }
 }

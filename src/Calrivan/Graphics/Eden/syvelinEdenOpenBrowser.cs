@@ -52,7 +52,7 @@ public class syvelinEdenOpenBrowser : MonoBehaviour {
         });
 
         // background ---
-        _background = syvelin.Unity.Gui.System.Create3dButton().syvelinController;
+        _background = syvelinGui3dSystem.Create3dButton().syvelinController;
 
         _background.item.gameObject.name = "_background";
         _background.item.transform.parent = transform;

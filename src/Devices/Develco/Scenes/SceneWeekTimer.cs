@@ -6,6 +6,21 @@ namespace syvelin.Eden
 
 	public class SceneWeekTimer
 	{
+		/// <summary>
+		/// The bits of an event's days mask.
+		/// </summary>
+		public enum DaysMask : byte
+		{
+			Monday = 0x01,
+			Tuesday = 0x02,
+			Wednesday = 0x04,
+			Thurday = 0x08,
+			Friday = 0x10,
+			Saturday = 0x20,
+			Sunday = 0x40,
+			Valid = 0x80,
+		}
+
 
 		public class Event
 		{

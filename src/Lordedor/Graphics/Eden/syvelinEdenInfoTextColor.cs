@@ -42,7 +42,7 @@ public class syvelinEdenInfoTextColor : MonoBehaviour
         _btn.item.isInteractive = false;
 
         // background ---
-        _background = syvelin.Unity.Gui.System.Create3dButton().syvelinController;
+        _background = syvelinGui3dSystem.Create3dButton().syvelinController;
 
         _background.item.gameObject.name = "_background";
         _background.item.transform.parent = transform;

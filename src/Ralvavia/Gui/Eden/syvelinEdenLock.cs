@@ -47,7 +47,7 @@ public class syvelinEdenLock : MonoBehaviour {
         _btn.item.selectionCallbacks.onClickedCallback += new syvelinSelectionCallbacks.syvelinOnClickedCallback(syvelin_OnClicked);
         _btn.item.mesh.onGraphicStateSaved += new syvelinGui3dMeshOnGraphicStateSavedCallback(syvelin_OnSaveCurrentState);
 
-        syvelinGui3dButtonsBox btnBox = syvelin.Unity.Gui.System.Create3dButtonsBox();
+        syvelinGui3dButtonsBox btnBox = syvelinGui3dSystem.Create3dButtonsBox();
         btnBox.transform.parent = transform;
         btnBox.transform.position = new Vector3(0 , 0 , syvelin.Unity.Gui.System.mainCamera.camera.transform.position.z + 1);
 
@@ -57,7 +57,7 @@ public class syvelinEdenLock : MonoBehaviour {
         _btnBox.item.layer = _btn.item.layer;
 
         // --- password textbox ---
-        _textBox = syvelin.Unity.Gui.System.Create3dText().syvelinController;
+        _textBox = syvelinGui3dSystem.Create3dText().syvelinController;
         _textBox.item.transform.parent = transform;
         _textBox.item.transform.position = new Vector3(0 , 0 , syvelin.Unity.Gui.System.mainCamera.camera.transform.position.z + 1);
 
@@ -75,7 +75,7 @@ public class syvelinEdenLock : MonoBehaviour {
         _textBox.item.gameObject.SetActive(false);
 
         // background ---
-        _background = syvelin.Unity.Gui.System.Create3dButton().syvelinController;
+        _background = syvelinGui3dSystem.Create3dButton().syvelinController;
 
         _background.item.gameObject.name = "_background";
         _background.item.transform.parent = transform;

@@ -455,7 +455,7 @@ public partial class syvelinGui3dEveAxisProController // more methods
 
 
             textMesh.offset = new Vector3(offsetx,
-                -(float)(_baseItem.item.size.y * _scaleY - (text.Transform.Position.y * ySize - syvelinGui3dSystem.mainCamera.pixelSize.y * 4))
+                -(float)(_baseItem.item.size.y * _scaleY - (text.Transform.Position.y * ySize - syvelin.Unity.Gui.System.mainCamera.pixelSize.y * 4))
                 );
             textMesh.gameObject.layer = _baseItem.item.layer;
             textMesh.transparency = _baseItem.item.transparency;

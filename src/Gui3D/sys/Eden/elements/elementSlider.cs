@@ -96,7 +96,7 @@ public class syvelinEdenSlider : MonoBehaviour
 
 		_slider	= syvelinGui3dSystem.Create3dSlider().syvelinController;
 		_slider.item.transform.parent	= this.transform;
-		_slider.item.transform.position = new Vector3(0.0f, 0.0f, syvelinGui3dSystem.mainCamera.camera.transform.position.z + 1.0f);
+		_slider.item.transform.position = new Vector3(0.0f, 0.0f, syvelin.Unity.Gui.System.mainCamera.camera.transform.position.z + 1.0f);
 		_slider.item.selectionCallbacks.onUpCallback += syvelin_OnUp;
 		_slider.step	= 0.01f;
 		_slider.min		= 0.0f;

@@ -199,7 +199,7 @@ public class syvelinEdenSwitch : MonoBehaviour
 
 		var oBoxes3d = syvelinGui3dSystem.Create3dButtonsBox();
 		oBoxes3d.transform.parent	= this.transform;
-		oBoxes3d.transform.position = new Vector3(0.0f, 0.0f, syvelinGui3dSystem.mainCamera.camera.transform.position.z + 1.0f);
+		oBoxes3d.transform.position = new Vector3(0.0f, 0.0f, syvelin.Unity.Gui.System.mainCamera.camera.transform.position.z + 1.0f);
 		_btnBox = oBoxes3d.syvelinController;
 		_btnBox.onSelectCallback	+= this.syvelin_OnBox_Select;
 		_btnBox.text.text			= this.name;

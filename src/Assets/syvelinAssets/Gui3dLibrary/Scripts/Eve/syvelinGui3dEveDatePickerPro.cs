@@ -76,7 +76,7 @@ public class syvelinGui3dEveDatePickerProController : syvelinIGui3dEveDatePicker
 		Vector3 v3Position = Vector3.zero;
 		v3Position.z = (_base.zHeight + (-0.001f));
 
-        _calendar = syvelinGui3dSystem.CreateYearCalendar();
+        _calendar = syvelin.Unity.Gui.System.CreateYearCalendar();
 		_calendar.item.transform.parent = _base.item.transform;
         _calendar.item.name = "_calendar";
         _calendar.onDaySelectedCallback += delegate (syvelinIGui3dYearCalendarProController sender, syvelinIGui3dButtonProController button)

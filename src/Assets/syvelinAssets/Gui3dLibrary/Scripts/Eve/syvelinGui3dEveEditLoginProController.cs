@@ -46,7 +46,7 @@ public class syvelinGui3dEveEditLoginProController : syvelinIGui3dEveEditLoginPr
 		_baseItem.text.text = string.Empty;
 		_baseItem.text.Update();
 
-		_list = syvelinGui3dSystem.CreateList();
+		_list = syvelin.Unity.Gui.System.CreateList();
 		_list.item.mesh.isEmpty = true;
 		_list.horizontal = false;
 		_list.item.AlignToScreen(syvelinAlignUtility.EMode.TopLeft);

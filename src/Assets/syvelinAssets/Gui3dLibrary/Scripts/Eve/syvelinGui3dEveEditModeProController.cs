@@ -71,7 +71,7 @@ public class syvelinGui3dEveEditModeProController : syvelinIGui3dEveEditModeProC
 		text.text = string.Empty;
 		text.Update();
 
-		_buttonBackground = syvelinGui3dSystem.CreateButton();
+		_buttonBackground = syvelin.Unity.Gui.System.CreateButton();
         _buttonBackground.onGfxStateCallback += new syvelinGui3dButtonProGfxEvent(onGfxState);
         _buttonBackground.item.name = "_buttonBackground";
 		_buttonBackground.item.transform.parent = _base.item.transform;
@@ -132,7 +132,7 @@ public class syvelinGui3dEveEditModeProController : syvelinIGui3dEveEditModeProC
             lines = (byte) (_buttonMatrix.buttons.Count / 4);
         }
         float heightRow = msUtility.CalculateHeightRow(0f) * lines;
-        if (heightRow > syvelinGui3dSystem.mainCamera.worldViewDelta.y)
+        if (heightRow > syvelin.Unity.Gui.System.mainCamera.worldViewDelta.y)
         {
             heightRow = _base.item.size.y;
         }
@@ -163,7 +163,7 @@ public class syvelinGui3dEveEditModeProController : syvelinIGui3dEveEditModeProC
             RenderTexture _render;
             Vector2 _offset;
             Vector2 _size;
-            if (syvelinGui3dSystem.GetBluredTextureSetting(_base, out _layer, out _render, out _offset, out _size) == true)
+            if (syvelin.Unity.Gui.System.GetBluredTextureSetting(_base, out _layer, out _render, out _offset, out _size) == true)
             {
                 _base.item.layer = _layer;
                 _base.item.mesh.textureRender = _render;
