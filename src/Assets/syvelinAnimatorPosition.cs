@@ -132,7 +132,7 @@
         {
             switch (m_eType)
             {
-                case syvelinAnimatorEase.EType.Expo:
+                case syvelinAnimatorEase.EType.OutExpo:
                     {
                         m_delta = 0.0f;
 

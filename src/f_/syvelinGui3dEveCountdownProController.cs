@@ -149,7 +149,7 @@ public class syvelinGui3dEveCountdownProController: syvelinIGui3dEveCountdownPro
         {
             if (isStarted)
             {
-                if (eState == syvelinGui3dButtonProController.EGfxState.Out)
+                if (eState == syvelinGui3dButtonProController.EGfxState.NotSelected)
                 {
                     _stopButton.item.mesh.texture   = null;
                     _stopButton.item.mesh.color     = syvelin.Unity.Gui.System.skin.eveSelectionColor;
@@ -192,7 +192,7 @@ public class syvelinGui3dEveCountdownProController: syvelinIGui3dEveCountdownPro
         {
             if (!isStarted)
             {
-                if (eState == syvelinGui3dButtonProController.EGfxState.Out)
+                if (eState == syvelinGui3dButtonProController.EGfxState.NotSelected)
                 {
                     _startButton.item.mesh.texture  = null;
                     _startButton.item.mesh.color    = syvelin.Unity.Gui.System.skin.eveSelectionColor;

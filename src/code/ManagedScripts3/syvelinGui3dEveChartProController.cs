@@ -187,7 +187,7 @@ public class syvelinGui3dEveChartProController : syvelinIGui3dEveChartProControl
         _arrowNext.item.transform.parent = _baseItem.item.transform;
         _arrowNext.item.name = "_arrowNext";
         _arrowNext.onGfxStateCallback += delegate(syvelinIGui3dButtonProController sender, syvelinGui3dButtonProController.EGfxState eState) {
-            if (eState == syvelinGui3dButtonProController.EGfxState.Up) {
+            if (eState == syvelinGui3dButtonProController.EGfxState.NotSelected) {
                 sender.item.mesh.texture    = syvelin.Unity.Gui.System.skin.iconsSelected.texture;
                 sender.item.mesh.Update();
             } else {
@@ -233,7 +233,7 @@ public class syvelinGui3dEveChartProController : syvelinIGui3dEveChartProControl
         _arrowPrev.item.transform.parent = _baseItem.item.transform;
         _arrowPrev.item.name = "_arrowPrev";
         _arrowPrev.onGfxStateCallback += delegate(syvelinIGui3dButtonProController sender, syvelinGui3dButtonProController.EGfxState eState) {
-            if (eState == syvelinGui3dButtonProController.EGfxState.Up) {
+            if (eState == syvelinGui3dButtonProController.EGfxState.NotSelected) {
                 sender.item.mesh.texture    = syvelin.Unity.Gui.System.skin.iconsSelected.texture;
                 sender.item.mesh.Update();
             } else {

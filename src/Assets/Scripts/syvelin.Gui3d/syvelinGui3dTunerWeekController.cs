@@ -171,7 +171,7 @@ public class syvelinGui3dTunerWeekController : syvelinIGui3dTunerWeekController,
 		_baseItem.mesh.cornerRadius = syvelinGui3dSystem.cornerRadiusWidget;
 
 		// header text
-		_textItem = new syvelinGui3dMeshText((byte)syvelinGui3dMeshText.CREATE_OPTION.CHARACTER);
+		_textItem = new syvelinGui3dMeshText(0);
 		_textItem.Init();
 		_textItem.gameObject.name = "_textItem";
 		_textItem.editable = false;
@@ -215,7 +215,7 @@ public class syvelinGui3dTunerWeekController : syvelinIGui3dTunerWeekController,
 		_textHours = init_hours_text(oObj);
 
 		// interact text
-		_textInteract = new syvelinGui3dMeshText((byte)syvelinGui3dMeshText.CREATE_OPTION.CHARACTER);
+		_textInteract = new syvelinGui3dMeshText(0);
 		_textInteract.Init();
 		_textInteract.gameObject.name = "_textInteract";
 		_textInteract.text = string.Empty;
@@ -583,7 +583,7 @@ public class syvelinGui3dTunerWeekController : syvelinIGui3dTunerWeekController,
 	{
 		syvelinIGui3dButtonController[] oRet = new syvelinIGui3dButtonController[7];
 		oRet[0] = init_btn(oParent, "_monday", "Mon");
-		oRet[0].item.mesh.cornerMask = (byte)syvelinGui3dMesh.CORNER_MASK.LEFT_TOP;
+		oRet[0].item.mesh.cornerMask = syvelin.RectCorners.TopLeft;
 		oRet[0].item.mesh.cornerResolution = syvelinGui3dSystem.cornerResolutionWidget; 
 		oRet[0].item.mesh.cornerRadius = syvelinGui3dSystem.cornerRadiusWidget;
 		oRet[0].item.selectionCallbacks.onClickedCallback += on_monday_clicked;
@@ -605,7 +605,7 @@ public class syvelinGui3dTunerWeekController : syvelinIGui3dTunerWeekController,
 
 		oRet[6] = init_btn(oParent, "_sunday", "Sun");
 		oRet[6].item.selectionCallbacks.onClickedCallback += on_sunday_clicked;
-		oRet[6].item.mesh.cornerMask = (byte)syvelinGui3dMesh.CORNER_MASK.RIGHT_TOP;
+		oRet[6].item.mesh.cornerMask = syvelin.RectCorners.TopRight;
 		oRet[6].item.mesh.cornerResolution = syvelinGui3dSystem.cornerResolutionWidget; 
 		oRet[6].item.mesh.cornerRadius = syvelinGui3dSystem.cornerRadiusWidget;
 
@@ -672,7 +672,7 @@ public class syvelinGui3dTunerWeekController : syvelinIGui3dTunerWeekController,
 		syvelinGui3dMeshText[] oRet = new syvelinGui3dMeshText[24];
 		for(int i = 0; i < 24; i++)
 		{
-			syvelinGui3dMeshText oItem = new syvelinGui3dMeshText((byte)(syvelinGui3dMeshText.CREATE_OPTION.CHARACTER));
+			syvelinGui3dMeshText oItem = new syvelinGui3dMeshText(0);
 			oItem.Init();
 			string name = i < 10 ? "0" + i.ToString() : i.ToString();
 			oItem.gameObject.name = name;

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 public interface syvelinIGui3dWebCameraImageController : syvelinIGui3dBaseController
 {
 	Texture2D CreateTexture2D(bool bVisibleArea = true);

@@ -48,7 +48,12 @@ public class syvelinMathUtility
 		return s_random.Next(min, max);
 	}
 
-	public static Color CreateRandomColor(bool bRandomAlpha)
+	public static float CreateRandom(float min, float max)
+	{
+		return min + (float)s_random.NextDouble() * (max - min);
+	}
+
+	public static Color CreateRandomColor(bool bRandomAlpha = false)
 	{
 		return new Color((float)s_random.NextDouble(), (float)s_random.NextDouble(), (float)s_random.NextDouble(), bRandomAlpha ? (float)s_random.NextDouble() : 1f);
 	}

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 public interface syvelinIGui3dTextController : syvelinIGui3dBaseController
 {
 	bool keyboadAlert { get; set; }

@@ -7,7 +7,7 @@ public delegate void syvelinGui3dButtonProEvent( syvelinIGui3dButtonProControlle
 /// <summary>
 /// syvelinIGui3dButtonPro
 /// </summary>
-public interface syvelinIGui3dButtonProController
+public interface syvelinIGui3dButtonProController : syvelinIGui3dBaseController
 {
     /// <summary>
     /// Button item

@@ -417,7 +417,7 @@ public class syvelinGui3dListProController : syvelinIGui3dListProController, syv
         _border.gameObject.transform.localPosition = Vector3.zero;
         _border.color = syvelin.Unity.Gui.System.skin.eveLineColor;
         _border.isInner = true;
-        _border.cornerMask = syvelinGui3dMesh.syvelinGuiCorner.ERectCorner.None;
+        _border.cornerMask = syvelin.RectCorners.None;
         _border.cornerRadius = 0.0f;
         _border.cornerResolution = 0;
 

@@ -302,7 +302,7 @@ public class syvelinGui3dPopUpProController : syvelinIGui3dEvePopUpProController
         _optionButton.item.isActive = false;
         _optionButton.onGfxStateCallback += (syvelinIGui3dButtonProController sender, syvelinGui3dButtonProController.EGfxState eState ) => 
         {
-            if(eState == syvelinGui3dButtonProController.EGfxState.Down)
+            if(eState == syvelinGui3dButtonProController.EGfxState.Selected)
             {
                 if(_optionIcon != null)
                 {

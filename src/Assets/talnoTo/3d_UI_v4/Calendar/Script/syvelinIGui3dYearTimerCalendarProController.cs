@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 public delegate void syvelinGui3dYearTimerCalendarProControllerEvent(syvelinIGui3dYearTimerCalendarProController sender);
 

@@ -296,7 +296,7 @@ public class syvelinGui3dEveListProController : syvelinIGui3dEveListProControlle
 			
 			_barOptionButton.onGfxStateCallback+=delegate(syvelinIGui3dButtonProController sender,syvelinGui3dButtonProController.EGfxState eState)
 			{
-				if(eState==syvelinGui3dButtonProController.EGfxState.ESelect)
+				if(eState==syvelinGui3dButtonProController.EGfxState.Selected)
 				{
 					if(_iconOption!=null && _iconOption.IconSelected!=null)
 					{

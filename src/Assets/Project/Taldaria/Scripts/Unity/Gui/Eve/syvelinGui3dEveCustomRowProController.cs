@@ -197,7 +197,7 @@ public class syvelinGui3dEveCustomRowProController : syvelinIGui3dEveCustomRowPr
 		_icon.text.Update();
 		
 		_icon.onGfxStateCallback+=(sender,eState)=> {
-			if(eState==syvelinGui3dButtonProController.EGfxState.AfterSelect) {
+			if(eState==syvelinGui3dButtonProController.EGfxState.Selected) {
 				if(_iconModel!=null && _iconModel.IconSelected!=null) {
 					_icon.item.mesh.texture=_iconModel.IconSelected;
 					_icon.item.mesh.textureSize=_iconModel.IconSelectedTextureSize;

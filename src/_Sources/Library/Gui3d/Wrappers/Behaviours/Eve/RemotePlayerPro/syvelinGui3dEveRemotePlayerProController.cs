@@ -168,7 +168,7 @@ public class syvelinGui3dEveRemotePlayerProController : syvelinIGui3dEveRemotePl
 
         Vector4 textureTransform = syvelin.Unity.Gui.System.skin.icons.Get("player");
         this._downBarPlayerButton.onGfxStateCallback += delegate(syvelinIGui3dButtonProController sender, syvelinGui3dButtonProController.EGfxState eState) {
-            if (eState == syvelinGui3dButtonProController.EGfxState.Over)
+            if (eState == syvelinGui3dButtonProController.EGfxState.Selected)
             {
                 textureTransform = syvelin.Unity.Gui.System.skin.iconsSelected.Get("player");
                 this._downBarPlayerButton.item.mesh.color = Color.white;
@@ -213,7 +213,7 @@ public class syvelinGui3dEveRemotePlayerProController : syvelinIGui3dEveRemotePl
 
         textureTransform = syvelin.Unity.Gui.System.skin.icons.Get("search");
         this._browserButton.onGfxStateCallback += delegate(syvelinIGui3dButtonProController sender, syvelinGui3dButtonProController.EGfxState eState) {
-            if (eState == syvelinGui3dButtonProController.EGfxState.Over)
+            if (eState == syvelinGui3dButtonProController.EGfxState.Selected)
             {
                 textureTransform = syvelin.Unity.Gui.System.skin.iconsSelected.Get("search");
                 this._browserButton.item.mesh.color = Color.white;
@@ -258,7 +258,7 @@ public class syvelinGui3dEveRemotePlayerProController : syvelinIGui3dEveRemotePl
 
         textureTransform = syvelin.Unity.Gui.System.skin.icons.Get("arrow_left");
         this._browserBackButton.onGfxStateCallback += delegate(syvelinIGui3dButtonProController sender, syvelinGui3dButtonProController.EGfxState eState) {
-            if (eState == syvelinGui3dButtonProController.EGfxState.Over)
+            if (eState == syvelinGui3dButtonProController.EGfxState.Selected)
             {
                 textureTransform = syvelin.Unity.Gui.System.skin.iconsSelected.Get("arrow_left");
                 this._browserBackButton.item.mesh.color = Color.white;
@@ -304,7 +304,7 @@ public class syvelinGui3dEveRemotePlayerProController : syvelinIGui3dEveRemotePl
 
         textureTransform = syvelin.Unity.Gui.System.skin.icons.Get("player");
         this._playersButton.onGfxStateCallback += delegate(syvelinIGui3dButtonProController sender, syvelinGui3dButtonProController.EGfxState eState) {
-            if (eState == syvelinGui3dButtonProController.EGfxState.Over)
+            if (eState == syvelinGui3dButtonProController.EGfxState.Selected)
             {
                 textureTransform = syvelin.Unity.Gui.System.skin.iconsSelected.Get("player");
                 this._playersButton.item.mesh.color = Color.white;
@@ -842,7 +842,7 @@ public class syvelinGui3dEveRemotePlayerProController : syvelinIGui3dEveRemotePl
 
             this._playersButtonConfirm.onGfxStateCallback += delegate(syvelinIGui3dButtonProController sender, syvelinGui3dButtonProController.EGfxState eState) {
 
-                if (eState == syvelinGui3dButtonProController.EGfxState.Over)
+                if (eState == syvelinGui3dButtonProController.EGfxState.Selected)
                 {
                     this._playersButtonConfirm.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorB;
                     this._playersButtonConfirm.item.mesh.texture = null;

@@ -57,7 +57,7 @@ public class syvelinGui3dOrthogonalCamera : MonoBehaviour {
         _worldViewMax = _camera.ViewportToWorldPoint(new Vector3(1.0f, 1.0f, 0.0f));
         _worldViewDelta = _worldViewMax - _worldViewMin;
 
-        Vector3 p = syvelinAlignUtility.ObjectBoundsToScreen(syvelinAlignUtility.EMode.TopLeft, this, _bg.transform.position, _bg.GetComponent<Collider>().bounds);
+        Vector3 p = syvelinAlignUtility.ObjectBoundsToScreen(syvelinAlignUtility.EMode.TopLeft, _camera, _bg.transform.position, _bg.GetComponent<Collider>().bounds);
         _bg.transform.position = p;
 
         _worldViewDelta.z = 0.0f;

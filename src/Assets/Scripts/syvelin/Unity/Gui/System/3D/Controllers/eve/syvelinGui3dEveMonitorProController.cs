@@ -79,7 +79,7 @@ public class syvelinGui3dEveMonitorProController : syvelinIGui3dEveMonitorProCon
         _pauseButton.item.transform.parent = _base.item.transform;
         _pauseButton.onGfxStateCallback += delegate(syvelinIGui3dButtonProController sender, syvelinGui3dButtonProController.EGfxState eState)
         {
-            if (eState == syvelinGui3dButtonProController.EGfxState.clicked)
+            if (eState == syvelinGui3dButtonProController.EGfxState.Selected)
             {
                 _pauseButton.item.mesh.color = syvelin.Unity.Gui.System.skin.eveSelectionColor;
             }
@@ -110,7 +110,7 @@ public class syvelinGui3dEveMonitorProController : syvelinIGui3dEveMonitorProCon
         _clearButton.item.transform.parent = _base.item.transform;
         _clearButton.onGfxStateCallback += delegate(syvelinIGui3dButtonProController sender, syvelinGui3dButtonProController.EGfxState eState)
         {
-            if (eState == syvelinGui3dButtonProController.EGfxState.clicked)
+            if (eState == syvelinGui3dButtonProController.EGfxState.Selected)
             {
                 _clearButton.item.mesh.color = syvelin.Unity.Gui.System.skin.eveSelectionColor;
             }
@@ -134,7 +134,7 @@ public class syvelinGui3dEveMonitorProController : syvelinIGui3dEveMonitorProCon
         _autoScroll.item.transform.parent = _base.item.transform;
         _autoScroll.onGfxStateCallback += delegate(syvelinIGui3dButtonProController sender, syvelinGui3dButtonProController.EGfxState eState)
         {
-            if (eState == syvelinGui3dButtonProController.EGfxState.clicked)
+            if (eState == syvelinGui3dButtonProController.EGfxState.Selected)
             {
                 _autoScroll.item.mesh.color = syvelin.Unity.Gui.System.skin.eveSelectionColor;
             }
