@@ -58,7 +58,7 @@ namespace syvelin.Unity {
         }
 
         private void onSceneReady(IEveClientController sender) {
-            syvelin.Unity.Profiler.Begin("Build Scene", true);
+            syvelin.Profiler.Begin("Build Scene", true);
             try {
                 m_resources.DestroyAllResources();
                 demo();
@@ -66,7 +66,7 @@ namespace syvelin.Unity {
             catch (Exception e) {
                 Console.WriteLine(e);
             }
-            syvelin.Unity.Profiler.End(true);
+            syvelin.Profiler.End(true);
         }
 
         private void onSceneLoading(IEveClientController sender, syvelin.Eden.TcpClientEve.IDownloadConfiguration iDonwload) {
@@ -102,7 +102,7 @@ namespace syvelin.Unity {
                 iMenu.label     = "eVe";
                 iMenu.itemPixelHeight = 150;
                 iMenu.scrollBar.item.isActive = true;
-                iMenu.scrollBar.orientation = syvelin.Unity.Gui.EScrollBarOrientation.LeftVertical;
+                iMenu.scrollBar.orientation = EScrollBarOrientation.LeftVertical;
                 iMenu.horizontal        = false;
                 iMenu.item.size         = new UnityEngine.Vector3(iItemWidth, 2);
                 iMenu.item.AlignToScreen(syvelinAlignUtility.EMode.TopLeft);

@@ -5,7 +5,7 @@ using UnityEngine;
 public class syvelinGui3dEveLoginRowProController : syvelinIGui3dEveLoginRowProController, syvelinIGui3dBaseController {
     #region Private Fields
     private syvelinGui3dButtonProController _baseItem = new syvelinGui3dButtonProController();
-    private syvelinGui3dMesh _shade = new syvelinGui3dMesh( syvelinGui3dMesh.EFlag.ShadowCast );
+    private syvelinGui3dMesh _shade = new syvelinGui3dMesh();
     private syvelinIGui3dButtonProController _star;
     private syvelinIGui3dButtonProController _slideItem;
     private syvelinIGui3dButtonProController _editButton;

@@ -209,6 +209,8 @@ namespace UnityEngine
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == m_parent) return;
+			for (Transform a = p; a != null; a = a.m_parent)
+				if (a == this) { Debug.LogError("A transform cannot be the parent of itself or of its ancestors: " + name); return; }
 			Vector3 pos = position, scale = lossyScale;
 			Quaternion rot = rotation;
 			bool was = gameObject.activeInHierarchy;

@@ -36,7 +36,7 @@ namespace syvelin.Unity {
         bool isReady { get; }
         bool isIpV6 { get; }
         syvelin.Eden.IEveCommands commands { get; }
-        syvelin.Eden.IEdenLogic logic { get; }
+        syvelin.Eden.IEdenLogicController logic { get; }
         syvelin.Eden.SceneGraph.Scene scene { get; }
         bool autoResolveIp { get; set; }
         bool syncDb { get; set; }

@@ -1101,7 +1101,7 @@ public class syvelinGui3dEveRowSwitchProController : syvelinIGui3dEveRowSwitchPr
             
             if (!_isTimerMode)
             {
-                if (_switchMode== EGfxSwitchMode.SendAlways)
+                if (_switchMode== EGfxSwitchMode.Normal)
                 {
                     _switchState=!_switchState;
                 }else if (_switchMode== EGfxSwitchMode.SendOnlyOff)

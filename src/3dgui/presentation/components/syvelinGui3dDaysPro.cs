@@ -140,7 +140,7 @@ public class syvelinGui3dDaysProController : syvelinIGui3dDaysProController, syv
         Vector3 localPosition = new Vector3(0.0f, 0.0f, -0.001f);
 
         // COMPONENT
-        _textItem = new syvelinGui3dMeshText(syvelinGui3dText.EAnchorType.MIDDLE_CENTER);
+        _textItem = new syvelinGui3dMeshText();
         _textItem.Init();
         _textItem.gameObject.name = "_textItem";
         _textItem.text = string.Empty;
@@ -445,4 +445,23 @@ public class syvelinGui3dDaysProController : syvelinIGui3dDaysProController, syv
         }
     }
     #endregion
+}
+
+
+public class syvelinGui3dDaysPro : MonoBehaviour
+{
+    private syvelinGui3dDaysProController _controller = new syvelinGui3dDaysProController();
+
+    public syvelinIGui3dDaysProController syvelinController     { get { return(_controller); } }
+
+    void Awake()
+    {
+        useGUILayout = false;
+
+        _controller.onAwake(this);
+    }
+    void OnDestroy()
+    {
+        _controller.onDestroy();
+    }
 }

@@ -130,7 +130,7 @@ public class syvelinGui3dDeviceInputProController : syvelinIGui3dDeviceInputProC
         Vector3 localPosition = new Vector3(0, 0, -0.001f);
 
         // COMPONENT
-        _textItem = new syvelinGui3dMeshText(syvelinGui3dText.EAnchorType.MIDDLE_CENTER);
+        _textItem = new syvelinGui3dMeshText();
         _textItem.Init();
         _textItem.gameObject.name = "_textItem";
         _textItem.text = String.Empty;

@@ -192,7 +192,7 @@ public class syvelinGui3dEveRGBProController : syvelinIGui3dEveRGBProController,
 
 		//**********************************
 		//**********************************
-		_textItem = new syvelinGui3dMeshText (Gui3dFont.Style.Bold);
+		_textItem = new syvelinGui3dMeshText ();
 		_textItem.Init ();
 		_textItem.gameObject.name = "_textItem";
 		_textItem.text = string.Empty;
@@ -264,7 +264,7 @@ public class syvelinGui3dEveRGBProController : syvelinIGui3dEveRGBProController,
 
 		//**********************************
 		//**********************************
-		_lines = new syvelinGui3dMeshChart (Gui3dFont.Style.Bold);
+		_lines = new syvelinGui3dMeshChart ();
 		_lines.Init ();
 		_lines.gameObject.name = "_lines";
 		_lines.gameObject.transform.parent = _baseItem.transform;

@@ -1,5 +1,5 @@
 using GarvoTix.libs.Charts;
-using Assets.ms.Models.Chart;
+using ChartModel = Assets.ms.Models.Chart.ChartModel;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -164,7 +164,7 @@ namespace Assets.ms.Extension
             return barChart;
         }
 
-        public static int GetMultiplyingFactor(EAxisXType eGType)
+        public static int GetMultiplyingFactor(this EAxisXType eGType)
         {
             //Modifica por que en la grafica daily se debia usar un base de 1440 pues sino esta
             //por debajo de rect

@@ -6,7 +6,7 @@ public class ScreenCapture : MonoBehaviour {
         public Texture2D GetScreenshot(CaptureMethod method)
         {
 		           
-			if(method == CaptureMethod.BEFORE_2017) 
+			if(method == CaptureMethod.RenderToTex_Synch) 
 			{
 				RenderTexture _ScreenCaptureTexture = new RenderTexture(Screen.width, Screen.height, 24);
 				Texture2D _CaptureImg = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);

@@ -1,5 +1,8 @@
 using UnityEngine;
 
+public delegate void syvelinGui3dColorProEvent(syvelinIGui3dColorProController sender, Color color);
+public delegate void syvelinGui3dColorProPresetEvent(syvelinIGui3dColorProController sender, int id, Color color);
+
 public interface syvelinIGui3dColorProController : syvelinIGui3dBaseController
 {
     // Public Properties

@@ -2,6 +2,8 @@ using UnityEngine;
 
 public delegate void syvelinGui3dImageProEvent(syvelinIGui3dEveImageProController sender, int id);
 
+public delegate void syvelinGui3dImageProGfxEvent(syvelinIGui3dEveImageProController sender, syvelinGui3dButtonProController.EGfxState eState);
+
 public interface syvelinIGui3dEveImageProController : syvelinIGui3dBaseController
 {
     // Public Properties

@@ -649,7 +649,7 @@ public class syvelinGui3dEveRowProController : syvelinIGui3dEveRowProController,
             {
                 if (_onOptionElementClicked != null)
                 {
-                    _onOptionElementClicked(this, (EEditMode)id);
+                    _onOptionElementClicked(this, id);
                     Hide();
                     if (_onHideOptions != null)
                     {

@@ -818,8 +818,8 @@ public class syvelinGui3dEveClimaProController : syvelinIGui3dEveClimaProControl
             IconModel oSwitch = new IconModel();
             IconModel oSwitchSelected = new IconModel();
 
-            oSwitch.Init(iconSwitch.Icon, iconSwitch.IconTextureSize, iconSwitch.IconTextureOffset, iconSwitch.IconTextureColor);
-            oSwitchSelected.Init(iconSwitch.IconSelected, iconSwitch.IconSelectedTextureSize, iconSwitch.IconSelectedTextureOffset, iconSwitch.IconSelectedTextureColor);
+            oSwitch.Init(iconSwitch.Icon, iconSwitch.IconTextureSize, iconSwitch.IconTextureOffset, iconSwitch.IconTextureColor, null, Vector3.one, Vector3.zero, new Color32(0, 0, 0, 0));
+            oSwitchSelected.Init(iconSwitch.IconSelected, iconSwitch.IconSelectedTextureSize, iconSwitch.IconSelectedTextureOffset, iconSwitch.IconSelectedTextureColor, null, Vector3.one, Vector3.zero, new Color32(0, 0, 0, 0));
 
             _switchOnOff.SetIcon(oSwitch, oSwitchSelected);
             _switchOnOff.SetValue(switchState);

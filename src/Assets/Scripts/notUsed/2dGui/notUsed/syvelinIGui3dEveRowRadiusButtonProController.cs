@@ -3,8 +3,8 @@ using UnityEngine;
 ////////////////////////////////////////
 //Event call backs
 ////////////////////////////////////////
-public delegate void syvelinGui3dEveRowRadiusButtonProSelectionEvent( syvelinIGui3dEveRowRadiusButtonProController sender, bool selection, int id );
-public delegate void syvelinGui3dEveRowRadiusButtonProTextEvent( syvelinIGui3dEveRowRadiusButtonProController sender, string text, int id );
+public delegate void syvelinGui3dEveRowRadiusButtonProSelectionEvent( syvelinIGui3dEveRowRadiusButtonProController sender, bool selection );
+public delegate void syvelinGui3dEveRowRadiusButtonProTextEvent( syvelinIGui3dEveRowRadiusButtonProController sender, string text );
 
 public interface syvelinIGui3dEveRowRadiusButtonProController : syvelinIGui3dBaseController {
 	syvelinGui3dEveRowRadiusButtonProSelectionEvent onSelectionChange { get; set; }

@@ -236,7 +236,7 @@ public class syvelinGui3dPopUpProController : syvelinIGui3dEvePopUpProController
         GameObject lObj = new GameObject("arrowBack");
         lObj.transform.parent = _bar.item.transform;
 
-        _back = new syvelinGui3dMesh(syvelinGui3dMesh.MeshType.Default);
+        _back = new syvelinGui3dMesh();
         _back.Init(lObj);
         _back.gameObject.name = "backArrow";
         _back.color = Color.white;
@@ -266,7 +266,7 @@ public class syvelinGui3dPopUpProController : syvelinIGui3dEvePopUpProController
         GameObject lIconObj = new GameObject("icon");
         lIconObj.transform.parent = _bar.item.transform;
 
-        _icon = new syvelinGui3dMesh(syvelinGui3dMesh.MeshType.Default);
+        _icon = new syvelinGui3dMesh();
         _icon.Init(lIconObj);
         _icon.gameObject.name = "icon";
         _icon.Update();
@@ -283,7 +283,7 @@ public class syvelinGui3dPopUpProController : syvelinIGui3dEvePopUpProController
         _list.centerItems = true;
         _list.scrollable = false;
         
-        _lines = new syvelinGui3dMeshChart(syvelinGui3dMesh.MeshType.Default);
+        _lines = new syvelinGui3dMeshChart();
         _lines.Init();
         _lines.gameObject.name = "_lines";
         _lines.gameObject.transform.parent = _bar.item.transform;

@@ -483,7 +483,7 @@ public class syvelinGui3dEveRemoteNavigatorProController : syvelinIGui3dEveRemot
         _baseItem.transparency = transparency ;
         _joystick.item.transparency = transparency;
         
-        foreach(syvelinIGui3dImageProController button in _functionButton)
+        foreach(syvelinIGui3dEveImageProController button in _functionButton)
         {
             button.item.transparency = transparency;
         }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Assets.ms.Models.Chart;
+using ChartModel = Assets.ms.Models.Chart.ChartModel;
 
 namespace GarvoTix.libs.Charts
 {

@@ -190,7 +190,7 @@ public class syvelinGui3dEveMainListProController: syvelinIGui3dEveMainListProCo
             
             clip.onStartCallback += delegate(syvelinIAnimationClip sender, float easeDelta) {
                 if( _onStartAnimation != null ) {
-                    _onStartAnimation();
+                    _onStartAnimation(this);
                 }
                 _list.outline = false;
                 Vector3[] start  = (Vector3[])sender.start;
@@ -256,7 +256,7 @@ public class syvelinGui3dEveMainListProController: syvelinIGui3dEveMainListProCo
                 isOnAnimation = false;
                 
                 if( _onEndAnimation != null ) {
-                    _onEndAnimation();
+                    _onEndAnimation(this);
                 }
                 
                 update_presentation();
@@ -291,7 +291,7 @@ public class syvelinGui3dEveMainListProController: syvelinIGui3dEveMainListProCo
 
             clip.onStartCallback += delegate(syvelinIAnimationClip sender, float easeDelta) {
                 if( _onStartAnimation != null ) {
-                    _onStartAnimation();
+                    _onStartAnimation(this);
                 }
                 foreach( syvelinIGui3dBaseController item in _list.children ) {
                     item.text.gameObject.SetActive(false);
@@ -338,7 +338,7 @@ public class syvelinGui3dEveMainListProController: syvelinIGui3dEveMainListProCo
                 isOnAnimation = false;
                 _isHide = !_isHide;
                 if( _onEndAnimation != null ) {
-                    _onEndAnimation();
+                    _onEndAnimation(this);
                 }
 
                 _lines.gameObject.SetActive(true);

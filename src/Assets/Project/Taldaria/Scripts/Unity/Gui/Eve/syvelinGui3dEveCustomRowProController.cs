@@ -350,7 +350,7 @@ public class syvelinGui3dEveCustomRowProController : syvelinIGui3dEveCustomRowPr
 			if (isTextEditable == true) {
 				_icon.item.size = new Vector3(_baseItem.item.size.x / 2, _baseItem.item.size.y);
 			} else {
-				_icon.item.size = msUtility.CalculateComponentSize(_baseItem.item.size.x);
+				_icon.item.size = msUtility.CalculateComponentSize(_baseItem.item.size.x, 1);
 				_icon.item.mesh.scale=msUtility.CalculateScale(_icon.item.size,_iconScale);
 				_icon.item.mesh.Update();
 			}
@@ -366,7 +366,7 @@ public class syvelinGui3dEveCustomRowProController : syvelinIGui3dEveCustomRowPr
 			oText.text.Update ();
 		}	
 		
-		_flag.item.size=msUtility.CalculateComponentSize(_baseItem.item.size.x);
+		_flag.item.size=msUtility.CalculateComponentSize(_baseItem.item.size.x, 1);
 		_flag.item.transform.localPosition=new Vector3(_baseItem.item.size.x-_flag.item.size.x,-(_baseItem.item.size.y-_flag.item.size.y)/2,-0.001f); //Z igual ao dropDown
 		_flag.item.mesh.scale=msUtility.CalculateScale(_flag.item.size,0.5f);
 		_flag.item.mesh.Update();

@@ -334,7 +334,7 @@ public class syvelinGui3dEveRowScenarioProController : syvelinIGui3dEveRowScenar
 			case syvelinGui3dItem.EVisualStyle.RowStyle:
 			{
 				Vector3 _itemDimension = _baseItem.item.size;							
-				_scenario.item.size = UnityPelroDor.msUtility.CalculateComponentSize (_baseItem.item.size.x, 1);
+				_scenario.item.size = msUtility.CalculateComponentSize (_baseItem.item.size.x, 1);
 				_scenario.item.mesh.scale = msUtility.CalculateScale (_scenario.item.size, 0.75f);
 				_scenario.item.mesh.Update ();
 

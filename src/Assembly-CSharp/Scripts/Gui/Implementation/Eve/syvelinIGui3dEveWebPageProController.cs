@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface syvelinIGui3dEveWebPageProController : syvelinIGui3dBaseController
+{
+}

@@ -1,0 +1,3 @@
+public interface IMyItemController : syvelinIGui3dBaseController {
+    string label { get; set; }
+}
