@@ -280,7 +280,7 @@ namespace UnityEngine.StandIn
 		public static string Dump()
 		{
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
-			List<Camera> cams = Components<Camera>().FindAll(c => c.isActiveAndEnabled);
+			List<Camera> cams = Components<Camera>().FindAll(c => c.isActiveAndEnabled && c.targetTexture == null);
 			cams.Sort((a, b) => b.depth.CompareTo(a.depth));
 			foreach (GameObject go in Hierarchy())
 			{
