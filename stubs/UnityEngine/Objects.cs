@@ -11,12 +11,17 @@ namespace UnityEngine
 	public class Object
 	{
 		internal bool m_destroyed;
+		internal bool m_asset;	// loaded by Resources: Destroy refuses it, as Unity does
 		string m_name = "";
 
 		public virtual string name { get { return m_name; } set { m_name = value ?? ""; } }
 
-		public static void Destroy(Object obj) { PlayerLoop.Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { PlayerLoop.Destroy(obj, t); }
+		public static void Destroy(Object obj) { Destroy(obj, 0f); }
+		public static void Destroy(Object obj, float t)
+		{
+			if (!ReferenceEquals(obj, null) && obj.m_asset) { Debug.LogError("Destroying assets is not permitted to avoid data loss: " + obj.name); return; }
+			PlayerLoop.Destroy(obj, t);
+		}
 		public static void DestroyImmediate(Object obj) { PlayerLoop.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj) { }
 

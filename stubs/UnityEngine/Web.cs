@@ -69,6 +69,7 @@ namespace UnityEngine
 				default:
 					return null;
 			}
+			o.m_asset = true;
 			s_cache[file] = o;
 			return o;
 		}

@@ -1,0 +1,156 @@
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Eden.Tests
+{
+	public class GuiHost : MonoBehaviour { }
+
+	/// The widgets of syvelinGui3dSystem after syvelin.Unity.Gui.System.Init, picked through the
+	/// stand-in's mouse at their screen position.
+	public class PickingTests : Scene
+	{
+		const float FRAME = 1f / 60f;
+
+		public PickingTests()
+		{
+			GuiHost host = new GameObject("host").AddComponent<GuiHost>();
+			syvelin.Unity.Gui.System.Init(host, 60, false, syvelinEGui3dSkinPro.Eve, 0);
+			PlayerLoop.Step(FRAME);
+		}
+
+		static void place(syvelinIGui3dItem item, float w, float h)
+		{
+			item.size = new Vector3(w, h, 0f);
+			item.AlignToScreen(syvelinAlignUtility.EMode.Center);
+		}
+
+		static Vector2 screen(syvelinIGui3dItem item, float fx = 0.5f, float fy = 0.5f)
+		{
+			Bounds b = item.gameObject.GetComponent<BoxCollider>().bounds;
+			Vector3 p = new Vector3(Mathf.Lerp(b.min.x, b.max.x, fx), Mathf.Lerp(b.min.y, b.max.y, fy), b.center.z);
+			return syvelin.Unity.Gui.System.mainCamera.camera.WorldToScreenPoint(p);
+		}
+
+		static void frames(float seconds)
+		{
+			PlayerLoop.Run(seconds, FRAME);
+		}
+
+		static void down(Vector2 p) { Input.PostMouseMove(p.x, p.y); Input.PostMouseDown(p.x, p.y); frames(0.05f); }
+		static void move(Vector2 p) { Input.PostMouseMove(p.x, p.y); frames(0.05f); }
+		static void up(Vector2 p) { Input.PostMouseMove(p.x, p.y); Input.PostMouseUp(p.x, p.y); frames(0.05f); }
+
+		[Fact]
+		public void ATapOnAButtonClicksItAndATapOutsideClicksNothing()
+		{
+			syvelinIGui3dButtonController button = syvelinGui3dSystem.Create3dButton().syvelinController;
+			place(button.item, 0.5f, 0.2f);
+			int clicks = 0;
+			button.onClickedCallback += sender => clicks++;
+
+			Vector2 outside = new Vector2(5f, 5f);
+			down(outside);
+			up(outside);
+			Assert.Equal(0, clicks);
+
+			down(screen(button.item));
+			up(screen(button.item));
+			Assert.Equal(1, clicks);
+		}
+
+		[Fact]
+		public void AButtonsBoxSelectsTheButtonTappedWithItsIndex()
+		{
+			syvelinIGui3dButtonsBoxController box = syvelinGui3dSystem.Create3dButtonsBox().syvelinController;
+			syvelinIGui3dButtonController[] buttons = new syvelinIGui3dButtonController[3];
+			for (int i = 0; i < 3; i++)
+				buttons[i] = box.CreateButton();
+			box.buttonSize = 0.2f;
+			place(box.item, box.bestFitSize.x, box.bestFitSize.y);
+			box.Update();
+			int selected = -1;
+			box.onSelectCallback += (btn, id) => selected = id;
+
+			syvelinIGui3dButtonController third = buttons[2];
+			down(screen(third.item));
+			up(screen(third.item));
+
+			Assert.Equal(2, selected);
+		}
+
+		[Fact]
+		public void DraggingTheSliderToItsRightEndGivesItsMaximum()
+		{
+			syvelinIGui3dSliderController slider = syvelinGui3dSystem.Create3dSlider().syvelinController;
+			place(slider.item, 1f, 0.15f);
+			slider.min = 0f;
+			slider.max = 50f;
+			slider.value = 10f;
+			slider.Update();
+			float changed = -1f;
+			slider.onChangedCallback += v => changed = v;
+
+			down(screen(slider.slider));
+			move(screen(slider.item, 0.75f));
+			move(screen(slider.item, 1.2f));
+			up(screen(slider.item, 1.2f));
+
+			Assert.Equal(50f, changed);
+			Assert.Equal(50f, slider.value);
+		}
+
+		[Fact]
+		public void ALongPressIsALongDownAndNotAClick()
+		{
+			syvelinIGui3dButtonProController button = syvelin.Unity.Gui.System.CreateButton();
+			place(button.item, 0.5f, 0.2f);
+			button.longDown = true;
+			int clicks = 0, longDowns = 0;
+			button.onClickedCallback += sender => clicks++;
+			button.onLongDownCallback += sender => longDowns++;
+
+			down(screen(button.item));
+			frames(1.0f);
+			up(screen(button.item));
+
+			Assert.Equal(1, longDowns);
+			Assert.Equal(0, clicks);
+		}
+
+		[Fact]
+		public void APressDraggedOffTheItemIsALostClick()
+		{
+			syvelinIGui3dButtonProController button = syvelin.Unity.Gui.System.CreateButton();
+			place(button.item, 0.5f, 0.2f);
+			int clicks = 0, lost = 0;
+			button.onClickedCallback += sender => clicks++;
+			button.onLostClickCallback += sender => lost++;
+
+			down(screen(button.item));
+			move(screen(button.item, 3f, 3f));
+			up(screen(button.item, 3f, 3f));
+
+			Assert.Equal(0, clicks);
+			Assert.Equal(1, lost);
+		}
+
+		[Fact]
+		public void ArabicTextIsShapedAndWrittenRightToLeft()
+		{
+			syvelinGui3dMeshText text = new syvelinGui3dMeshText();
+			text.Init();
+			syvelinGui3dMeshText.isArabic = true;
+			try
+			{
+				text.text = "\u0644\u0627";
+				text.Update();
+				Assert.Equal("\uFEFB", text.gameObject.GetComponent<TextMesh>().text);
+			}
+			finally
+			{
+				syvelinGui3dMeshText.isArabic = false;
+			}
+		}
+	}
+}
