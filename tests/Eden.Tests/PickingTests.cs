@@ -6,41 +6,46 @@ namespace Eden.Tests
 {
 	public class GuiHost : MonoBehaviour { }
 
-	/// The widgets of syvelinGui3dSystem after syvelin.Unity.Gui.System.Init, picked through the
-	/// stand-in's mouse at their screen position.
-	public class PickingTests : Scene
+	/// A scene after syvelin.Unity.Gui.System.Init, whose widgets are picked through the stand-in's
+	/// mouse at their screen position.
+	public abstract class GuiScene : Scene
 	{
-		const float FRAME = 1f / 60f;
+		protected const float FRAME = 1f / 60f;
 
-		public PickingTests()
+		protected GuiScene()
 		{
 			GuiHost host = new GameObject("host").AddComponent<GuiHost>();
 			syvelin.Unity.Gui.System.Init(host, 60, false, syvelinEGui3dSkinPro.Eve, 0);
 			PlayerLoop.Step(FRAME);
 		}
 
-		static void place(syvelinIGui3dItem item, float w, float h)
+		protected static void place(syvelinIGui3dItem item, float w, float h)
 		{
 			item.size = new Vector3(w, h, 0f);
 			item.AlignToScreen(syvelinAlignUtility.EMode.Center);
 		}
 
-		static Vector2 screen(syvelinIGui3dItem item, float fx = 0.5f, float fy = 0.5f)
+		protected static Vector2 screen(syvelinIGui3dItem item, float fx = 0.5f, float fy = 0.5f)
 		{
 			Bounds b = item.gameObject.GetComponent<BoxCollider>().bounds;
 			Vector3 p = new Vector3(Mathf.Lerp(b.min.x, b.max.x, fx), Mathf.Lerp(b.min.y, b.max.y, fy), b.center.z);
 			return syvelin.Unity.Gui.System.mainCamera.camera.WorldToScreenPoint(p);
 		}
 
-		static void frames(float seconds)
+		protected static void frames(float seconds)
 		{
 			PlayerLoop.Run(seconds, FRAME);
 		}
 
-		static void down(Vector2 p) { Input.PostMouseMove(p.x, p.y); Input.PostMouseDown(p.x, p.y); frames(0.05f); }
-		static void move(Vector2 p) { Input.PostMouseMove(p.x, p.y); frames(0.05f); }
-		static void up(Vector2 p) { Input.PostMouseMove(p.x, p.y); Input.PostMouseUp(p.x, p.y); frames(0.05f); }
+		protected static void down(Vector2 p) { Input.PostMouseMove(p.x, p.y); Input.PostMouseDown(p.x, p.y); frames(0.05f); }
+		protected static void move(Vector2 p) { Input.PostMouseMove(p.x, p.y); frames(0.05f); }
+		protected static void up(Vector2 p) { Input.PostMouseMove(p.x, p.y); Input.PostMouseUp(p.x, p.y); frames(0.05f); }
+		protected static void tap(syvelinIGui3dItem item) { down(screen(item)); up(screen(item)); }
+	}
 
+	/// The widgets of syvelinGui3dSystem, picked at their screen position.
+	public class PickingTests : GuiScene
+	{
 		[Fact]
 		public void ATapOnAButtonClicksItAndATapOutsideClicksNothing()
 		{
@@ -54,8 +59,7 @@ namespace Eden.Tests
 			up(outside);
 			Assert.Equal(0, clicks);
 
-			down(screen(button.item));
-			up(screen(button.item));
+			tap(button.item);
 			Assert.Equal(1, clicks);
 		}
 
@@ -73,8 +77,7 @@ namespace Eden.Tests
 			box.onSelectCallback += (btn, id) => selected = id;
 
 			syvelinIGui3dButtonController third = buttons[2];
-			down(screen(third.item));
-			up(screen(third.item));
+			tap(third.item);
 
 			Assert.Equal(2, selected);
 		}
