@@ -27,7 +27,12 @@ namespace Eden.Tests
 
 		protected static Vector2 screen(syvelinIGui3dItem item, float fx = 0.5f, float fy = 0.5f)
 		{
-			Bounds b = item.gameObject.GetComponent<BoxCollider>().bounds;
+			return screen(item.gameObject, fx, fy);
+		}
+
+		protected static Vector2 screen(GameObject go, float fx = 0.5f, float fy = 0.5f)
+		{
+			Bounds b = go.GetComponent<BoxCollider>().bounds;
 			Vector3 p = new Vector3(Mathf.Lerp(b.min.x, b.max.x, fx), Mathf.Lerp(b.min.y, b.max.y, fy), b.center.z);
 			return syvelin.Unity.Gui.System.mainCamera.camera.WorldToScreenPoint(p);
 		}
@@ -40,7 +45,17 @@ namespace Eden.Tests
 		protected static void down(Vector2 p) { Input.PostMouseMove(p.x, p.y); Input.PostMouseDown(p.x, p.y); frames(0.05f); }
 		protected static void move(Vector2 p) { Input.PostMouseMove(p.x, p.y); frames(0.05f); }
 		protected static void up(Vector2 p) { Input.PostMouseMove(p.x, p.y); Input.PostMouseUp(p.x, p.y); frames(0.05f); }
-		protected static void tap(syvelinIGui3dItem item) { down(screen(item)); up(screen(item)); }
+		protected static void tap(syvelinIGui3dItem item) { tap(item.gameObject); }
+		protected static void tap(GameObject go) { down(screen(go)); up(screen(go)); }
+
+		/// The object of that name under root.
+		protected static GameObject child(syvelinIGui3dBaseController root, string name)
+		{
+			foreach (GameObject go in PlayerLoop.Hierarchy())
+				if (go.name == name && go.transform.IsChildOf(root.item.transform))
+					return go;
+			throw new System.Exception("no " + name);
+		}
 	}
 
 	/// The widgets of syvelinGui3dSystem, picked at their screen position.
