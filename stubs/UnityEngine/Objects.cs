@@ -53,11 +53,11 @@ namespace UnityEngine
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
-			m_transform = new Transform();
+			m_transform = Array.IndexOf(components, typeof(RectTransform)) >= 0 ? new RectTransform() : new Transform();
 			m_transform.Attach(this);
 			m_components.Add(m_transform);
 			PlayerLoop.Register(this);
-			foreach (Type t in components) AddComponent(t);
+			foreach (Type t in components) if (t != typeof(RectTransform)) AddComponent(t);
 		}
 
 		public Transform transform { get { return m_transform; } }

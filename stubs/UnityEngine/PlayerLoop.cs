@@ -267,7 +267,9 @@ namespace UnityEngine.StandIn
 			foreach (FieldInfo f in startClass.GetFields(BindingFlags.Instance | BindingFlags.Public))
 			{
 				if (!typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract) continue;
-				GameObject go = new GameObject(f.Name);
+				// the objects of a canvas (the uGUI controls) have a RectTransform, as in the scene
+				bool ui = f.FieldType.Namespace == "UnityEngine.UI" || f.FieldType == typeof(Canvas);
+				GameObject go = ui ? new GameObject(f.Name, typeof(RectTransform)) : new GameObject(f.Name);
 				go.transform.parent = root.transform;
 				f.SetValue(start, f.FieldType == typeof(Transform) ? go.transform : go.AddComponent(f.FieldType));
 			}

@@ -68,17 +68,18 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> s_keys = new HashSet<KeyCode>(), s_keysDown = new HashSet<KeyCode>(), s_keysUp = new HashSet<KeyCode>();
 		static Vector3 s_mouse;
 		static string s_inputString = "";
+		static readonly List<Touch> s_touches = new List<Touch>();
 
 		public static Vector3 mousePosition { get { return s_mouse; } }
 		public static bool GetMouseButton(int button) { return s_button[button]; }
 		public static bool GetMouseButtonDown(int button) { return s_down[button]; }
 		public static bool GetMouseButtonUp(int button) { return s_up[button]; }
 		public static float GetAxis(string axisName) { return 0f; }
-		public static int touchCount { get { return 0; } }
-		public static Touch[] touches { get { return new Touch[0]; } }
-		public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
-		public static bool multiTouchEnabled { get; set; }
-		public static bool touchSupported { get { return false; } }
+		public static int touchCount { get { return s_touches.Count; } }
+		public static Touch[] touches { get { return s_touches.ToArray(); } }
+		public static Touch GetTouch(int index) { if (index < 0 || index >= s_touches.Count) throw new ArgumentException("Index out of bounds."); return s_touches[index]; }
+		public static bool multiTouchEnabled { get; set; } = true;
+		public static bool touchSupported { get { return true; } }
 		public static DeviceOrientation deviceOrientation { get { return DeviceOrientation.Unknown; } }
 		public static string inputString { get { return s_inputString; } }
 		public static bool anyKey { get { return s_keys.Count > 0 || s_button[0] || s_button[1] || s_button[2]; } }
@@ -129,10 +130,30 @@ namespace UnityEngine
 			s_queue.Enqueue(() => { s_keys.Remove(key); s_keysUp.Add(key); });
 		}
 		public static void PostText(string text) { s_queue.Enqueue(() => s_inputString = text); }
+
+		/// Fingers on the screen, all in one frame: each (fingerId, phase Began|Moved|Ended, x, y).
+		public static void PostTouches(params Touch[] changes)
+		{
+			s_queue.Enqueue(() =>
+			{
+				foreach (Touch c in changes)
+				{
+					int i = s_touches.FindIndex(t => t.fingerId == c.fingerId);
+					Touch t = i < 0 ? new Touch { fingerId = c.fingerId, position = c.position, tapCount = 1 } : s_touches[i];
+					t.deltaPosition = c.position - t.position;
+					t.position = c.position;
+					t.deltaTime = Time.deltaTime;
+					t.phase = c.phase;
+					if (i < 0) s_touches.Add(t); else s_touches[i] = t;
+				}
+			});
+		}
 		public static bool pending { get { return s_queue.Count > 0; } }
 
 		internal static void NextFrame()
 		{
+			s_touches.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
+			for (int i = 0; i < s_touches.Count; i++) { Touch t = s_touches[i]; t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; s_touches[i] = t; }
 			for (int i = 0; i < 3; i++) s_down[i] = s_up[i] = false;
 			s_keysDown.Clear(); s_keysUp.Clear();
 			s_inputString = "";
@@ -142,7 +163,7 @@ namespace UnityEngine
 		{
 			s_queue.Clear();
 			for (int i = 0; i < 3; i++) s_button[i] = s_down[i] = s_up[i] = false;
-			s_keys.Clear(); s_keysDown.Clear(); s_keysUp.Clear();
+			s_keys.Clear(); s_keysDown.Clear(); s_keysUp.Clear(); s_touches.Clear();
 			s_inputString = "";
 			s_mouse = Vector3.zero;
 		}

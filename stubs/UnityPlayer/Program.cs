@@ -2,6 +2,13 @@
 // 60 fps and takes commands on standard input:
 //   tap X Y | down X Y | move X Y | up X Y   mouse, in screen pixels from the bottom-left corner
 //   key NAME | text STRING                    a key (KeyCode or Unity key name) or typed text
+//   touch ID down|move|up X Y [ID down|move|up X Y]...
+//                                             fingers, all in one frame
+//   ui FIELD VALUE | ui FIELD click | ui FIELD submit
+//                                             a uGUI control held by a public field of the start
+//                                             component (engine scenes are not written): an
+//                                             InputField's text, a Slider's value, a Toggle's on|off,
+//                                             a Button's click, an InputField's end of edit
 //   wait SECONDS | pause | resume | dump | quit
 // Usage: UnityPlayer <StartClass> [--data DIR] [--screen WxH] [--pref KEY=VALUE]...
 using System;
@@ -17,6 +24,8 @@ using UnityEngine.StandIn;
 
 static class Program
 {
+	static UnityEngine.MonoBehaviour s_start;
+
 	static int Main(string[] args)
 	{
 		if (args.Length == 0 || args[0].StartsWith("--"))
@@ -59,7 +68,7 @@ static class Program
 			return 2;
 		}
 
-		PlayerLoop.Load(start);
+		s_start = PlayerLoop.Load(start);
 
 		BlockingCollection<string> commands = new BlockingCollection<string>();
 		Thread reader = new Thread(() =>
@@ -111,6 +120,8 @@ static class Program
 				case "pause": paused = true; PlayerLoop.Broadcast("OnApplicationPause", true); break;
 				case "resume": paused = false; PlayerLoop.Broadcast("OnApplicationPause", false); break;
 				case "dump": System.Console.Write(PlayerLoop.Dump()); System.Console.WriteLine("-- end of dump"); System.Console.Out.Flush(); break;
+				case "touch": Touches(xy); break;
+				case "ui": Ui(xy[0], rest.Substring(rest.IndexOf(' ') + 1)); break;
 				case "quit": return false;
 				default: System.Console.Error.WriteLine("unknown command: " + command); break;
 			}
@@ -120,6 +131,30 @@ static class Program
 			System.Console.Error.WriteLine("bad command: " + command);
 		}
 		return true;
+	}
+
+	static void Touches(string[] a)
+	{
+		Touch[] changes = new Touch[a.Length / 4];
+		for (int i = 0; i < changes.Length; i++)
+		{
+			TouchPhase phase = a[i * 4 + 1] == "down" ? TouchPhase.Began : a[i * 4 + 1] == "up" ? TouchPhase.Ended : TouchPhase.Moved;
+			changes[i] = new Touch { fingerId = int.Parse(a[i * 4], CultureInfo.InvariantCulture), phase = phase, position = new Vector2(F(a[i * 4 + 2]), F(a[i * 4 + 3])) };
+		}
+		Input.PostTouches(changes);
+	}
+
+	static void Ui(string field, string value)
+	{
+		System.Reflection.FieldInfo f = s_start.GetType().GetField(field);
+		if (f == null) throw new ArgumentException(field);
+		object control = f.GetValue(s_start);
+		if (control is UnityEngine.UI.Button && value == "click") ((UnityEngine.UI.Button)control).onClick.Invoke();
+		else if (control is UnityEngine.UI.InputField && value == "submit") ((UnityEngine.UI.InputField)control).onEndEdit.Invoke(((UnityEngine.UI.InputField)control).text);
+		else if (control is UnityEngine.UI.InputField) ((UnityEngine.UI.InputField)control).text = value;
+		else if (control is UnityEngine.UI.Slider) ((UnityEngine.UI.Slider)control).value = F(value);
+		else if (control is UnityEngine.UI.Toggle) ((UnityEngine.UI.Toggle)control).isOn = value == "on" || value == "true";
+		else throw new ArgumentException(field);
 	}
 
 	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
