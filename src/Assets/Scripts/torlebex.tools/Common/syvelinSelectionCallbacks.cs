@@ -4,8 +4,12 @@ using UnityEngine;
 /// move, drag and focus callbacks. A click is an up over the object (or one of its children)
 /// after a down on it, unless a long down fired or, with lostClickIfDragged, the pointer was
 /// dragged out of the pixel tolerance; otherwise the up is a lost click.
+/// Callbacks made without an owner are broadcast callbacks: the selection manager hands them the
+/// selection events of every object.
 public class syvelinSelectionCallbacks
 {
+	static readonly System.Collections.Generic.List<System.WeakReference<syvelinSelectionCallbacks>> s_broadcast = new System.Collections.Generic.List<System.WeakReference<syvelinSelectionCallbacks>>();
+
 	public delegate void syvelinOnDownCallback(syvelinSelectionManager.SelectionData oData);
 	public delegate void syvelinOnUpCallback(syvelinSelectionManager.SelectionData oData);
 	public delegate void syvelinOnClickedCallback(syvelinSelectionManager.SelectionData oData);
@@ -46,6 +50,24 @@ public class syvelinSelectionCallbacks
 	{
 		m_owner = oOwner;
 		m_enableLongDown = bEnableLongDown;
+		if (oOwner == null)
+		{
+			s_broadcast.Add(new System.WeakReference<syvelinSelectionCallbacks>(this));
+		}
+	}
+
+	/// Hands one selection event to every broadcast callbacks still alive.
+	public static void Broadcast(syvelinSelectionManager.SelectionData oData)
+	{
+		syvelinSelectionCallbacks oCallbacks;
+		s_broadcast.RemoveAll(w => !w.TryGetTarget(out oCallbacks));
+		foreach (System.WeakReference<syvelinSelectionCallbacks> w in s_broadcast.ToArray())
+		{
+			if (w.TryGetTarget(out oCallbacks))
+			{
+				oCallbacks.Parse(oData, oData.objectSelected);
+			}
+		}
 	}
 
 	/// One selection event; oObj is the object the event counts for (the owner when null).

@@ -146,10 +146,6 @@ public class syvelinSelectionManager : MonoBehaviour
 	void notify(GameObject oTarget, EState eState, GameObject oOver, Camera oCamera, Vector2 position)
 	{
 		syvelinSelectable oSelectable = oTarget == null ? null : oTarget.GetComponent<syvelinSelectable>();
-		if (oSelectable == null)
-		{
-			return;
-		}
 		SelectionData oData = new SelectionData();
 		oData.selectionManager = this;
 		oData.camera = oCamera != null ? oCamera : m_camera;
@@ -157,6 +153,10 @@ public class syvelinSelectionManager : MonoBehaviour
 		oData.objectSelected = oTarget;
 		oData.objectOver = oOver;
 		oData.position = position;
-		oSelectable.Notify(oData);
+		syvelinSelectionCallbacks.Broadcast(oData);
+		if (oSelectable != null)
+		{
+			oSelectable.Notify(oData);
+		}
 	}
 }
