@@ -42,7 +42,7 @@ namespace EveGateway
 		}
 	}
 
-	class Gateway
+	public class Gateway
 	{
 		public const string SERIAL = "EVE-STANDIN-0001";
 		public const string VERSION = "stand-in 1.0";

@@ -16,7 +16,7 @@ using syvelin;
 namespace EveGateway
 {
 	/// A parameter's value as a frame carries it: its type and its bytes.
-	class Value
+	public class Value
 	{
 		public EValue type;
 		public byte[] data;
@@ -88,7 +88,7 @@ namespace EveGateway
 		}
 	}
 
-	class Project
+	public class Project
 	{
 		/// name -> password
 		public readonly Dictionary<string, string> users = new Dictionary<string, string>();

@@ -19,7 +19,7 @@ namespace Eden.Tests
 			Console.SetOut(output);
 		}
 
-		public void Dispose()
+		public virtual void Dispose()
 		{
 			Console.SetOut(m_console);
 			PlayerLoop.Reset();
