@@ -35,9 +35,12 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit();
 			if (!enabled || !gameObject.activeInHierarchy) return false;
+			// a flat object (a scale of 0 on an axis) has no inverse: its box is tested in world space
+			Vector3 ls = transform.lossyScale;
+			bool flat = ls.x * ls.y * ls.z == 0f;
 			Matrix4x4 toLocal = transform.worldToLocalMatrix;
-			Vector3 o = toLocal.MultiplyPoint3x4(ray.origin), d = toLocal.MultiplyVector(ray.direction);
-			Bounds b = LocalBounds();
+			Vector3 o = flat ? ray.origin : toLocal.MultiplyPoint3x4(ray.origin), d = flat ? ray.direction : toLocal.MultiplyVector(ray.direction);
+			Bounds b = flat ? bounds : LocalBounds();
 			Vector3 min = b.min, max = b.max;
 			float t0 = float.NegativeInfinity, t1 = float.PositiveInfinity;
 			int axis = 0;
@@ -58,7 +61,7 @@ namespace UnityEngine
 			if (t < 0f || t > maxDistance) return false;
 			Vector3 n = Vector3.zero;
 			n[axis] = d[axis] > 0f ? -1f : 1f;
-			hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, distance = t, collider = this, normal = transform.TransformDirection(n) };
+			hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, distance = t, collider = this, normal = flat ? n : transform.TransformDirection(n) };
 			return true;
 		}
 	}
