@@ -154,6 +154,32 @@ namespace Eden.Tests
 		}
 
 		[Fact]
+		public void AnItemOfAListSeenThroughItsViewportCameraIsPickedBeforeTheListBehindIt()
+		{
+			syvelinIGui3dButtonController holder = syvelinGui3dSystem.Create3dButton().syvelinController;
+			place(holder.item, 0.2f, 0.2f);
+			syvelinIGui3dMenuProController menu = syvelin.Unity.Factory.CreateMenu(holder.item.transform, true);
+			menu.horizontal = false;
+			foreach (string name in new[] { "one", "two" })
+			{
+				syvelinIGui3dButtonProController b = syvelinGui3dSystem.Create3dButtonPro().syvelinController;
+				b.item.name = name;
+				b.item.size = new Vector3(1f, 0.25f);
+				menu.AddItem(b);
+			}
+			menu.CreateViewPort();
+			menu.item.size = new Vector3(1f, 1f);
+			menu.Update();
+			string selected = null;
+			menu.onSelectionChangedCallback += (sender, item, lost) => selected = item == null ? null : item.item.name;
+			frames(0.1f);
+
+			tap(child(menu, "two"));
+
+			Assert.Equal("two", selected);
+		}
+
+		[Fact]
 		public void ArabicTextIsShapedAndWrittenRightToLeft()
 		{
 			syvelinGui3dMeshText text = new syvelinGui3dMeshText();

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 /// Picks the GUI item under the pointer and tells it what happens: it sits on the GUI camera,
 /// casts the pointer's ray through that camera and the registered viewports (deepest camera
@@ -116,14 +117,17 @@ public class syvelinSelectionManager : MonoBehaviour
 	GameObject pick(Vector2 position, out Camera oHitCamera)
 	{
 		oHitCamera = null;
+		// the viewports (crop cameras over the GUI, the latest first) before the GUI camera at the
+		// same depth
 		List<Camera> cameras = new List<Camera>();
-		if (m_camera != null) cameras.Add(m_camera);
-		foreach (Camera c in m_viewports)
+		for (int i = m_viewports.Count - 1; i >= 0; i--)
 		{
-			if (c != null && !cameras.Contains(c)) cameras.Add(c);
+			Camera c = m_viewports[i];
+			if (c != null && c != m_camera && !cameras.Contains(c)) cameras.Add(c);
 		}
+		if (m_camera != null) cameras.Add(m_camera);
 		cameras.RemoveAll(c => c == null || !c.isActiveAndEnabled || !c.pixelRect.Contains(position));
-		cameras.Sort((a, b) => b.depth.CompareTo(a.depth));
+		cameras = cameras.OrderByDescending(c => c.depth).ToList();
 
 		foreach (Camera c in cameras)
 		{
