@@ -1,10 +1,12 @@
 // Stand-in for the Eve/Eden gateway (home-automation server): the program.
-//   EveGateway [--port N] [--input-port N] [--project FILE] [--db DIR]
+//   EveGateway [--port N] [--input-port N] [--http-port N] [--project FILE] [--db DIR]
 // serves the project (default: project.json beside the program) on 127.0.0.1, TCP and UDP on the
 // port (default 18000), building its database in DIR (default: eve-gateway in the temp folder),
-// and takes the device input (DeviceInput.cs) on the input port (default 19000).
+// takes the device input (DeviceInput.cs) on the input port (default 19000) and serves the IP
+// camera and the resolve service (Http.cs) on the http port (default 18080).
 // Standard output gets "<uid> <value>" for each value a client writes and "<uid> <cmd> <args>" for
-// each logic message; standard error the logins. Commands on standard input, one a line:
+// each logic message; standard error the logins and the HTTP requests. Commands on standard
+// input, one a line:
 //   set UID VALUE   a device changed in the field (VALUE as Value.Parse reads it)
 //   alert TEXT      a broadcast message at level Alert
 //   quit
@@ -19,7 +21,7 @@ namespace EveGateway
 	{
 		static int Main(string[] args)
 		{
-			int port = 18000, inputPort = 19000;
+			int port = 18000, inputPort = 19000, httpPort = 18080;
 			string projectFile = Path.Combine(AppContext.BaseDirectory, "project.json");
 			string dbDirectory = Path.Combine(Path.GetTempPath(), "eve-gateway");
 			for (int i = 0; i < args.Length; i += 2)
@@ -27,9 +29,10 @@ namespace EveGateway
 				string option = args[i], value = i + 1 < args.Length ? args[i + 1] : null;
 				if (option == "--port" && value != null && int.TryParse(value, out port)) continue;
 				if (option == "--input-port" && value != null && int.TryParse(value, out inputPort)) continue;
+				if (option == "--http-port" && value != null && int.TryParse(value, out httpPort)) continue;
 				if (option == "--project" && value != null) { projectFile = value; continue; }
 				if (option == "--db" && value != null) { dbDirectory = value; continue; }
-				Console.Error.WriteLine("usage: EveGateway [--port N] [--input-port N] [--project FILE] [--db DIR]");
+				Console.Error.WriteLine("usage: EveGateway [--port N] [--input-port N] [--http-port N] [--project FILE] [--db DIR]");
 				return 2;
 			}
 
@@ -40,7 +43,8 @@ namespace EveGateway
 				gateway = new Gateway(project);
 				gateway.Start(port);
 				new DeviceInput().Start(inputPort);
-				Console.Error.WriteLine("Eve gateway " + Gateway.SERIAL + " on 127.0.0.1:" + port + " (tcp, udp), device input on " + inputPort + ", project " + projectFile + ", database " + project.dbFile + " (md5 " + project.md5 + ")");
+				new Http().Start(httpPort);
+				Console.Error.WriteLine("Eve gateway " + Gateway.SERIAL + " on 127.0.0.1:" + port + " (tcp, udp), device input on " + inputPort + ", camera on http://127.0.0.1:" + httpPort + Http.PATH + ", project " + projectFile + ", database " + project.dbFile + " (md5 " + project.md5 + ")");
 			}
 			catch (Exception e)
 			{

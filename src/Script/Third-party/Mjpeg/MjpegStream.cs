@@ -122,6 +122,7 @@ namespace syvelin.Video
 					Console.WriteLine(x);
 				}
 
+				m_stopped = false;
 				m_buffer = new byte[1024 * 1024]; // Maximum 1MB for JPEG
 				m_addressFamily = addressFamily;
 				// Create the socket object
@@ -149,6 +150,7 @@ namespace syvelin.Video
 		{
 			try
 			{
+				m_stopped = true;
 				try
 				{
 					if (m_so != null)
@@ -411,7 +413,7 @@ namespace syvelin.Video
 						}
 					}
 				}
-				else
+				else if (!inst.m_stopped)	// the server closed, not our Stop
 				{
 					inst.Start(AddressFamily.InterNetwork);
 				}
@@ -538,7 +540,7 @@ namespace syvelin.Video
 						}
 					}
 				}
-				else
+				else if (!inst.m_stopped)	// the server closed, not our Stop
 				{
 					inst.Start(AddressFamily.InterNetwork);
 				}
@@ -754,6 +756,7 @@ namespace syvelin.Video
 		private int							m_receivedBytes;
 		private int							m_remainingBytes;
 		private bool						m_boundaryChecked;
+		private volatile bool				m_stopped;
 		private int							m_frameSize;
 		private string						m_strBoundary = string.Empty;
 		private byte[]						m_boundary = new byte[0];
