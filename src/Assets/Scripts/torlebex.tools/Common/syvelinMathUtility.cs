@@ -32,15 +32,15 @@ public class syvelinMathUtility
 		return c.r.ToString("X2") + c.g.ToString("X2") + c.b.ToString("X2") + c.a.ToString("X2");
 	}
 
-	/// A colour packed as 0xRRGGBBAA.
+	/// A colour packed as 0xAARRGGBB (the RGB in the low 24 bits, as syvelinEdenColor reads it).
 	public static Color32 ColorFromUint32(uint value)
 	{
-		return new Color32((byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value);
+		return new Color32((byte)(value >> 16), (byte)(value >> 8), (byte)value, (byte)(value >> 24));
 	}
 
 	public static uint ColorUint32FromColor(Color32 color)
 	{
-		return ((uint)color.r << 24) | ((uint)color.g << 16) | ((uint)color.b << 8) | color.a;
+		return ((uint)color.a << 24) | ((uint)color.r << 16) | ((uint)color.g << 8) | color.b;
 	}
 
 	public static int CreateRandom(int min, int max)

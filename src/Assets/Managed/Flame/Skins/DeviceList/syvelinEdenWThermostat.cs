@@ -62,6 +62,7 @@ public class syvelinEdenWThermostat : MonoBehaviour
         _edenHumidity.onDataCallback += syvelin_eden_OnDataHumidity;
 
         _btn = GetComponent<syvelinGui3dButton>().syvelinController;
+        _btn.onClickedCallback += syvelin_onButtonClicked;
         _btn.text.fontSize = syvelinGui3dSystem.fontSize * 1.5f;
         _btn.text.offset = Vector3.zero;
         _btn.text.anchor = TextAnchor.MiddleCenter;

@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
+using System.Threading;
+using TcpListener = System.Net.Sockets.TcpListener;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Eden.Tests
+{
+	/// The plant's components logged in to the stand-in gateway: the value a widget action writes
+	/// (as the gateway prints it) and a value set at the gateway, shown by its component.
+	public class ComponentValueTests : GuiScene
+	{
+		readonly string m_folder = Path.Combine(Path.GetTempPath(), "eden-tests-" + Guid.NewGuid().ToString("N"));
+		readonly HashSet<uint> m_read = new HashSet<uint>();
+		readonly EveGateway.Gateway m_gateway;
+		readonly syvelinIEdenClientController m_client;
+		readonly syvelinEdenScenePlant m_plant;
+
+		public ComponentValueTests()
+		{
+			Directory.CreateDirectory(m_folder);
+			Application.persistentDataPath = Path.Combine(m_folder, "client");
+			Directory.CreateDirectory(Application.persistentDataPath);
+			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+			l.Start();
+			int port = ((IPEndPoint)l.LocalEndpoint).Port;
+			l.Stop();
+			m_gateway = new EveGateway.Gateway(EveGateway.Project.Load(Path.Combine(AppContext.BaseDirectory, "project.json"), Path.Combine(m_folder, "gateway")));
+			m_gateway.Start(port);
+
+			// as eden_main: the plant built from the downloaded project, fed with the client's frames
+			syvelinGui3dSystem.BuildSharedResources();
+			m_client = new GameObject("client").AddComponent<syvelinEdenClient>().syvelinController;
+			m_plant = new GameObject("plant").AddComponent<syvelinEdenScenePlant>();
+			m_plant.syvelinController.onEndBuildCallback += scene => scene.RefreshValues();
+			m_client.driver.onDbReadyCallback += (s, file, user) => m_plant.syvelinController.StartBuild(m_client, file, user);
+			m_client.driver.onFrameCallback += (s, frame) =>
+			{
+				m_plant.syvelinController.DispatchData(frame);
+				if (frame.scope == syvelin.EProtocolDataFrameScope.Response) m_read.Add(frame.parameterID);
+			};
+			m_client.LoginStart("127.0.0.1", (ushort)port, "admin", "password");
+			Assert.True(until(() => new uint[] { 101, 102, 103, 104, 105, 106, 107, 108, 110, 120 }.All(m_read.Contains)), "no values");
+			frames(2f); // the first page slides in: a tap meanwhile would miss
+			written(0);
+		}
+
+		public override void Dispose()
+		{
+			m_client.LoginStop();
+			m_gateway.Stop();
+			base.Dispose();
+		}
+
+		/// Frames in real time until the condition holds or 10 s have passed.
+		static bool until(Func<bool> condition)
+		{
+			Stopwatch w = Stopwatch.StartNew();
+			while (!condition() && w.Elapsed.TotalSeconds < 10)
+			{
+				PlayerLoop.Step(FRAME);
+				Thread.Sleep(5);
+			}
+			return condition();
+		}
+
+		/// The "UID VALUE" lines the gateway printed, once count have come and nothing more follows.
+		string[] written(int count)
+		{
+			Func<string[]> lines = () => output.ToString().Replace("\r", "").Split('\n').Where(s => Regex.IsMatch(s, @"^\d+ \S+$")).ToArray();
+			until(() => lines().Length >= count);
+			Stopwatch w = Stopwatch.StartNew();
+			until(() => w.Elapsed.TotalSeconds > 0.3);
+			string[] result = lines();
+			output.GetStringBuilder().Clear();
+			return result;
+		}
+
+		GameObject component(string name)
+		{
+			return PlayerLoop.Hierarchy().First(go => go.name == name && go.transform.IsChildOf(m_plant.transform));
+		}
+
+		/// The index-th active object of that name under the component.
+		GameObject part(string name, string part, int index = 0)
+		{
+			Transform parent = component(name).transform;
+			return PlayerLoop.Hierarchy().Where(go => go.name == part && go.activeInHierarchy && go.transform.IsChildOf(parent)).ElementAt(index);
+		}
+
+		[Theory]
+		[InlineData("Light", null, 0, 0.5f, "101 1")]
+		[InlineData("Bell", null, 0, 0.5f, "102 1, 102 0")]
+		[InlineData("Shutter", "syvelinGui3dButton", 2, 0.5f, "104 3")]
+		[InlineData("Fan speed", "syvelinGui3dButton", 2, 0.5f, "105 2")]
+		[InlineData("Light level", "syvelinGui3dSlider", 0, 0.25f, "106 0.25")]
+		[InlineData("Volume", "_add", 0, 0.5f, "107 25")]
+		[InlineData("Thermostat", "_add", 0, 0.5f, "108 21.5")]
+		[InlineData("Colour light", "_black", 0, 0.5f, "110 4278190080")]
+		[InlineData("Dimmer", "_switchOn", 0, 0.5f, "101 1")]
+		[InlineData("Dimmer", "_intensity", 0, 0.25f, "106 0.25")]
+		public void ATapOnTheComponentOrOnAPartOfItsWidgetWritesTheValueOfItsKind(string name, string widgetPart, int index, float x, string values)
+		{
+			GameObject target = component(name);
+			if (widgetPart != null)
+			{
+				tap(target);
+				target = part(name, widgetPart, index);
+			}
+			down(screen(target, x));
+			up(screen(target, x));
+
+			string[] expected = values.Split(", ");
+			Assert.Equal(expected, written(expected.Length));
+		}
+
+		[Fact]
+		public void TheLockWritesOnlyAfterItsCodeIsTyped()
+		{
+			tap(component("Front door"));
+			Input.PostText("0000");
+			Input.PostKey(KeyCode.Return);
+			Assert.Empty(written(0));
+
+			tap(part("Front door", "_textPassword"));
+			Input.PostText("1234");
+			Input.PostKey(KeyCode.Return);
+			Assert.Equal(new[] { "103 1" }, written(1));
+		}
+
+		[Fact]
+		public void ATapOnTheWidgetThermostatOpensItsClima()
+		{
+			GameObject clima = component("Room climate").transform.Find("syvelinGui3dClima").gameObject;
+			Assert.False(clima.activeInHierarchy);
+
+			tap(component("Room climate"));
+
+			Assert.True(clima.activeInHierarchy);
+		}
+
+		/// The icon shows the graphic state of the value.
+		[Theory]
+		[InlineData(101, "1", "Light", 1)]
+		[InlineData(102, "1", "Bell", 1)]
+		[InlineData(103, "1", "Front door", 1)]
+		[InlineData(104, "3", "Shutter", 2)]
+		[InlineData(105, "2", "Fan speed", 2)]
+		[InlineData(110, "4278190080", "Colour light", 0)]
+		public void AValueSetAtTheGatewayTurnsTheIconToItsState(uint uid, string value, string name, int state)
+		{
+			syvelinIGui3dMesh mesh = component(name).GetComponent<syvelinGui3dButton>().syvelinController.item.mesh;
+			Func<int> shown = () => Enumerable.Range(0, 3).FirstOrDefault(i => mesh.GetGraphicState(i) != null && mesh.GetGraphicState(i).textureOffset == mesh.textureOffset, -1);
+			Assert.NotEqual(state, shown());
+
+			m_gateway.Set(uid, value);
+			until(() => shown() == state);
+
+			Assert.Equal(state, shown());
+		}
+
+		/// The text at that path under the component (a widget's, whether it is open or not).
+		[Theory]
+		[InlineData(106, "0.75", "Light level", "syvelinGui3dSlider/_textItem", "75 %")]
+		[InlineData(106, "0.75", "Dimmer", "syvelinGui3dDimmer/_intensity/_textItem", "75 %")]
+		[InlineData(107, "45", "Volume", "syvelinGui3dTuner/_tuner/_textItem", "45 ")]
+		[InlineData(108, "19", "Thermostat", "syvelinGui3dTuner/_tuner/_textItem", "19.0 °C")]
+		[InlineData(120, "18.5", "Room climate", "syvelinGui3dMeshText", "18°")]
+		public void AValueSetAtTheGatewayIsWrittenByTheComponent(uint uid, string value, string name, string path, string shown)
+		{
+			Transform t = component(name).transform;
+			foreach (string child in path.Split('/'))
+				t = t.Find(child);
+			TextMesh mesh = t.GetComponent<TextMesh>();
+			Assert.NotEqual(shown, mesh.text);
+
+			m_gateway.Set(uid, value);
+			until(() => mesh.text == shown);
+
+			Assert.Equal(shown, mesh.text);
+		}
+	}
+}
