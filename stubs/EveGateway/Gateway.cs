@@ -3,8 +3,8 @@
 // (EdenFrame, read by their TcpClient): the login against the project's users, the scene database
 // (its md5, then its download), the values (a Read is answered with a Response; a Write or
 // Physical is kept, printed as "<uid> <value>" and sent to every client as a Response), the JSON
-// logic messages of EdenLogicParser on the logic parameters (week timers, remote scenarios), and
-// the discovery of EveSearch on UDP ("EVE?" answered "EVE <serial>"). Only on 127.0.0.1.
+// logic messages of EdenLogicParser on the logic parameters (week timers, remote scenarios, which it
+// plays), and the discovery of EveSearch on UDP ("EVE?" answered "EVE <serial>"). Only on 127.0.0.1.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -296,6 +296,30 @@ namespace EveGateway
 			session.Send(new EdenFrame(id, EProtocolDataFrameScope.Response, value.type, value.data));
 		}
 
+		// A remote scenario that is set to 1 plays its records: each value after its ms_duration, as a
+		// device changed in the field ("<uid> play <pid> <value>"); then it is 0 again, sent to every client.
+		void play(uint id, List<object> records)
+		{
+			foreach (Dictionary<string, object> record in records)
+			{
+				Thread.Sleep(int.Parse(record["ms_duration"].ToString()));
+				lock (m_lock)
+				{
+					if (m_scenarioValues[id] != "1") return;
+				}
+				Console.WriteLine(id + " play " + record["pid"] + " " + record["value"]);
+				Set(uint.Parse(record["pid"].ToString()), record["value"].ToString());
+			}
+			lock (m_lock)
+			{
+				m_scenarioValues[id] = "0";
+			}
+			int fid, mid;
+			string frame;
+			EdenLogicProtocol.BuildMessage("remotescenario_value_set", "{\"value\":\"0\"}", out fid, out mid, out frame);
+			broadcast(EdenFrame.FromString(id, EProtocolDataFrameScope.Response, frame));
+		}
+
 		// A logic message {"src","fid","msg":{"mid","cmd","args"}} is acked to its sender; a command
 		// that has an answer gets it with the same mid (what the client's parser takes for the reply):
 		// to the sender for a *_get, to every client for a *_set. An ack from a client (no "msg") ends there.
@@ -320,6 +344,7 @@ namespace EveGateway
 			Console.WriteLine(id + " " + command + " " + fastJSON.JSON.ToJSON(args));
 
 			Dictionary<string, object> reply = null;
+			List<object> records = null;
 			bool toAll = false;
 			lock (m_lock)
 			{
@@ -356,6 +381,10 @@ namespace EveGateway
 						reply = new Dictionary<string, object>();
 						reply["value"] = m_scenarioValues[id];
 						toAll = true;
+						if (reply["value"].ToString() == "1" && m_scenarioRecords.ContainsKey(id))
+						{
+							records = m_scenarioRecords[id]["records"] as List<object>;
+						}
 						break;
 					case "remotescenario_set":
 						m_scenarioRecords[id] = args;
@@ -379,6 +408,10 @@ namespace EveGateway
 			else
 			{
 				session.Send(answer);
+			}
+			if (records != null)
+			{
+				background(() => play(id, records));
 			}
 		}
 	}

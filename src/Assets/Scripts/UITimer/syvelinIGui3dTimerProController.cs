@@ -13,6 +13,7 @@ public interface syvelinIGui3dTimerProController : syvelinIGui3dBaseController
 	string label { get; set; }
 	syvelinGui3dTimerProControllerEvent onBackCallback { get; set; }
 	syvelinGui3dTimerProControllerEvent onDayCallback { get; set; }
+	syvelinGui3dTimerProControllerEvent onDayRebuildCallback { get; set; }
 	syvelinGui3dTimerProControllerEventChange onEventAddCallback { get; set; }
 	syvelinGui3dTimerProControllerEventEdit onEventEditCallback { get; set; }
 	syvelinGui3dTimerProControllerEventChange onEventEditValueCallback { get; set; }

@@ -293,6 +293,7 @@ namespace syvelin.Eden
 			{
 				System.Collections.Generic.List<Event> lstE = m_events[strKey];
 				lstE.Remove(oEvent);
+				if( lstE.Count==0 ) m_events.Remove(strKey);
 			}
 		}
 

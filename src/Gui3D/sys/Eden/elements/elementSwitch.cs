@@ -486,6 +486,7 @@ public class syvelinEdenSwitch : MonoBehaviour
 				sender.RemoveAllTimers();
 				sender.onBackCallback		= null;
 				sender.onDayCallback		= null;
+				sender.onDayRebuildCallback	= null;
 				sender.onTimerCallback		= null;
 				sender.onEventAddCallback	= null;
 				sender.onEventRemoveCallback	= null;
@@ -536,6 +537,7 @@ public class syvelinEdenSwitch : MonoBehaviour
 					oBtnValueCtrl.Draw();
 				}
 			};
+			oTimer.onDayRebuildCallback	= oTimer.onDayCallback;
 			oTimer.onTimerCallback		= delegate(syvelinIGui3dTimerProController sender) {
 				// Nothing, events are autoupdates
 			};
