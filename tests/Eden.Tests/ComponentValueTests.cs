@@ -106,9 +106,18 @@ namespace Eden.Tests
 		[InlineData("Colour light", "_black", 0, 0.5f, "110 4278190080")]
 		[InlineData("Dimmer", "_switchOn", 0, 0.5f, "101 1")]
 		[InlineData("Dimmer", "_intensity", 0, 0.25f, "106 0.25")]
+		[InlineData("Scenes", "syvelinGui3dButton", 1, 0.5f, "1132 1")]
+		[InlineData("Evening", null, 0, 0.5f, "114 1")]
+		[InlineData("Seat", "2|Aisle seat", 0, 0.5f, "1312 2")]
 		public void ATapOnTheComponentOrOnAPartOfItsWidgetWritesTheValueOfItsKind(string name, string widgetPart, int index, float x, string values)
 		{
 			GameObject target = component(name);
+			if (!target.activeInHierarchy)
+			{
+				// its page: tap its tab
+				tap(PlayerLoop.Hierarchy().First(go => go.name == target.transform.parent.name && go.activeInHierarchy && go.transform.parent.name == "_driver"));
+				frames(1.5f);
+			}
 			if (widgetPart != null)
 			{
 				tap(target);
@@ -119,6 +128,32 @@ namespace Eden.Tests
 
 			string[] expected = values.Split(", ");
 			Assert.Equal(expected, written(expected.Length));
+		}
+
+		[Fact]
+		public void TheDatePickerWritesTheDayTappedInTheSharedCalendarAsDayMonthYear()
+		{
+			tap(component("Date"));
+			GameObject first = PlayerLoop.Hierarchy().First(go => go.activeInHierarchy && go.transform.parent != null
+				&& go.transform.parent.name == "_sharedYearCalendarPro" && go.GetComponent<BoxCollider>() != null
+				&& go.GetComponentInChildren<TextMesh>() != null && go.GetComponentInChildren<TextMesh>().text == "01");
+			tap(first);
+
+			Assert.Equal(new[] { "118 " + new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).ToString("dd/MM/yyyy") }, written(1));
+		}
+
+		[Fact]
+		public void TheChartDrawsTheChartJsonOfTheGateway()
+		{
+			Transform chart = component("Energy").transform.Find("syvelinGui3dChartController");
+			string json = "{\"text\":[{\"name\":\"MWh\",\"x\":\"0.5\",\"y\":\"0.9\",\"r\":\"0\",\"pt\":\"12\",\"s\":\"b\",\"a\":\"mc\",\"rgba\":\"FFFFFFFF\"}],"
+				+ "\"data\":[{\"type\":\"column\",\"min\":\"0\",\"max\":\"10\",\"bg_rgba\":\"00000000\",\"bars\":[{\"w\":\"0.3\",\"x\":\"0.2\",\"steps\":[\"9\"],\"rgba\":[\"FF0000FF\"]}]}]}";
+
+			m_gateway.Set(124, json);
+			until(() => chart.GetComponentsInChildren<TextMesh>().Any(t => t.text == "MWh"));
+
+			Assert.Contains(chart.GetComponentsInChildren<TextMesh>(), t => t.text == "MWh");
+			Assert.Contains(chart.GetComponentsInChildren<MeshFilter>(), f => f.mesh != null && f.mesh.vertexCount > 0);
 		}
 
 		[Fact]
@@ -173,6 +208,8 @@ namespace Eden.Tests
 		[InlineData(107, "45", "Volume", "syvelinGui3dTuner/_tuner/_textItem", "45 ")]
 		[InlineData(108, "19", "Thermostat", "syvelinGui3dTuner/_tuner/_textItem", "19.0 °C")]
 		[InlineData(120, "18.5", "Room climate", "syvelinGui3dMeshText", "18°")]
+		[InlineData(120, "23.25", "Room temperature", "syvelinGui3dMeshText", "23.2 °C")]
+		[InlineData(122, "1", "Window", "syvelinGui3dMeshText", "Open")]
 		public void AValueSetAtTheGatewayIsWrittenByTheComponent(uint uid, string value, string name, string path, string shown)
 		{
 			Transform t = component(name).transform;
