@@ -113,6 +113,15 @@ namespace EveGateway
 			broadcast(EdenFrame.FromString((uint)EEveCommand.CmdEdenMessage, EProtocolDataFrameScope.Physical, xml));
 		}
 
+		/// A command of the gateway to the clients' shell (the logic parameter of the project's shell).
+		public void Shell(uint uid, string command, string jsonArgs)
+		{
+			int fid, mid;
+			string frame;
+			EdenLogicProtocol.BuildMessage(command, jsonArgs, out fid, out mid, out frame);
+			broadcast(EdenFrame.FromString(uid, EProtocolDataFrameScope.Response, frame));
+		}
+
 		static void background(ThreadStart work)
 		{
 			Thread thread = new Thread(work);

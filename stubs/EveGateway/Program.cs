@@ -9,6 +9,7 @@
 // input, one a line:
 //   set UID VALUE   a device changed in the field (VALUE as Value.Parse reads it)
 //   alert TEXT      a broadcast message at level Alert
+//   shell CMD [JSON] a command to the clients' shell (UID 999), with its JSON arguments
 //   quit
 // Without standard input it serves until it is stopped.
 using System;
@@ -75,13 +76,17 @@ namespace EveGateway
 						Console.Error.WriteLine(e.Message);
 					}
 				}
+				else if (words[0] == "shell" && words.Length > 1)
+				{
+					gateway.Shell(999, words[1], words.Length > 2 ? words[2] : "{}");
+				}
 				else if (words[0] == "alert" && words.Length > 1)
 				{
 					gateway.Alert(line.Trim().Substring(6));
 				}
 				else if (words[0].Length > 0)
 				{
-					Console.Error.WriteLine("commands: set UID VALUE, alert TEXT, quit");
+					Console.Error.WriteLine("commands: set UID VALUE, alert TEXT, shell CMD [JSON], quit");
 				}
 			}
 			if (line == null)

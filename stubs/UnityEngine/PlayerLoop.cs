@@ -304,6 +304,11 @@ namespace UnityEngine.StandIn
 					}
 					sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, " [{0:0} {1:0} {2:0} {3:0}]", x0, y0, x1 - x0, y1 - y0);
 				}
+				// a texture made while running (a picture of the project, a camera frame): its size
+				Renderer renderer = go.GetComponent<Renderer>();
+				if (renderer != null && renderer.sharedMaterial != null && go.GetComponent<TextMesh>() == null)
+					foreach (Texture t in renderer.sharedMaterial.textures)
+						if (!t.m_asset) { sb.AppendFormat(" <{0}x{1}>", t.width, t.height); break; }
 				TextMesh text = go.GetComponent<TextMesh>();
 				if (text != null) sb.Append(" \"").Append((text.text ?? "").Replace("\n", "\\n")).Append('"');
 				sb.Append('\n');

@@ -246,6 +246,7 @@ namespace UnityEngine
 		T Get<T>(string key, T def) { object v; return m_props.TryGetValue(key, out v) && v is T ? (T)v : def; }
 		public bool HasProperty(string name) { return m_props.ContainsKey(name) || m_props.ContainsKey(name + "#scale"); }
 		public void SetTexture(string name, Texture value) { m_props[name] = value; }
+		internal IEnumerable<Texture> textures { get { foreach (object v in m_props.Values) if (v is Texture && (Texture)v != null) yield return (Texture)v; } }
 		public Texture GetTexture(string name) { Texture t = Get<Texture>(name, null); return t == null ? null : t; }
 		public void SetFloat(string name, float value) { m_props[name] = value; }
 		public float GetFloat(string name) { return Get(name, 0f); }
