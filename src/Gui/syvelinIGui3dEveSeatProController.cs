@@ -3,6 +3,7 @@ public delegate void syvelinGui3dEveSeatProEvent(syvelinIGui3dEveSeatProControll
 public interface syvelinIGui3dEveSeatProController : syvelinIGui3dBaseController
 {
 	void AddItem(string name);
+	void AddItem(string name, UnityEngine.Color color, UnityEngine.Texture2D texture, UnityEngine.Vector4 textureTransform);
 	void ClearAllItems();
 	bool IsDisable { get; set; }
 	bool IsHide { get; set; }

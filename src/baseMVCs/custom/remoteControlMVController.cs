@@ -35,5 +35,25 @@ public partial class remoteControlMVController : IBaseMVController
     {
     }
 
+    public remoteControlMVController(syvelin.Eden.SceneGraph.RemoteControl remoteNode, IEveClientController eve, syvelinIGui3dEveRowRemoteControlProController remoteRowGfx, ResourcesManager m_resources, syvelin.Eden.SceneGraph.Icon popUpIcon, eve_model eveModel, msSceneController msSceneController = null)
+    {
+        _remoteNode = remoteNode;
+        _baseNode = remoteNode;
+        _eve = eve;
+        _remoteRowGfx = remoteRowGfx;
+        _m_resources = m_resources;
+        tmpIcon = popUpIcon;
+        _eve_model = eveModel;
+        _msSceneController = msSceneController;
+
+        onChangeEditMode(msUtility.editMode);
+        msUtility.onChangeEditMode += onChangeEditMode;
+
+        if (_remoteNode != null && _remoteRowGfx != null)
+        {
+            _remoteRowGfx.onClickComponentCallback += onBuildOptions;
+        }
+    }
+
     #endregion
 }

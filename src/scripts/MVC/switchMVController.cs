@@ -184,7 +184,7 @@ using UnityEngine;
                 _timerGfx.item.layer = _switchGfx.item.layer;
                 _timerGfx.label = _switchGfx.baseItemRow.label;
 
-                for (int i = 0; i < msUtility.timers.Length; i++) {
+                for (int i = 0; i < msUtility.timers.Count; i++) {
                     _timerGfx.AddTimer(msUtility.timers[i]);
                 }
 
@@ -205,11 +205,11 @@ using UnityEngine;
                             var cloneComponent = CloneComponent();
                             if (nSwitchValue == 0) {
                                 cloneComponent.SetValue(false);
-								cloneComponent.SetIcon(msUtility.currentSystem.transformer.GetIconBySwitchValue(0), msUtility.currentSystem.transformer.GetIconBySwitchValue(1));
+								cloneComponent.SetIcon(_switchGfx.GetIcons()[0], _switchGfx.GetIcons()[1]);
                             }
                             else {
                                 cloneComponent.SetValue(true);
-								cloneComponent.SetIcon(msUtility.currentSystem.transformer.GetIconBySwitchValue(1), msUtility.currentSystem.transformer.GetIconBySwitchValue(0));
+								cloneComponent.SetIcon(_switchGfx.GetIcons()[1], _switchGfx.GetIcons()[0]);
                             }
 
                             summary.AddComponent(cloneComponent);

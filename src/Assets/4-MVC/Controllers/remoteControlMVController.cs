@@ -11,6 +11,7 @@ public partial class remoteControlMVController : IBaseMVController
 {
 	#region Private Members
 	
+	private System.Collections.Generic.List<IBaseMVController> mvcListMainBar = new System.Collections.Generic.List<IBaseMVController>();
 	
 	
 	private void Clean()

@@ -1,10 +1,15 @@
 using System.Collections;
+using syvelin;
 using syvelin.Unity;
+using static syvelin.Storage.Data;
 using UnityEngine;
+using GuiSystem = syvelin.Unity.Gui.System;
 
 /// <summary>
-/// The host of the Eve-classic program (msSceneController): the scene's textures and the home
-/// button that blinks while the program is in a mode other than Normal (msUtility.SetHomeState).
+/// The start of the Eve-classic program: logs in to the gateway (the favourite saved account, else
+/// PlayerPrefs `gateway` as admin), and on scene ready shows the plant through msSceneController.
+/// It hosts the scene's textures, the home button that blinks while the program is in a mode other
+/// than Normal (msUtility.SetHomeState), the edit-mode picker and the logout icon.
 /// </summary>
 public class eve_model : MonoBehaviour
 {
@@ -13,6 +18,11 @@ public class eve_model : MonoBehaviour
 	private Color m_homeButtonColorB = Color.white;
 	private syvelinIGui3dImageProController m_homeButton = null;
 	private IEnumerator m_homeBlink = null;
+	private IEveClientController m_eve;
+	private msSceneController m_scene = null;
+	private syvelinAccounts m_accounts = new syvelinAccounts();
+	private syvelinIGui3dEveIconProController m_logoutIcon = null;
+	private syvelinIGui3dEveEditModeProController m_editMode = null;
 
 	public ResourcesManager Resources { get { return m_resources; } }
 	public Color homeButtonColorA { get { return m_homeButtonColorA; } set { m_homeButtonColorA = value; } }
@@ -23,6 +33,40 @@ public class eve_model : MonoBehaviour
 	{
 		useGUILayout = false;
 		msUtility.eve_model = this;
+		try
+		{
+			Setting.pathDb = Globals.DirectoryUserData + Globals.DirectorySeparatorChar + "setting.eden";
+			Setting.Create();
+
+			GuiSystem.Init(this, 60, false, syvelinEGui3dSkinPro.Eve);
+
+			gameObject.AddComponent<MediaStreamManager>();
+			gameObject.AddComponent<WebPageManager>();
+
+			m_eve = gameObject.AddComponent<EveClient>().syvelinController;
+			m_eve.syncDb = true;
+			m_eve.onErrorCallback += onError;
+			m_eve.onSceneReadyCallback += onSceneReady;
+			msUtility.eveController = m_eve;
+		}
+		catch (System.Exception ex)
+		{
+			syvelin.Console.WriteLine(ex);
+		}
+	}
+
+	void Start()
+	{
+		m_accounts.LoadStorage();
+		if (m_accounts.favoriteAccounts.Count > 0)
+		{
+			syvelinIAccount account = m_accounts.favoriteAccounts[0];
+			m_eve.Start(account.host, 18000, account.user, account.password, account.name);
+		}
+		else
+		{
+			m_eve.Start(PlayerPrefs.GetString("gateway", "127.0.0.1"), 18000, "admin", "password", "Eve");
+		}
 	}
 
 	void OnDestroy()
@@ -51,6 +95,112 @@ public class eve_model : MonoBehaviour
 		else if (m_homeButton != null)
 		{
 			m_homeButton.imageColor = m_homeButtonColorA;
+		}
+	}
+
+	/// <summary>
+	/// Closes the plant and the connection.
+	/// </summary>
+	public void Logout()
+	{
+		HideLogoutIcon();
+		msUtility.editMode = EEditMode.Normal;
+		if (m_scene != null)
+		{
+			msUtility.onChangeEditMode -= m_scene.SetMode;
+			m_scene.Clean();
+			m_scene = null;
+		}
+		m_homeButton = null;
+		m_eve.Stop();
+	}
+
+	/// <summary>
+	/// Shows the picker of the modes (Timer, Z-Wave, Info, EditUI); the one picked becomes msUtility.editMode.
+	/// </summary>
+	public void CreateEditMode()
+	{
+		m_editMode = msFactory.CreateEditMode();
+		m_editMode.item.name = "editMode";
+		m_editMode.item.transform.localPosition = new Vector3(m_editMode.item.transform.localPosition.x, m_editMode.item.transform.localPosition.y, -0.05f);
+		m_editMode.setOptions(IconModel.OptionIcons);
+		m_editMode.onCloseCallback = delegate(syvelinIGui3dEveEditModeProController sender, EEditMode value)
+		{
+			Destroy(m_editMode.item.gameObject);
+			m_editMode = null;
+			msUtility.editMode = value;
+			msUtility.SetHomeState(value);
+		};
+	}
+
+	/// <summary>
+	/// Shows the logout icon (top right), which logs out when clicked.
+	/// </summary>
+	public void ShowLogoutIcon()
+	{
+		if (m_logoutIcon == null)
+		{
+			Vector4 t = GuiSystem.skin.icons.Get("back_to");
+			m_logoutIcon = msFactory.CreateIcon("logoutIcon", GuiSystem.skin.icons.texture, new Vector2(t.x, t.y), new Vector2(t.z, t.w), Color.white,
+				GuiSystem.skin.iconsSelected.texture, new Vector2(t.x, t.y), new Vector2(t.z, t.w), Color.white, -1);
+			m_logoutIcon.isLogoutIcon = true;
+			m_logoutIcon.item.size = new Vector3(msUtility.CalculateHeightRow(0f), msUtility.CalculateHeightRow(0f));
+			m_logoutIcon.item.transform.localPosition = new Vector3(GuiSystem.mainCamera.worldViewMax.x - m_logoutIcon.item.size.x, GuiSystem.mainCamera.worldViewMax.y, -0.05f);
+			m_logoutIcon.item.onScreenChangedCallback += delegate(float w, float h)
+			{
+				m_logoutIcon.item.transform.localPosition = new Vector3(GuiSystem.mainCamera.worldViewMax.x - m_logoutIcon.item.size.x, GuiSystem.mainCamera.worldViewMax.y, -0.05f);
+			};
+			m_logoutIcon.item.selectionCallbacks.onClickedCallback += delegate(syvelinSelectionManager.SelectionData oData)
+			{
+				Logout();
+			};
+			m_logoutIcon.Update();
+		}
+		m_logoutIcon.item.isActive = true;
+	}
+
+	public void HideLogoutIcon()
+	{
+		if (m_logoutIcon != null)
+			m_logoutIcon.item.isActive = false;
+	}
+
+	private void onError(IEveClientController sender, syvelin.Eden.TcpClient.EState eState, string strInfo)
+	{
+		syvelin.Console.WriteLine("Error:" + eState + " " + strInfo);
+	}
+
+	// the scene database is ready: its images become textures, the plant is shown and its values are read
+	private void onSceneReady(IEveClientController sender)
+	{
+		try
+		{
+			if (m_scene != null)
+			{
+				msUtility.onChangeEditMode -= m_scene.SetMode;
+				m_scene.Clean();
+			}
+			m_resources.DestroyAllResources();
+			foreach (var kvp in sender.scene.images)
+			{
+				if (kvp.Value.data != null)
+					m_resources.CreateTexture2D(kvp.Value.id, kvp.Value.data);
+				if (kvp.Value.dataSelected != null)
+					m_resources.CreateTexture2D(kvp.Value.id + "_selected", kvp.Value.dataSelected);
+			}
+
+			m_scene = new msSceneController();
+			m_scene.eve_model = this;
+			m_scene.EveController = sender;
+			msUtility.onChangeEditMode += m_scene.SetMode;
+			m_scene.PopulateList(sender.scene, m_resources, sender.scene.isGuiMapStyle, false);
+			if (m_scene.MapNavigator != null)
+				m_homeButton = m_scene.MapNavigator.homeButton;
+			m_scene.RefreshParameters();
+		}
+		catch (System.Exception ex)
+		{
+			syvelin.Console.WriteLine(ex);
 		}
 	}
 

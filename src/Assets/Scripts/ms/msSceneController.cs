@@ -5,11 +5,11 @@ using UnityEngine.UI;
 using syvelin;
 using syvelin.Unity;
 using static syvelin.Unity.Gui.System;
-using baseUnitySystemEvent = syvelin.Unity.Gui.System.syvelinBaseUnitySystemEvents.syvelinEventCallback;
+using baseUnitySystemEvent = syvelin.Unity.syvelinSystem.PtrOnScreenChanged;
 using SceneModel = syvelin.Eden.SceneGraph.Base;
-using syvelinGui3dEveRowScenarioController = syvelin.Unity.Gui.System.syvelinGui3dEveIconProController;
-using ErrorException = syvelin.Eden.Error;
-using newStreamMessageHandler = syvelin.Eden.IO.newStreamMessage.syvelinMessageEventCallback;
+using syvelinGui3dEveRowScenarioController = syvelinGui3dEveIconProController;
+using ErrorException = syvelin.syvelinException;
+using newStreamMessageHandler = syvelin.Eden.TcpClient.PtrOnFrame;
 using SceneGraph = syvelin.Eden.SceneGraph;
 
 
@@ -697,7 +697,7 @@ public partial class msSceneController
                 }
                 case SceneGraph.EType.Chart:
                 {
-                    if (node.viewMode == SceneGraph.EComponentGuiViewMode.Row)
+                    if (node.viewMode == SceneGraph.EComponentGuiViewMode.Classic)
                     {
                         syvelinIGui3dEveRowChartProController chartRow = null;
                         try
@@ -1134,6 +1134,37 @@ public partial class msSceneController
             Debug.Log(e);
         }
         return result;
+    }
+
+    // a row whose node has children opens them (PopulateList: the tab list, the row list or the map page)
+    private syvelinGui3dEveRowProEvent RowClickedHandler(SceneModel node)
+    {
+        return delegate(syvelinIGui3dEveRowProController sender)
+        {
+            PopulateList(node, resourceManager, node.scene.isGuiMapStyle, false);
+        };
+    }
+
+    // a main bar / tab bar icon marks itself as the one clicked and opens its node
+    private syvelinSelectionCallbacks.syvelinOnClickedCallback IconClickedHandler(SceneModel node, syvelinIGui3dEveIconProController icon)
+    {
+        return delegate(syvelinSelectionManager.SelectionData oData)
+        {
+            if (!icon.isSelectable)
+                return;
+            if (node.scene.isGuiMapStyle)
+            {
+                if (node.uiLevel == 0)
+                    _mapNavigator.lastMainIconClicked = icon.iconID;
+                else if (node.uiLevel == 1)
+                    _mapNavigator.lastTabIconClicked = icon.iconID;
+            }
+            else if (node.uiLevel == 0)
+            {
+                mainList.lastIconClicked = icon.iconID;
+            }
+            PopulateList(node, resourceManager, node.scene.isGuiMapStyle, false);
+        };
     }
 
     private Color NextRowBackgroundColor()

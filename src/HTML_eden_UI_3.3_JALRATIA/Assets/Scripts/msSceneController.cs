@@ -2,6 +2,7 @@ using syvelin;
 using static syvelin.Eden.SceneGraph;
 using syvelin.Unity;
 using syvelin.Unity.Gui;
+using static syvelin.Unity.Gui.System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -51,11 +52,11 @@ public partial class msSceneController
                                 mainList = msFactory.CreateMainList();
                                 mainList.item.size = new Vector3(mainCamera.worldViewDelta.x, 2f, 0f);
                                 mainList.item.transform.localPosition = new Vector3(mainList.item.transform.localPosition.x, mainList.item.transform.localPosition.y, -0.001f);
-                                mainList.onStartAnimation = delegate()
+                                mainList.onStartAnimation = delegate(syvelinIGui3dEveMainListProController sender)
                                 {
                                     CreateSafeButton(ESafeButtonMode.Normal);
                                 };
-                                mainList.onEndAnimation = delegate()
+                                mainList.onEndAnimation = delegate(syvelinIGui3dEveMainListProController sender)
                                 {
                                     DestroySafeButton();
                                 };

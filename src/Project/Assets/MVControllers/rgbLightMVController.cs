@@ -619,11 +619,11 @@ public class rgbLightMVController : IBaseMVController
                 });
 
                 oEventGfx.item.size = new Vector3(Gui.System.mainCamera.worldViewDelta.x, Gui.System.mainCamera.worldViewDelta.y);
-                oEventGfx.item.AlignToScreen(syvelin.Unity.Gui.syvelinAlignUtility.EMode.Center);
+                oEventGfx.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
                 oEventGfx.item.transform.localPosition = new Vector3(oEventGfx.item.transform.localPosition.x, oEventGfx.item.transform.localPosition.y, _timerGfx.item.transform.localPosition.z - 0.1f);
                 oEventGfx.item.onScreenChangedCallback = new syvelinOnScreenChangedCallback(delegate(float w, float h) {
                     oEventGfx.item.size = new Vector3(Gui.System.mainCamera.worldViewDelta.x, Gui.System.mainCamera.worldViewDelta.y);
-                    oEventGfx.item.AlignToScreen(syvelin.Unity.Gui.syvelinAlignUtility.EMode.Center);
+                    oEventGfx.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
                     oEventGfx.item.transform.localPosition = new Vector3(oEventGfx.item.transform.localPosition.x, oEventGfx.item.transform.localPosition.y, _timerGfx.item.transform.localPosition.z - 0.1f);
                 
                 });
@@ -687,9 +687,9 @@ public class rgbLightMVController : IBaseMVController
                 break;
         }
     }
-    syvelin.Unity.Gui.syvelinIGui3dEveRowRGBProController CloneComponent() {
+    syvelinIGui3dEveRowRGBProController CloneComponent() {
 
-        syvelin.Unity.Gui.syvelinIGui3dEveRowRGBProController RGBBase = msFactory.CreateRGBRow(_rgbLightGfx.baseItemRow.label);
+        syvelinIGui3dEveRowRGBProController RGBBase = msFactory.CreateRGBRow(_rgbLightGfx.baseItemRow.label);
         RGBBase.SetIcon(_rgbLightGfx.GetIcon());
         RGBBase.setColor((UnityEngine.Color32)_rgbLightGfx.GetColor);
         RGBBase.baseItemRow.withoutBackground = true;

@@ -9,6 +9,9 @@ using syvelin.Unity.Gui;
 
 public partial class remoteControlMVController : IBaseMVController
     {
+        private List<IBaseMVController> mvcList = new List<IBaseMVController>();
+        private bool bkgColorA = true;
+
         private syvelinIGui3dBaseController CreateGfxComponent(syvelin.Eden.SceneGraph.Base node, ResourcesManager m_resources)
         {
             syvelinIGui3dBaseController item = null;
@@ -21,7 +24,7 @@ public partial class remoteControlMVController : IBaseMVController
                             syvelinIGui3dEveRowDropDownProController iGui3dEveRowDropDownProController = null;
                             try
                             {
-                                iGui3dEveRowDropDownProController = this.msFactory.CreateDropDown(node.name);
+                                iGui3dEveRowDropDownProController = msFactory.CreateDropDown(node.name);
                                 iGui3dEveRowDropDownProController.baseItemRow.ignoreOptions = true;
                                 syvelin.Eden.SceneGraph.Combo combo = node as syvelin.Eden.SceneGraph.Combo;
                                 if (!node.scene.isGuiMapStyle)
@@ -59,7 +62,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     iGui3dEveRowDropDownProController = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [Combo]: " + ex.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
@@ -78,7 +81,7 @@ public partial class remoteControlMVController : IBaseMVController
                             syvelinIGui3dEveRowInfoColorProController iGui3dEveRowInfoColorProController = null;
                             try
                             {
-                                iGui3dEveRowInfoColorProController = this.msFactory.CreateInfoColor(node.name);
+                                iGui3dEveRowInfoColorProController = msFactory.CreateInfoColor(node.name);
                                 syvelin.Eden.SceneGraph.InfoColor infoColor = node as syvelin.Eden.SceneGraph.InfoColor;
                                 iGui3dEveRowInfoColorProController.baseItemRow.ignoreOptions = true;
                                 IconModel iconModel = new IconModel();
@@ -132,7 +135,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     iGui3dEveRowInfoColorProController = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [InfoColor]: " + ex2.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
@@ -151,7 +154,7 @@ public partial class remoteControlMVController : IBaseMVController
                             syvelinIGui3dEveRowInfoColorTextProController iGui3dEveRowInfoColorTextProController = null;
                             try
                             {
-                                iGui3dEveRowInfoColorTextProController = this.msFactory.CreateInfoColorText(node.name);
+                                iGui3dEveRowInfoColorTextProController = msFactory.CreateInfoColorText(node.name);
                                 syvelin.Eden.SceneGraph.InfoText infoText = node as syvelin.Eden.SceneGraph.InfoText;
                                 iGui3dEveRowInfoColorTextProController.baseItemRow.ignoreOptions = true;
                                 if (!node.scene.isGuiMapStyle)
@@ -189,7 +192,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     iGui3dEveRowInfoColorTextProController = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [InfoText]: " + ex3.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
@@ -208,7 +211,7 @@ public partial class remoteControlMVController : IBaseMVController
                             syvelinIGui3dEveRowInfoProController iGui3dEveRowInfoProController = null;
                             try
                             {
-                                iGui3dEveRowInfoProController = this.msFactory.CreateInfo(node.name);
+                                iGui3dEveRowInfoProController = msFactory.CreateInfo(node.name);
                                 syvelin.Eden.SceneGraph.Info info = node as syvelin.Eden.SceneGraph.Info;
                                 iGui3dEveRowInfoProController.baseItemRow.ignoreOptions = true;
                                 if (!node.scene.isGuiMapStyle)
@@ -246,7 +249,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     iGui3dEveRowInfoProController = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [Info]: " + ex4.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
@@ -265,7 +268,7 @@ public partial class remoteControlMVController : IBaseMVController
                             syvelinIGui3dEveRowLockProController iGui3dEveRowLockProController = null;
                             try
                             {
-                                iGui3dEveRowLockProController = this.msFactory.CreateLock(node.name);
+                                iGui3dEveRowLockProController = msFactory.CreateLock(node.name);
                                 syvelin.Eden.SceneGraph.Lock @lock = node as syvelin.Eden.SceneGraph.Lock;
                                 iGui3dEveRowLockProController.baseItemRow.ignoreOptions = true;
                                 IconModel iconModel2 = new IconModel();
@@ -321,7 +324,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     iGui3dEveRowLockProController = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [Lock]: " + ex5.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
@@ -340,7 +343,7 @@ public partial class remoteControlMVController : IBaseMVController
                             syvelinIGui3dEveRowPulseProController iGui3dEveRowPulseProController = null;
                             try
                             {
-                                iGui3dEveRowPulseProController = this.msFactory.CreatePulse(node.name);
+                                iGui3dEveRowPulseProController = msFactory.CreatePulse(node.name);
                                 iGui3dEveRowPulseProController.baseItemRow.ignoreOptions = true;
                                 syvelin.Eden.SceneGraph.Pulse pulse = node as syvelin.Eden.SceneGraph.Pulse;
                                 IconModel iconModel3 = new IconModel();
@@ -397,7 +400,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     iGui3dEveRowPulseProController = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [Pulse]: " + ex6.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
@@ -416,7 +419,7 @@ public partial class remoteControlMVController : IBaseMVController
                             syvelinIGui3dEveRowScenarioProController iGui3dEveRowScenarioProController = null;
                             try
                             {
-                                iGui3dEveRowScenarioProController = this.msFactory.CreateScenario(node.name);
+                                iGui3dEveRowScenarioProController = msFactory.CreateScenario(node.name);
                                 iGui3dEveRowScenarioProController.baseItemRow.ignoreOptions = true;
                                 syvelin.Eden.SceneGraph.Scenario scenario = node as syvelin.Eden.SceneGraph.Scenario;
                                 IconModel iconModel4 = new IconModel();
@@ -470,7 +473,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     iGui3dEveRowScenarioProController = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [Scenario]: " + ex7.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
@@ -489,7 +492,7 @@ public partial class remoteControlMVController : IBaseMVController
                             syvelinIGui3dEveRowSeekerProController iGui3dEveRowSeekerProController = null;
                             try
                             {
-                                iGui3dEveRowSeekerProController = this.msFactory.CreateSeeker(node.name);
+                                iGui3dEveRowSeekerProController = msFactory.CreateSeeker(node.name);
                                 iGui3dEveRowSeekerProController.baseItemRow.ignoreOptions = true;
                                 syvelin.Eden.SceneGraph.Seeker seeker = node as syvelin.Eden.SceneGraph.Seeker;
                                 IconModel iconModel5 = new IconModel();
@@ -558,7 +561,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     iGui3dEveRowSeekerProController = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [Seeker]: " + ex8.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
@@ -577,7 +580,7 @@ public partial class remoteControlMVController : IBaseMVController
                             syvelinIGui3dEveRowShutterProController iGui3dEveRowShutterProController = null;
                             try
                             {
-                                iGui3dEveRowShutterProController = this.msFactory.CreateShutter(node.name);
+                                iGui3dEveRowShutterProController = msFactory.CreateShutter(node.name);
                                 iGui3dEveRowShutterProController.baseItemRow.ignoreOptions = true;
                                 IconModel iconModel7 = null;
                                 IconModel iconModel8 = null;
@@ -670,7 +673,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     iGui3dEveRowShutterProController = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [Shutter]: " + ex9.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
@@ -689,7 +692,7 @@ public partial class remoteControlMVController : IBaseMVController
                             syvelinIGui3dEveRowSliderProController iGui3dEveRowSliderProController = null;
                             try
                             {
-                                iGui3dEveRowSliderProController = this.msFactory.CreateSlider(node.name);
+                                iGui3dEveRowSliderProController = msFactory.CreateSlider(node.name);
                                 syvelin.Eden.SceneGraph.Slider slider = node as syvelin.Eden.SceneGraph.Slider;
                                 iGui3dEveRowSliderProController.baseItemRow.ignoreOptions = true;
                                 if (!node.scene.isGuiMapStyle)
@@ -727,7 +730,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     iGui3dEveRowSliderProController = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [Slider]: " + ex10.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
@@ -746,7 +749,7 @@ public partial class remoteControlMVController : IBaseMVController
                             syvelinIGui3dEveRowSwitchProController iGui3dEveRowSwitchProController = null;
                             try
                             {
-                                iGui3dEveRowSwitchProController = this.msFactory.CreateSwitch(node.name);
+                                iGui3dEveRowSwitchProController = msFactory.CreateSwitch(node.name);
                                 iGui3dEveRowSwitchProController.baseItemRow.ignoreOptions = true;
                                 syvelin.Eden.SceneGraph.Switch @switch = node as syvelin.Eden.SceneGraph.Switch;
                                 IconModel iconModel10 = new IconModel();
@@ -805,7 +808,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     iGui3dEveRowSwitchProController = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [Switch]: " + ex11.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
@@ -824,7 +827,7 @@ public partial class remoteControlMVController : IBaseMVController
                             syvelinIGui3dEveRowBrowserProController iGui3dEveRowBrowserProController = null;
                             try
                             {
-                                iGui3dEveRowBrowserProController = this.msFactory.CreateBrowser(node.name);
+                                iGui3dEveRowBrowserProController = msFactory.CreateBrowser(node.name);
                                 iGui3dEveRowBrowserProController.baseItemRow.ignoreOptions = true;
                                 syvelin.Eden.SceneGraph.Browser browser = node as syvelin.Eden.SceneGraph.Browser;
                                 IconModel iconModel12 = new IconModel();
@@ -873,7 +876,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     iGui3dEveRowBrowserProController = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [Browser]: " + ex12.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
@@ -892,7 +895,7 @@ public partial class remoteControlMVController : IBaseMVController
                             syvelinIGui3dEveRowBrowserProController iGui3dEveRowBrowserProController2 = null;
                             try
                             {
-                                iGui3dEveRowBrowserProController2 = this.msFactory.CreateBrowser(node.name);
+                                iGui3dEveRowBrowserProController2 = msFactory.CreateBrowser(node.name);
                                 iGui3dEveRowBrowserProController2.baseItemRow.ignoreOptions = true;
                                 syvelin.Eden.SceneGraph.Web web = node as syvelin.Eden.SceneGraph.Web;
                                 IconModel iconModel13 = new IconModel();
@@ -942,7 +945,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     iGui3dEveRowBrowserProController2 = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [Web]: " + ex13.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
@@ -962,7 +965,7 @@ public partial class remoteControlMVController : IBaseMVController
                             try
                             {
                                 syvelin.Eden.SceneGraph.Thermostat thermostat = node as syvelin.Eden.SceneGraph.Thermostat;
-                                iGui3dEveRowTunerProController = this.msFactory.CreateTuner(node.name, thermostat.min, thermostat.max, thermostat.step, 1, "°C");
+                                iGui3dEveRowTunerProController = msFactory.CreateTuner(node.name, thermostat.min, thermostat.max, thermostat.step, 1, "°C");
                                 iGui3dEveRowTunerProController.baseItemRow.ignoreOptions = true;
                                 if (!node.scene.isGuiMapStyle)
                                 {
@@ -999,7 +1002,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     iGui3dEveRowTunerProController = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [Thermostat]: " + ex14.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
@@ -1019,7 +1022,7 @@ public partial class remoteControlMVController : IBaseMVController
                             try
                             {
                                 syvelin.Eden.SceneGraph.Tuner tuner = node as syvelin.Eden.SceneGraph.Tuner;
-                                item17 = this.msFactory.CreateTuner(node.name, tuner.min, tuner.max, tuner.step, tuner.digits, tuner.suffix);
+                                item17 = msFactory.CreateTuner(node.name, tuner.min, tuner.max, tuner.step, tuner.digits, tuner.suffix);
                                 item17.baseItemRow.ignoreOptions = true;
                                 item17.zHeigthNumericPad = -1f;
                                 if (!node.scene.isGuiMapStyle)
@@ -1057,7 +1060,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     item17 = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [Tuner]: " + ex15.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
@@ -1076,7 +1079,7 @@ public partial class remoteControlMVController : IBaseMVController
                             syvelinIGui3dEveRowChronothermostatProController iGui3dEveRowChronothermostatProController = null;
                             try
                             {
-                                iGui3dEveRowChronothermostatProController = this.msFactory.CreateChronotermostatRow(node.name);
+                                iGui3dEveRowChronothermostatProController = msFactory.CreateChronotermostatRow(node.name);
                                 iGui3dEveRowChronothermostatProController.baseItemRow.ignoreOptions = true;
                                 syvelin.Eden.SceneGraph.TimedThermostat timedThermostat = node as syvelin.Eden.SceneGraph.TimedThermostat;
                                 iGui3dEveRowChronothermostatProController.text.text = timedThermostat.name;
@@ -1162,7 +1165,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     iGui3dEveRowChronothermostatProController = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [TimedThermostat]: " + ex16.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
@@ -1181,7 +1184,7 @@ public partial class remoteControlMVController : IBaseMVController
                             syvelinIGui3dEveRowRGBProController iGui3dEveRowRGBProController = null;
                             try
                             {
-                                iGui3dEveRowRGBProController = this.msFactory.CreateRGBRow(node.name);
+                                iGui3dEveRowRGBProController = msFactory.CreateRGBRow(node.name);
                                 iGui3dEveRowRGBProController.baseItemRow.ignoreOptions = true;
                                 syvelin.Eden.SceneGraph.RGBLight rGBLight = node as syvelin.Eden.SceneGraph.RGBLight;
                                 IconModel iconModel18 = new IconModel();
@@ -1236,7 +1239,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     iGui3dEveRowRGBProController = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [RGBLight]: " + ex17.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
@@ -1255,7 +1258,7 @@ public partial class remoteControlMVController : IBaseMVController
                             syvelinIGui3dEveRowChartProController iGui3dEveRowChartProController = null;
                             try
                             {
-                                iGui3dEveRowChartProController = this.msFactory.CreateChartRow(node.name);
+                                iGui3dEveRowChartProController = msFactory.CreateChartRow(node.name);
                                 iGui3dEveRowChartProController.baseItemRow.ignoreOptions = true;
                                 syvelin.Eden.SceneGraph.Chart chart = node as syvelin.Eden.SceneGraph.Chart;
                                 IconModel iconModel19 = new IconModel();
@@ -1304,7 +1307,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     iGui3dEveRowChartProController = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [Chart]: " + ex18.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
@@ -1323,7 +1326,7 @@ public partial class remoteControlMVController : IBaseMVController
                             syvelinIGui3dEveRowWeekTimerCalendarProController iGui3dEveRowWeekTimerCalendarProController = null;
                             try
                             {
-                                iGui3dEveRowWeekTimerCalendarProController = this.msFactory.CreateWeekTimerCalendarRow(node.name);
+                                iGui3dEveRowWeekTimerCalendarProController = msFactory.CreateWeekTimerCalendarRow(node.name);
                                 iGui3dEveRowWeekTimerCalendarProController.baseItemRow.ignoreOptions = true;
                                 syvelin.Eden.SceneGraph.WeekTimerCalendar weekTimerCalendar = node as syvelin.Eden.SceneGraph.WeekTimerCalendar;
                                 IconModel iconModel20 = new IconModel();
@@ -1372,7 +1375,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     iGui3dEveRowWeekTimerCalendarProController = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [WeekTimerCalendar]: " + ex19.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
@@ -1392,7 +1395,7 @@ public partial class remoteControlMVController : IBaseMVController
                             try
                             {
                                 syvelin.Eden.SceneGraph.Clima clima = node as syvelin.Eden.SceneGraph.Clima;
-                                iGui3dEveRowClimaProController = this.msFactory.CreateRowClima(node.name);
+                                iGui3dEveRowClimaProController = msFactory.CreateRowClima(node.name);
                                 IconModel iconModel21 = new IconModel();
                                 Texture2D texture17 = m_resources.GetTexture2D(clima.icons[0].srcId);
                                 Texture2D selectedTexture10 = m_resources.GetTexture2D(clima.icons[0].srcId);
@@ -1448,7 +1451,7 @@ public partial class remoteControlMVController : IBaseMVController
                                     iGui3dEveRowClimaProController = null;
                                 }
                                 syvelin.Console.WriteLine("exception on CreateGfxComponent [Clima]: " + ex20.Message);
-                                item = this.msFactory.CreateErrorRow();
+                                item = msFactory.CreateErrorRow();
                                 if (this.rowBkgColorA)
                                 {
                                     item.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
