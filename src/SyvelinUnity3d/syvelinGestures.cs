@@ -5,7 +5,6 @@ using syvelin.Eden;
 
 using static syvelin.Eden.SceneGraph;
 
-using Guidelines = syvelin.Eden.SceneGraph.Guidelines;
 
 
 namespace syvelin.Unity {

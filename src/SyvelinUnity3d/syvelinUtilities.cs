@@ -11,7 +11,6 @@ using syvelin.Eden;
 using static syvelin.Eden.SceneGraph;
 
 
-using EColor = syvelin.Eden.SceneGraph.Nodes.EColor;
 
 namespace syvelin.Unity
 

@@ -8,7 +8,6 @@ using syvelin.Eden;
 using static syvelin.Eden.SceneGraph;
 using syvelin.Unity;
 
-using Guidelines = syvelin.Eden.SceneGraph.Guidelines;
 
 namespace syvelin.Unity {
     /// <summary>
