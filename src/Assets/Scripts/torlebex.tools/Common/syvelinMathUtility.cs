@@ -98,10 +98,9 @@ public class syvelinMathUtility
 		return max != min ? Mathf.Clamp01((value - min) / (max - min)) : 0f;
 	}
 
-	/// The multiple of step nearest to value, rounded to the given number of decimals.
+	/// The multiple of step nearest to value, rounded to the given number of decimals (msUtility's rule).
 	public static double RoundWithStep(double value, double step, int digits)
 	{
-		double rounded = step > 0 ? Math.Round(value / step) * step : value;
-		return Math.Round(rounded, digits);
+		return msUtility.RoundWithStep(value, step, digits);
 	}
 }
