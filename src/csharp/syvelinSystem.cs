@@ -144,11 +144,13 @@ namespace syvelin.Unity
                     else
                     if (_keyboard.done)
                     {
-                        _onTouchScreenKeyboardCallback(EKeybordAction.Done, _keyboard.text);
+                        PtrOnTouchScreenKeyboard callback = _onTouchScreenKeyboardCallback;
+                        string strText = _keyboard.text;
                         _onTouchScreenKeyboardCallback = null;
                         _strKeyboardInput = string.Empty;
                         if (syvelinSystem.isTouch) { syvelinSystem.singleton.StopCoroutine("co_align_camera"); syvelinSystem.singleton.StartCoroutine("co_reset_camera"); }
                         _keyboard = null;
+                        callback(EKeybordAction.Done, strText);
                     }
                     else
                     if (_keyboard.active)
@@ -178,9 +180,11 @@ namespace syvelin.Unity
                     }
                     else if (Input.GetKey(KeyCode.Return) || Input.GetKey(KeyCode.KeypadEnter))
                     {
-                        _onTouchScreenKeyboardCallback(EKeybordAction.Done, _strKeyboardInput);
+                        PtrOnTouchScreenKeyboard callback = _onTouchScreenKeyboardCallback;
+                        string strText = _strKeyboardInput;
                         _onTouchScreenKeyboardCallback = null;
                         _strKeyboardInput = string.Empty;
+                        callback(EKeybordAction.Done, strText);
                     }
                     else if (Input.inputString != string.Empty)
                     {

@@ -802,8 +802,8 @@ public class syvelinEdenScenePlantController : syvelinIEdenScenePlantController
             if (y < 0)
                 y = 0;
 
-            if (y >= m_mainDock.syvelinIGui3dListController.children.Count - 1)
-                y = m_mainDock.syvelinIGui3dListController.children.Count - 2;
+            if (y >= m_mapTabs.Count)
+                y = m_mapTabs.Count - 1;
 
             m_mainDock.syvelinIGui3dListController.SelectItemByIndex(y);
 
@@ -3121,6 +3121,28 @@ public class syvelinEdenScenePlantController : syvelinIEdenScenePlantController
                                         lBtnControllerTemp.item.isActive = true;
                                         lBtnControllerTemp.text.text = "0.0 °C";
                                         lBtnControllerTemp.Update();
+                                    }
+                                }
+
+                                // the other children, under the names of the Eve clima
+                                Dictionary<string, syvelinEdenParameterController> mapChildren = new Dictionary<string, syvelinEdenParameterController> {
+                                    { "gui/thermostat", oEdenWThermostat.edenSetPoint }, { "gui/timedthermostat", oEdenWThermostat.edenTimedThermostat },
+                                    { "gui/season", oEdenWThermostat.edenSeason }, { "gui/fanspeed", oEdenWThermostat.edenFanSpeed }, { "gui/mode", oEdenWThermostat.edenMode },
+                                    { "gui/workingstatus", oEdenWThermostat.edenWorkStatus }, { "gui/workingspeed", oEdenWThermostat.edenSpeed } };
+                                foreach (KeyValuePair<string, syvelinEdenParameterController> child in mapChildren)
+                                {
+                                    uint childUID = 0;
+                                    if (oSource.ContainsKey(child.Key) && uint.TryParse(oSource[child.Key].ToString(), out childUID) && childUID != 0)
+                                    {
+                                        child.Value.uid = childUID;
+                                        child.Value.withoutCache = bool.Parse(compNode["cache"].ToString());
+                                        if (compNode.ContainsKey("tag"))
+                                            child.Value.tag = compNode["tag"].ToString();
+
+                                        if (m_client != null)
+                                            child.Value.edenDriver = m_client;
+
+                                        scene_add_eden_controller_to_map(child.Value);
                                     }
                                 }
                             }

@@ -55,6 +55,7 @@ namespace syvelin.Eden
         private EdenLogicController m_logic;
         private ConcurrentQueue<EdenEvent> m_events = new ConcurrentQueue<EdenEvent>();
         private Thread m_worker = null;
+        private int m_session = 0;
         private volatile bool m_bRunning = false;
         private volatile bool m_bPaused = false;
         private volatile bool m_bResuming = false;
@@ -192,15 +193,16 @@ namespace syvelin.Eden
 
         void start_worker(bool bReconnect)
         {
-            m_worker = new Thread(() => connect(bReconnect));
+            int session = Interlocked.Increment(ref m_session);
+            m_worker = new Thread(() => connect(bReconnect, session));
             m_worker.IsBackground = true;
             m_worker.Start();
         }
 
-        // network thread: connect and log in, retrying while auto-reconnecting
-        void connect(bool bReconnect)
+        // network thread: connect and log in, retrying while auto-reconnecting; a later worker ends this one
+        void connect(bool bReconnect, int session)
         {
-            while (m_bRunning && !m_bPaused)
+            while (m_bRunning && !m_bPaused && session == Volatile.Read(ref m_session))
             {
                 TcpClientEve client = new TcpClientEve();
                 client.onFrame = on_frame;
@@ -213,7 +215,7 @@ namespace syvelin.Eden
                 client.onClosed = on_closed;
                 m_client = client;
                 TcpClient.EState eState = client.Open(m_host, m_port, m_user, m_password, m_connectionName);
-                if (!m_bRunning || m_bPaused || m_client != client)
+                if (!m_bRunning || m_bPaused || m_client != client || session != Volatile.Read(ref m_session))
                 {
                     client.onClosed = null;
                     client.Close();
@@ -242,6 +244,9 @@ namespace syvelin.Eden
                     EdenEvent failed = new EdenEvent(EdenEvent.EType.Connected);
                     failed.eventCompleted = new EdenEventCompleted { state = eState, info = eState.ToString() + " " + m_host + ":" + m_port };
                     m_events.Enqueue(failed);
+                    EdenEvent error = new EdenEvent(EdenEvent.EType.Error);
+                    error.eventError = new EdenEventError { type = client.type, state = eState, info = failed.eventCompleted.info };
+                    m_events.Enqueue(error);
                 }
                 if (!m_bAutoReconnect || eState == TcpClient.EState.AuthenticationFailed)
                 {

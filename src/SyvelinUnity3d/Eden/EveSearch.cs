@@ -1,6 +1,7 @@
 // Discovery of the Eve gateways on the local network, as EveSearch and the stand-in gateway speak it:
 // the client broadcasts the UDP datagram "EVE?" (ASCII) to port 18000; each gateway answers the
 // sender with "EVE <serial>". The address of a gateway is the one its answer comes from.
+// The probe goes to the address of PlayerPrefs "searchAddress" (default the broadcast address).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -20,6 +21,7 @@ namespace syvelin.Eden
         private const int REPEAT_MS = 1000;
 
         private bool m_bRepeat;
+        private IPAddress m_address = IPAddress.Broadcast;
         private UdpClient m_udp = null;
         private Thread m_worker = null;
         private volatile bool m_bRunning = false;
@@ -37,6 +39,7 @@ namespace syvelin.Eden
             if (m_bRunning)
                 return;
             m_found.Clear();
+            m_address = IPAddress.Parse(UnityEngine.PlayerPrefs.GetString("searchAddress", IPAddress.Broadcast.ToString()));
             m_udp = new UdpClient(0);
             m_udp.EnableBroadcast = true;
             m_udp.Client.ReceiveTimeout = REPEAT_MS;
@@ -74,7 +77,7 @@ namespace syvelin.Eden
                 {
                     if (!bSent || (m_bRepeat && DateTime.Now >= next))
                     {
-                        udp.Send(probe, probe.Length, new IPEndPoint(IPAddress.Broadcast, PORT));
+                        udp.Send(probe, probe.Length, new IPEndPoint(m_address, PORT));
                         next = DateTime.Now.AddMilliseconds(REPEAT_MS);
                         bSent = true;
                     }

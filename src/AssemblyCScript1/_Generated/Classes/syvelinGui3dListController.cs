@@ -502,10 +502,12 @@ public class syvelinGui3dListController : syvelinIGui3dListController
 		// and, when smaller than the list, it stays at driverOffset
 		Vector3 vArea		= _baseItem.size;
 		Vector3 vPosition	= _driver.transform.localPosition;
-		float fMaxX			= _driverOffset.x;
-		float fMinX			= _bScrollHorizontal ? Mathf.Min(0.0F, vArea.x - _driverSize.x) + _driverOffset.x : fMaxX;
-		float fMinY			= -_driverOffset.y;
-		float fMaxY			= _bScrollVertical ? Mathf.Max(0.0F, -_driverSize.y - vArea.y) - _driverOffset.y : fMinY;
+		float fOffsetX		= _driverSize.x < vArea.x ? _driverOffset.x : 0.0F;
+		float fOffsetY		= -_driverSize.y < vArea.y ? _driverOffset.y : 0.0F;
+		float fMaxX			= fOffsetX;
+		float fMinX			= _bScrollHorizontal ? Mathf.Min(0.0F, vArea.x - _driverSize.x) + fOffsetX : fMaxX;
+		float fMinY			= -fOffsetY;
+		float fMaxY			= _bScrollVertical ? Mathf.Max(0.0F, -_driverSize.y - vArea.y) - fOffsetY : fMinY;
 		Vector3 vClamped	= new Vector3(Mathf.Clamp(vPosition.x, fMinX, fMaxX), Mathf.Clamp(vPosition.y, fMinY, fMaxY), vPosition.z);
 		int iClamped		= 0;
 		if (vClamped.x != vPosition.x)
@@ -528,11 +530,11 @@ public class syvelinGui3dListController : syvelinIGui3dListController
 		float fRangeY		= -_driverSize.y - vArea.y;
 		if (fRangeX > 0.0F)
 		{
-			vNormalized.x = (_driverOffset.x - vPosition.x) / fRangeX;
+			vNormalized.x = -vPosition.x / fRangeX;
 		}
 		if (fRangeY > 0.0F)
 		{
-			vNormalized.y = (vPosition.y + _driverOffset.y) / fRangeY;
+			vNormalized.y = vPosition.y / fRangeY;
 		}
 		return vNormalized;
 	}

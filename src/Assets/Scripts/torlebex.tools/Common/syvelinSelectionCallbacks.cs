@@ -5,10 +5,12 @@ using UnityEngine;
 /// after a down on it, unless a long down fired or, with lostClickIfDragged, the pointer was
 /// dragged out of the pixel tolerance; otherwise the up is a lost click.
 /// Callbacks made without an owner are broadcast callbacks: the selection manager hands them the
-/// selection events of every object.
+/// selection events of every object, but for the moves of a press that an object's own move
+/// callback holds (a slider being dragged).
 public class syvelinSelectionCallbacks
 {
 	static readonly System.Collections.Generic.List<System.WeakReference<syvelinSelectionCallbacks>> s_broadcast = new System.Collections.Generic.List<System.WeakReference<syvelinSelectionCallbacks>>();
+	static bool s_held = false;
 
 	public delegate void syvelinOnDownCallback(syvelinSelectionManager.SelectionData oData);
 	public delegate void syvelinOnUpCallback(syvelinSelectionManager.SelectionData oData);
@@ -60,6 +62,8 @@ public class syvelinSelectionCallbacks
 	public static void Broadcast(syvelinSelectionManager.SelectionData oData)
 	{
 		syvelinSelectionCallbacks oCallbacks;
+		if (oData.eState == syvelinSelectionManager.EState.Down) s_held = false;
+		if (s_held && oData.eState == syvelinSelectionManager.EState.Move) return;
 		s_broadcast.RemoveAll(w => !w.TryGetTarget(out oCallbacks));
 		foreach (System.WeakReference<syvelinSelectionCallbacks> w in s_broadcast.ToArray())
 		{
@@ -82,6 +86,7 @@ public class syvelinSelectionCallbacks
 			m_longDown = false;
 			m_downTime = Time.time;
 			m_tolerance.Init(oData.position);
+			if (m_owner != null && onMoveCallback != null) s_held = true;
 			if (onDownCallback != null) onDownCallback(oData);
 			break;
 

@@ -10,6 +10,7 @@ public class syvelinEdenWThermostat : MonoBehaviour
     private syvelinIGui3dClimaController _widget;
 
     private byte _guiState;
+    private float _setPointValue = 0.0f;
 
     private syvelinEdenParameterController _edenTemperature = new syvelinEdenParameterController();
     private syvelinEdenParameterController _edenSetPoint = new syvelinEdenParameterController();
@@ -71,6 +72,13 @@ public class syvelinEdenWThermostat : MonoBehaviour
         _widget = syvelinGui3dSystem.Create3dClima().syvelinController;
         _widget.item.transform.parent = transform;
         _widget.item.transform.position = new Vector3(0f, 0f, syvelin.Unity.Gui.System.mainCamera.camera.transform.position.z + 1f);
+        _widget.setPoint.suffix = "°C";
+        _widget.setPoint.min = 5;
+        _widget.setPoint.max = 40;
+        _widget.setPoint.step = 0.5f;
+        _widget.setPoint.add.item.selectionCallbacks.onClickedCallback += syvelin_OnSetPointChanged;
+        _widget.setPoint.sub.item.selectionCallbacks.onClickedCallback += syvelin_OnSetPointChanged;
+        _widget.setPoint.tuner.item.selectionCallbacks.onUpCallback += syvelin_OnSetPointChanged;
         _widget.Update();
         _widget.item.isActive = false;
 
@@ -163,44 +171,80 @@ public class syvelinEdenWThermostat : MonoBehaviour
         else
         {
             if (temp != "n.d.")
-                _btn.text.text = temp.Substring(0, 2) + "°";
+                _btn.text.text = temp.Substring(0, System.Math.Min(2, temp.Length)) + "°";
             else
                 _btn.text.text = temp;
         }
 
         _btn.text.Update();
+
+        _widget.temperature.text.text = string.IsNullOrEmpty(temp) ? string.Empty : temp + " °C";
+        _widget.temperature.Update();
+    }
+
+    private void syvelin_OnSetPointChanged(syvelinSelectionManager.SelectionData oData)
+    {
+        if (_widget.setPoint.value != _setPointValue)
+        {
+            _setPointValue = _widget.setPoint.value;
+            _edenSetPoint.SendValue(_setPointValue);
+
+            refresh_status();
+        }
     }
 
     private void syvelin_eden_OnDataSetPoint(IFrame iFrame)
     {
+        _setPointValue = iFrame.GetAsFloat();
+        _widget.setPoint.value = _setPointValue;
+        _widget.setPoint.Update();
+
+        refresh_status();
     }
 
     private void syvelin_eden_OnDataTimedThermostat(IFrame iFrame)
     {
+        _widget.setPointWeek.manual = iFrame.bufferPtr[iFrame.dataPtrIndex] == (int)syvelinEden.Gui.ESelectableState.Unselected;
+        if (iFrame.typeValue == EValue.BinaryData)
+        {
+            float[] values = new float[(iFrame.dataSize - 1) / sizeof(float)];
+            System.Buffer.BlockCopy(iFrame.bufferPtr, (int)(iFrame.dataPtrIndex + 1), values, 0, values.Length * sizeof(float));
+            _widget.setPointWeek.SetData(values);
+        }
     }
 
     private void syvelin_eden_OnDataSeason(IFrame iFrame)
     {
+        _widget.season.SelectButton(iFrame.GetAsUChar());
     }
 
     private void syvelin_eden_OnDataFanSpeed(IFrame iFrame)
     {
+        _widget.fanSpeed.SelectButton(iFrame.GetAsUChar());
     }
 
     private void syvelin_eden_OnDataMode(IFrame iFrame)
     {
+        _widget.mode.SelectButton(iFrame.GetAsUChar());
     }
 
     private void syvelin_eden_OnDataWorkStatus(IFrame iFrame)
     {
+        _widget.workStatus.text.text = iFrame.GetAsObject().ToString();
+        _widget.workStatus.Update();
     }
 
     private void syvelin_eden_OnDataSpeed(IFrame iFrame)
     {
+        _widget.speedPoint.value = iFrame.typeValue == EValue.Float ? iFrame.GetAsFloat() : iFrame.GetAsUChar();
+        _widget.speedPoint.Update();
     }
 
     private void syvelin_eden_OnDataHumidity(IFrame iFrame)
     {
+        _widget.humidity.item.isActive = true;
+        _widget.humidity.text.text = iFrame.GetAsObject() + " %";
+        _widget.humidity.Update();
     }
 
     private syvelinEdenParameterController get_waiting_response()

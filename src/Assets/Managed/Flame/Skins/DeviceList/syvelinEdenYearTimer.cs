@@ -98,7 +98,7 @@ public class syvelinEdenYearTimer : MonoBehaviour
             ++k;
         }
 
-        wd.onBackCallback += (sender) =>
+        wd.onBackCallback = (sender) =>
         {
             _timerWeekCollectionCalendar.RemoveAllDays();
             for (int i = 0; i < sender.timersCount; ++i)
