@@ -108,6 +108,8 @@ namespace Eden.Tests
 		[InlineData("Dimmer", "_intensity", 0, 0.25f, "106 0.25")]
 		[InlineData("Scenes", "syvelinGui3dButton", 1, 0.5f, "1132 1")]
 		[InlineData("Evening", null, 0, 0.5f, "114 1")]
+		[InlineData("Night", null, 0, 0.5f, "133 1")]
+		[InlineData("Room climate", "_add", 0, 0.5f, "108 21.5")]
 		[InlineData("Seat", "2|Aisle seat", 0, 0.5f, "1312 2")]
 		public void ATapOnTheComponentOrOnAPartOfItsWidgetWritesTheValueOfItsKind(string name, string widgetPart, int index, float x, string values)
 		{
@@ -164,10 +166,24 @@ namespace Eden.Tests
 			Input.PostKey(KeyCode.Return);
 			Assert.Empty(written(0));
 
-			tap(part("Front door", "_textPassword"));
+			// the box opens again after a wrong code: the right one writes at once
 			Input.PostText("1234");
 			Input.PostKey(KeyCode.Return);
 			Assert.Equal(new[] { "103 1" }, written(1));
+		}
+
+		[Fact]
+		public void DraggingAnOpenSliderDoesNotChangeThePage()
+		{
+			tap(component("Light level"));
+			GameObject slider = part("Light level", "syvelinGui3dSlider");
+			down(screen(slider, 0.9f));
+			for (float x = 0.7f; x > 0.05f; x -= 0.2f)
+				move(screen(slider, x));
+			up(screen(slider, 0.05f));
+
+			Assert.DoesNotContain("navigator_change", output.ToString());
+			Assert.Single(written(1), v => v.StartsWith("106 "));
 		}
 
 		[Fact]
@@ -208,6 +224,7 @@ namespace Eden.Tests
 		[InlineData(107, "45", "Volume", "syvelinGui3dTuner/_tuner/_textItem", "45 ")]
 		[InlineData(108, "19", "Thermostat", "syvelinGui3dTuner/_tuner/_textItem", "19.0 °C")]
 		[InlineData(120, "18.5", "Room climate", "syvelinGui3dMeshText", "18°")]
+		[InlineData(108, "19", "Room climate", "syvelinGui3dClima/_setPoint/_tuner/_textItem", "19.0 °C")]
 		[InlineData(120, "23.25", "Room temperature", "syvelinGui3dMeshText", "23.2 °C")]
 		[InlineData(122, "1", "Window", "syvelinGui3dMeshText", "Open")]
 		public void AValueSetAtTheGatewayIsWrittenByTheComponent(uint uid, string value, string name, string path, string shown)

@@ -12,7 +12,7 @@ using Xunit;
 namespace Eden.Tests
 {
 	/// DriverEve against the stand-in gateway on a free loopback port.
-	public class GatewayTests : Scene
+	public class GatewayTests : GuiScene
 	{
 		readonly string m_folder = Path.Combine(Path.GetTempPath(), "eden-tests-" + Guid.NewGuid().ToString("N"));
 		readonly List<TcpClient.EState> m_states = new List<TcpClient.EState>();
@@ -103,6 +103,34 @@ namespace Eden.Tests
 			Assert.DoesNotContain(TcpClient.EState.Opened, m_states);
 			Assert.False(d.isReady);
 			d.Stop();
+		}
+
+		[Fact]
+		public void ALoginAfterAHostWithNoGatewayOpensOneSession()
+		{
+			int port = start_gateway();
+			StringWriter gateway = new StringWriter();
+			TextWriter error = Console.Error;
+			Console.SetError(gateway);
+			try
+			{
+				syvelinIEdenClientController client = new GameObject("client").AddComponent<syvelinEdenClient>().syvelinController;
+				client.driver.onErrorCallback += (s, eType, eState, info) => m_states.Add(eState);
+				client.LoginStart("127.0.0.1", (ushort)free_port(), "admin", "password");
+				pump(client.driver, () => m_states.Count > 0);
+
+				// the first login retries every 2 s: its worker ends with the next login
+				client.LoginStart("127.0.0.1", (ushort)port, "admin", "password");
+				Stopwatch w = Stopwatch.StartNew();
+				pump(client.driver, () => w.Elapsed.TotalSeconds > 3);
+				client.LoginStop();
+			}
+			finally
+			{
+				Console.SetError(error);
+			}
+
+			Assert.Single(gateway.ToString().Split('\n'), line => line.StartsWith("login: admin"));
 		}
 
 		[Fact]

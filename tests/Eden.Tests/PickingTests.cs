@@ -12,10 +12,10 @@ namespace Eden.Tests
 	{
 		protected const float FRAME = 1f / 60f;
 
-		protected GuiScene()
+		protected GuiScene(syvelinEGui3dSkinPro eSkin = syvelinEGui3dSkinPro.Eve)
 		{
 			GuiHost host = new GameObject("host").AddComponent<GuiHost>();
-			syvelin.Unity.Gui.System.Init(host, 60, false, syvelinEGui3dSkinPro.Eve, 0);
+			syvelin.Unity.Gui.System.Init(host, 60, false, eSkin, 0);
 			PlayerLoop.Step(FRAME);
 		}
 

@@ -35,4 +35,39 @@ namespace Eden.Tests
 			Assert.Contains("Shutter", names);
 		}
 	}
+
+	/// The plant in the Quadera skin, as quadera_main builds it: no Logout item in the dock.
+	public class QuaderaPlantTests : GuiScene
+	{
+		public QuaderaPlantTests() : base(syvelinEGui3dSkinPro.Quadera) { }
+
+		[Fact]
+		public void TheFirstPageShowsAndASwipeChangesIt()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "eden-tests-" + Guid.NewGuid().ToString("N"));
+			EveGateway.Project project = EveGateway.Project.Load(Path.Combine(AppContext.BaseDirectory, "project.json"), folder);
+			syvelinGui3dSystem.BuildSharedResources();
+			syvelinIEdenClientController client = new GameObject("client").AddComponent<syvelinEdenClient>().syvelinController;
+			syvelinEdenScenePlant plant = new GameObject("plant").AddComponent<syvelinEdenScenePlant>();
+			bool built = false;
+			plant.syvelinController.onEndBuildCallback += scene => built = true;
+			plant.syvelinController.StartBuild(client, project.dbFile, "admin");
+			for (int i = 0; i < 600 && !built; i++)
+				PlayerLoop.Step(FRAME);
+			frames(1.5f);
+			Func<string, bool> shown = name => PlayerLoop.Hierarchy().Any(go => go.name == name && go.activeInHierarchy && go.transform.parent.name == "garvoVan3dDriver");
+			Assert.True(shown("Comfort"));
+			Assert.False(shown("Info"));
+
+			float y = Screen.height * 0.15f;
+			down(new Vector2(Screen.width * 0.85f, y));
+			for (float x = 0.75f; x > 0.4f; x -= 0.1f)
+				move(new Vector2(Screen.width * x, y));
+			up(new Vector2(Screen.width * 0.4f, y));
+			frames(1.5f);
+
+			Assert.True(shown("Info"));
+			Assert.False(shown("Comfort"));
+		}
+	}
 }

@@ -23,6 +23,8 @@ namespace Eden.Tests
 		{
 			Console.SetOut(m_console);
 			PlayerLoop.Reset();
+			// the screen callbacks of the objects destroyed with the scene
+			syvelin.Unity.syvelinSystem.onScreenChangedCallback = null;
 		}
 	}
 }
