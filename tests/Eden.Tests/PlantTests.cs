@@ -10,8 +10,8 @@ namespace Eden.Tests
 	/// The Eden plant built from the stand-in gateway's project file.
 	public class PlantTests : GuiScene
 	{
-		[Fact]
-		public void ThePlantBuildsTheDockTheTabsAndTheComponentsOfTheProject()
+		/// The plant built from the project as eden_main builds it after the download; null if it did not end.
+		internal static syvelinEdenScenePlant Build()
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "eden-tests-" + Guid.NewGuid().ToString("N"));
 			EveGateway.Project project = EveGateway.Project.Load(Path.Combine(AppContext.BaseDirectory, "project.json"), folder);
@@ -24,8 +24,15 @@ namespace Eden.Tests
 			plant.syvelinController.StartBuild(client, project.dbFile, "admin");
 			for (int i = 0; i < 600 && !built; i++)
 				PlayerLoop.Step(FRAME);
+			return built ? plant : null;
+		}
 
-			Assert.True(built);
+		[Fact]
+		public void ThePlantBuildsTheDockTheTabsAndTheComponentsOfTheProject()
+		{
+			syvelinEdenScenePlant plant = Build();
+
+			Assert.NotNull(plant);
 			string[] names = PlayerLoop.Hierarchy().Where(go => go.transform.IsChildOf(plant.transform)).Select(go => go.name).ToArray();
 			Assert.Contains("m_mainDock", names);
 			Assert.Contains("Home", names);
@@ -44,16 +51,7 @@ namespace Eden.Tests
 		[Fact]
 		public void TheFirstPageShowsAndASwipeChangesIt()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "eden-tests-" + Guid.NewGuid().ToString("N"));
-			EveGateway.Project project = EveGateway.Project.Load(Path.Combine(AppContext.BaseDirectory, "project.json"), folder);
-			syvelinGui3dSystem.BuildSharedResources();
-			syvelinIEdenClientController client = new GameObject("client").AddComponent<syvelinEdenClient>().syvelinController;
-			syvelinEdenScenePlant plant = new GameObject("plant").AddComponent<syvelinEdenScenePlant>();
-			bool built = false;
-			plant.syvelinController.onEndBuildCallback += scene => built = true;
-			plant.syvelinController.StartBuild(client, project.dbFile, "admin");
-			for (int i = 0; i < 600 && !built; i++)
-				PlayerLoop.Step(FRAME);
+			Assert.NotNull(PlantTests.Build());
 			frames(1.5f);
 			Func<string, bool> shown = name => PlayerLoop.Hierarchy().Any(go => go.name == name && go.activeInHierarchy && go.transform.parent.name == "garvoVan3dDriver");
 			Assert.True(shown("Comfort"));
