@@ -444,10 +444,11 @@ namespace syvelin.Unity
 			}
 		}
 
-		// the ack of a message sent without return is its only answer: the component takes what was sent
+		// the ack of a message sent without return is its only answer: the component takes what was sent,
+		// unless it waits for no answer (a remote scenario entering Recording sends 0 and stays Recording)
 		void on_logic_ack(IEdenLogicFrame source, uint parameterID, uint referenceID, string strCommandType, Dictionary<string, object> jsonArgs)
 		{
-			if (source.tag == "set")
+			if (source.tag == "set" && (strCommandType.StartsWith("timer_") || _graph.scene.components[referenceID.ToString()].Exists(node => node.isWaitingResponse)))
 			{
 				on_logic_command(source, source.source, parameterID, referenceID, strCommandType, jsonArgs);
 			}

@@ -3,8 +3,8 @@
 // (EdenFrame, read by their TcpClient): the login against the project's users, the scene database
 // (its md5, then its download), the values (a Read is answered with a Response; a Write or
 // Physical is kept, printed as "<uid> <value>" and sent to every client as a Response), the JSON
-// logic messages of EdenLogicParser on the logic parameters (week timers, remote scenarios, which it
-// plays), and the discovery of EveSearch on UDP ("EVE?" answered "EVE <serial>"). Only on 127.0.0.1.
+// logic messages of EdenLogicParser on the logic parameters (week timers, remote scenarios: kept and
+// answered, never played), and the discovery of EveSearch on UDP ("EVE?" answered "EVE <serial>"). Only on 127.0.0.1.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -129,7 +129,7 @@ namespace EveGateway
 			thread.Start();
 		}
 
-		void broadcast(IFrame frame)
+		void broadcast(IFrame frame, Session except = null)
 		{
 			Session[] sessions;
 			lock (m_lock)
@@ -138,7 +138,8 @@ namespace EveGateway
 			}
 			foreach (Session session in sessions)
 			{
-				session.Send(frame);
+				if (session != except)
+					session.Send(frame);
 			}
 		}
 
@@ -305,33 +306,10 @@ namespace EveGateway
 			session.Send(new EdenFrame(id, EProtocolDataFrameScope.Response, value.type, value.data));
 		}
 
-		// A remote scenario that is set to 1 plays its records: each value after its ms_duration, as a
-		// device changed in the field ("<uid> play <pid> <value>"); then it is 0 again, sent to every client.
-		void play(uint id, List<object> records)
-		{
-			foreach (Dictionary<string, object> record in records)
-			{
-				Thread.Sleep(int.Parse(record["ms_duration"].ToString()));
-				lock (m_lock)
-				{
-					if (m_scenarioValues[id] != "1") return;
-				}
-				Console.WriteLine(id + " play " + record["pid"] + " " + record["value"]);
-				Set(uint.Parse(record["pid"].ToString()), record["value"].ToString());
-			}
-			lock (m_lock)
-			{
-				m_scenarioValues[id] = "0";
-			}
-			int fid, mid;
-			string frame;
-			EdenLogicProtocol.BuildMessage("remotescenario_value_set", "{\"value\":\"0\"}", out fid, out mid, out frame);
-			broadcast(EdenFrame.FromString(id, EProtocolDataFrameScope.Response, frame));
-		}
-
 		// A logic message {"src","fid","msg":{"mid","cmd","args"}} is acked to its sender; a command
 		// that has an answer gets it with the same mid (what the client's parser takes for the reply):
-		// to the sender for a *_get, to every client for a *_set. An ack from a client (no "msg") ends there.
+		// to the sender for a *_get, to every client for a *_set, and to the other clients for a *_value_set
+		// (its sender asks for no return). An ack from a client (no "msg") ends there.
 		void logic(Session session, uint id, string text)
 		{
 			Dictionary<string, object> root = null;
@@ -353,8 +331,8 @@ namespace EveGateway
 			Console.WriteLine(id + " " + command + " " + fastJSON.JSON.ToJSON(args));
 
 			Dictionary<string, object> reply = null;
-			List<object> records = null;
 			bool toAll = false;
+			bool toOthers = false;
 			lock (m_lock)
 			{
 				switch (command)
@@ -389,11 +367,7 @@ namespace EveGateway
 						m_scenarioValues[id] = args.ContainsKey("value") ? args["value"].ToString() : "0";
 						reply = new Dictionary<string, object>();
 						reply["value"] = m_scenarioValues[id];
-						toAll = true;
-						if (reply["value"].ToString() == "1" && m_scenarioRecords.ContainsKey(id))
-						{
-							records = m_scenarioRecords[id]["records"] as List<object>;
-						}
+						toOthers = true;
 						break;
 					case "remotescenario_set":
 						m_scenarioRecords[id] = args;
@@ -410,17 +384,13 @@ namespace EveGateway
 			string frame;
 			EdenLogicProtocol.BuildMessageReturn(command, fastJSON.JSON.ToJSON(reply), int.Parse(message["mid"].ToString()), out fid, out frame);
 			EdenFrame answer = EdenFrame.FromString(id, EProtocolDataFrameScope.Response, frame);
-			if (toAll)
+			if (toAll || toOthers)
 			{
-				broadcast(answer);
+				broadcast(answer, toOthers ? session : null);
 			}
 			else
 			{
 				session.Send(answer);
-			}
-			if (records != null)
-			{
-				background(() => play(id, records));
 			}
 		}
 	}

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Globalization;
 using System.IO;
 using System.Net;
 using TcpListener = System.Net.Sockets.TcpListener;
@@ -14,10 +13,10 @@ using Xunit;
 namespace Eden.Tests
 {
 	/// The logic messages of DriverEve's logic layer against the stand-in gateway: the week timer 116
-	/// of the switch 101 (timer_get, timer_set) and the remote scenario 115 (set, value_set, value_get).
+	/// of the switch 101 (timer_get, timer_set).
 	public class LogicTests : Scene
 	{
-		const uint TIMER = 116, SWITCH = 101, SLIDER = 106, SCENARIO = 115;
+		const uint TIMER = 116, SWITCH = 101;
 
 		readonly string m_folder = Path.Combine(Path.GetTempPath(), "eden-tests-" + Guid.NewGuid().ToString("N"));
 		readonly List<DriverEve> m_drivers = new List<DriverEve>();
@@ -82,15 +81,6 @@ namespace Eden.Tests
 			d.logic.AddReference(TIMER, SWITCH, callback);
 		}
 
-		/// The remote scenario's callbacks: a read asks remotescenario_value_get; each command is logged with its arguments.
-		void scenario(DriverEve d, List<string> log)
-		{
-			EdenLogicGeneralCallback callback = new EdenLogicGeneralCallback();
-			callback.onReadCallback = (parameterID, referenceID) => d.logic.SendMessage(parameterID, "remotescenario_value_get", "{}", true, "get");
-			callback.onCommandCallback = (source, sender, parameterID, referenceID, cmd, args) => log.Add(cmd + " " + fastJSON.JSON.ToJSON(args));
-			d.logic.AddReference(SCENARIO, SCENARIO, callback);
-		}
-
 		static SceneWeekTimer timer()
 		{
 			SceneWeekTimer t = new SceneWeekTimer("Heating timer", TIMER);
@@ -145,51 +135,6 @@ namespace Eden.Tests
 
 			Assert.Equal(1, echoed.EventsCount);
 			Assert.Equal(edited.ToString(), echoed.ToString());
-		}
-
-		[Fact]
-		public void ARecordedScenarioIsSetThenPlayedByValueSetAndBackToZero()
-		{
-			DriverEve d = client();
-			List<string> log = new List<string>();
-			scenario(d, log);
-			Dictionary<uint, string> field = new Dictionary<uint, string>();
-			d.onFrameCallback += (s, frame) => { if (frame.scope == EProtocolDataFrameScope.Physical) field[frame.parameterID] = Convert.ToString(frame.GetAsObject(), CultureInfo.InvariantCulture); };
-			syvelinRecorder recorder = new syvelinRecorder();
-			recorder.Start(SCENARIO);
-			recorder.Add(SWITCH, "1");
-			recorder.Add(SLIDER, "42.5");
-
-			d.logic.SendMessage(SCENARIO, "remotescenario_set", recorder.ToLogicString(), true, "save");
-			recorder.Stop();
-			pump(() => log.Count == 1);
-			Assert.Equal("remotescenario_set {\"error\":\"0\"}", log[0]);
-			Assert.Contains("115 remotescenario_set {\"records\":[{\"pid\":\"101\",\"value\":\"1\",", output.ToString());
-
-			d.logic.SendMessage(SCENARIO, "remotescenario_value_set", "{\"value\":\"1\"}", true, "value");
-			pump(() => log.Count == 3);
-			Assert.Equal(new[] { "remotescenario_value_set {\"value\":\"1\"}", "remotescenario_value_set {\"value\":\"0\"}" }, log.GetRange(1, 2));
-			Assert.Equal("1", field[SWITCH]);
-			Assert.Equal("42.5", field[SLIDER]);
-		}
-
-		[Fact]
-		public void AScenarioValueSetReachesEveryClientAndIsReadBackWithValueGet()
-		{
-			DriverEve a = client(), b = client();
-			List<string> logA = new List<string>(), logB = new List<string>();
-			scenario(a, logA);
-			scenario(b, logB);
-
-			a.logic.SendMessage(SCENARIO, "remotescenario_value_set", "{\"value\":\"1\"}", true, "value");
-			pump(() => logA.Count == 1 && logB.Count == 1);
-			Assert.Equal("remotescenario_value_set {\"value\":\"1\"}", logA[0]);
-			Assert.Equal(logA[0], logB[0]);
-
-			b.logic.ReadGeneral();
-			pump(() => logB.Count == 2);
-			Assert.Equal("remotescenario_value_get {\"value\":\"1\"}", logB[1]);
-			Assert.Contains("115 remotescenario_value_get {}", output.ToString());
 		}
 	}
 }

@@ -438,7 +438,7 @@ public class monitor_main : MonoBehaviour
         return syvelinEdenClient;
     }
 
-    private String SetErrorOrInfoString(Eden.TcpClient.EState eState, String ip = "")
+    public static String SetErrorOrInfoString(Eden.TcpClient.EState eState, String ip = "")
     {
         String message = String.Empty;
         switch (eState)

@@ -1,0 +1,117 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using syvelin;
+using static syvelin.Storage.Data;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Eden.Tests
+{
+	/// eve_model, the Eve-classic program, against the stand-in gateway on the port it connects to
+	/// (18000): the saved favourite account connects by itself.
+	public class EveModelTests : GuiScene
+	{
+		readonly TestGateway m_gateway = new TestGateway(18000);
+
+		public override void Dispose()
+		{
+			m_gateway.Dispose();
+			base.Dispose();
+		}
+
+		/// eve_model started with one saved favourite account; true once its plant is shown.
+		bool start(string user, string password)
+		{
+			PlayerPrefs.DeleteAll();
+			Setting.pathDb = Globals.DirectoryUserData + Globals.DirectorySeparatorChar + "setting.eden";
+			Setting.Create();
+			new syvelinAccounts().AddStorage(new syvelinAccount { name = "Gateway", host = "127.0.0.1", user = user, password = password, color = "FFFFFFFF", colorName = "FFFFFFFF", isFavorite = true });
+			new GameObject("eve_model").AddComponent<eve_model>();
+			return until(() => shown("Home") != null);
+		}
+
+		static bool until(Func<bool> condition)
+		{
+			Stopwatch w = Stopwatch.StartNew();
+			while (!condition() && w.Elapsed.TotalSeconds < 10)
+			{
+				PlayerLoop.Step(FRAME);
+				Thread.Sleep(5);
+			}
+			frames(0.5f);
+			return condition();
+		}
+
+		static GameObject shown(string name)
+		{
+			return PlayerLoop.Hierarchy().FirstOrDefault(go => go.name == name && go.activeInHierarchy && go.GetComponent<BoxCollider>() != null);
+		}
+
+		static void long_press(GameObject go)
+		{
+			down(screen(go));
+			frames(1f);
+			move(screen(go));
+			up(screen(go));
+		}
+
+		[Fact]
+		public void AWrongPasswordShowsTheAuthenticationText()
+		{
+			Assert.False(start("admin", "wrong"));
+			Assert.Contains(PlayerLoop.Hierarchy(), go => go.name == "_textItem" && go.transform.parent.name == "_loginLoader"
+				&& go.GetComponent<TextMesh>().text == "Authentication failed : please check credentials");
+		}
+
+		[Fact]
+		public void AGoToMovesTheNavigatorToItsTab()
+		{
+			Assert.True(start("admin", "password"));
+			tap(shown("Home"));
+			frames(1f);
+			tap(shown("Info"));
+			frames(1f);
+			Assert.Null(shown("Light"));
+
+			tap(shown("Go to lights"));
+			frames(1f);
+
+			Assert.NotNull(shown("Light"));
+		}
+
+		[Fact]
+		public void TheModesOfferTimerWithTheProjectsWeekTimersAndEditUI()
+		{
+			Assert.True(start("admin", "password"));
+			long_press(shown("_homeButton"));
+			frames(0.5f);
+
+			Assert.Equal(new[] { "Heating timer", "Holiday timer" }, msUtility.timers);
+			Assert.Equal(new[] { EEditMode.Timer, EEditMode.Info, EEditMode.EditUI }, IconModel.OptionIcons.Select(icon => icon.editMode));
+			Assert.Equal(3, PlayerLoop.Hierarchy().Count(go => go.transform.parent != null && go.transform.parent.name == "_buttonMatrix"
+				&& go.GetComponent<BoxCollider>() != null && go.GetComponent<BoxCollider>().bounds.size.x > 0f));
+		}
+
+		[Fact]
+		public void ALongPressRecordsTheRowsOperatedAndTheNextSavesThem()
+		{
+			Assert.True(start("admin", "password"));
+			tap(shown("Home"));
+			frames(1f);
+			GameObject scenario = shown("Recorded scene");
+
+			long_press(scenario);
+			tap(shown("Light"));
+			tap(shown("Bell"));
+			long_press(scenario);
+			until(() => output.ToString().Contains("remotescenario_set"));
+
+			string saved = output.ToString().Split('\n').First(line => line.StartsWith("115 remotescenario_set"));
+			Assert.Contains("\"pid\":\"101\"", saved);
+			Assert.Contains("\"pid\":\"102\"", saved);
+		}
+	}
+}
