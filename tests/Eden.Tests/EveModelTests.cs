@@ -113,5 +113,62 @@ namespace Eden.Tests
 			Assert.Contains("\"pid\":\"101\"", saved);
 			Assert.Contains("\"pid\":\"102\"", saved);
 		}
+	
+		/// The lines the gateway printed for that component ("UID VALUE").
+		string[] written(string uid)
+		{
+			return output.ToString().Replace("\r", "").Split('\n').Where(line => line.StartsWith(uid + " ")).ToArray();
+		}
+
+		[Fact]
+		public void TheShutterRowWritesItsThreeValuesAndKeepsItsSize()
+		{
+			Assert.True(start("classic", "classic"));
+			tap(shown("Home"));
+			frames(1f);
+			tap(shown("Comfort"));
+			frames(1.5f);
+			GameObject shutter = shown("Shutter");
+			float width = shutter.GetComponent<BoxCollider>().bounds.size.x;
+
+			foreach (string part in new[] { "_arrowLeft", "_arrowRight", "_hand" })
+			{
+				tap(shutter.transform.Find(part).gameObject);
+				frames(0.3f);
+			}
+
+			Assert.Equal(new[] { "104 1", "104 3", "104 2" }, written("104"));
+			Assert.Equal(width, shutter.GetComponent<BoxCollider>().bounds.size.x);
+		}
+
+		[Fact]
+		public void TheRemoteControlPopUpWritesTheNavigatorsNode()
+		{
+			Assert.True(start("admin", "password"));
+			tap(shown("Home"));
+			frames(1f);
+			tap(shown("Media"));
+			frames(1f);
+			tap(shown("TV"));
+			frames(1f);
+
+			tap(shown("_axis"));
+			frames(0.5f);
+
+			Assert.Equal(new[] { "139 1", "139 0" }, written("139"));
+		}
+
+		[Fact]
+		public void TheMediaControllerAndTheCheckInBuildTheirRows()
+		{
+			Assert.True(start("admin", "password"));
+			tap(shown("Home"));
+			frames(1f);
+			tap(shown("Media"));
+			frames(1f);
+
+			Assert.NotNull(shown("Media player").GetComponent<syvelinGui3dEveRemoteControlRowPro>());
+			Assert.NotNull(shown("Check-in").GetComponent<syvelinGui3dEveRowCheckInPro>());
+		}
 	}
 }

@@ -258,15 +258,16 @@ public class syvelinGui3dEveZoomableButtonProController : syvelinIGui3dEveZoomab
 		Vector3 position = _positions[i];
 		Vector2 size = _sizes[i];
 
+		// the position first: a row computes the depth of its parts from it when its size changes
 		if(_isMapComponents)
 		{
-			child.item.size = new Vector3(size.x * item.size.x, size.y * item.size.y);
 			child.item.transform.localPosition = new Vector3(position.x * item.size.x, -position.y * item.size.y, position.z);
+			child.item.size = new Vector3(size.x * item.size.x, size.y * item.size.y);
 		}
 		else
 		{
-			child.item.size = new Vector3(size.x, size.y);
 			child.item.transform.localPosition = position;
+			child.item.size = new Vector3(size.x, size.y);
 		}
 	}
 	/// <summary>Puts the content back unmoved and unzoomed.</summary>

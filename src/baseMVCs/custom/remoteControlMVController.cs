@@ -52,6 +52,7 @@ public partial class remoteControlMVController : IBaseMVController
         if (_remoteNode != null && _remoteRowGfx != null)
         {
             _remoteRowGfx.onClickComponentCallback += onBuildOptions;
+            _remoteRowGfx.onRemoteControlPopUpClick += onRemoteControlPopUpClick;
         }
     }
 

@@ -695,6 +695,54 @@ public partial class msSceneController
                     }
                     break;
                 }
+                case SceneGraph.EType.MediaController:
+                {
+                    syvelinIGui3dEveRowRemoteControlProController mediaRow = null;
+                    try
+                    {
+                        SceneGraph.MediaController mediaController = node as SceneGraph.MediaController;
+                        mediaRow = msFactory.CreateRemoteControlRow(node.name);
+                        bool mapStyle = node.scene.isGuiMapStyle;
+                        mediaRow.item.mesh.color = RowBackgroundColor(mapStyle);
+                        mediaRow.baseItemRow.isMapStyle = mapStyle;
+                        if (mapStyle)
+                            mediaRow.baseItemRow.withoutBackground = node.disableCircle;
+                        mediaRow.SetIcon(CreateIconModel(m_resources, mediaController.icons[0], mediaController.icons[0]));
+                        result = mediaRow;
+                        mediaRow.text.text = mediaController.name;
+                        mediaControllerMVController controller = new mediaControllerMVController(mediaController, m_eve, mediaRow, m_resources, _eve_model, tmpIcon, this);
+                        mvcListRowList.Add(controller);
+                    }
+                    catch (Exception e)
+                    {
+                        result = ReplaceWithErrorRow(mediaRow, "MediaController", e);
+                    }
+                    break;
+                }
+                case SceneGraph.EType.CheckIn:
+                {
+                    syvelinIGui3dEveRowCheckInProController checkInRow = null;
+                    try
+                    {
+                        SceneGraph.CheckIn checkIn = node as SceneGraph.CheckIn;
+                        checkInRow = msFactory.CreateRowCheckIn(node.name);
+                        bool mapStyle = node.scene.isGuiMapStyle;
+                        checkInRow.item.mesh.color = RowBackgroundColor(mapStyle);
+                        checkInRow.baseItemRow.isMapStyle = mapStyle;
+                        if (mapStyle)
+                            checkInRow.baseItemRow.withoutBackground = node.disableCircle;
+                        checkInRow.SetIcon(CreateIconModel(m_resources, checkIn.icons[0], checkIn.icons[0]));
+                        result = checkInRow;
+                        checkInRow.text.text = checkIn.name;
+                        checkInMVController controller = new checkInMVController(checkIn, m_eve, checkInRow, m_resources, tmpIcon, true, this);
+                        mvcListRowList.Add(controller);
+                    }
+                    catch (Exception e)
+                    {
+                        result = ReplaceWithErrorRow(checkInRow, "CheckIn", e);
+                    }
+                    break;
+                }
                 case SceneGraph.EType.Chart:
                 {
                     if (node.viewMode == SceneGraph.EComponentGuiViewMode.Classic)

@@ -118,7 +118,6 @@ public class MediaStreamManager : MonoBehaviour
             item.Destroy();
         }
         streaming.Clear();
-        streaming = null;
     }
     public static void StopAllActiveStreaming()
     {

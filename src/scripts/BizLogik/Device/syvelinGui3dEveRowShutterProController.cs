@@ -658,7 +658,7 @@ public class 	syvelinGui3dEveRowShutterProController : syvelinIGui3dEveRowShutte
 	{
 		if( _isTimerRow == false )
 		{
-			if( _baseItem.item.eVisualStyle == syvelinGui3dItem.EVisualStyle.RowStyle )
+			if( _baseItem.item.eVisualStyle == syvelinGui3dItem.EVisualStyle.IconStyle )
 			{
 				_baseItem.item.eVisualStyle = syvelinGui3dItem.EVisualStyle.SummaryStyle;
 				_baseItem.item.layer = syvelin.Unity.Gui.System.overlayLayerID;
