@@ -50,6 +50,16 @@ namespace Eden.Tests
 			return PlayerLoop.Hierarchy().FirstOrDefault(go => go.name == name && go.activeInHierarchy && go.GetComponent<BoxCollider>() != null);
 		}
 
+		/// Taps the items of those names one after the other, as a user opens a page.
+		static void open(params string[] names)
+		{
+			foreach (string name in names)
+			{
+				tap(shown(name));
+				frames(1f);
+			}
+		}
+
 		static void long_press(GameObject go)
 		{
 			down(screen(go));
@@ -70,10 +80,7 @@ namespace Eden.Tests
 		public void AGoToMovesTheNavigatorToItsTab()
 		{
 			Assert.True(start("admin", "password"));
-			tap(shown("Home"));
-			frames(1f);
-			tap(shown("Info"));
-			frames(1f);
+			open("Home", "Info");
 			Assert.Null(shown("Light"));
 
 			tap(shown("Go to lights"));
@@ -99,8 +106,7 @@ namespace Eden.Tests
 		public void ALongPressRecordsTheRowsOperatedAndTheNextSavesThem()
 		{
 			Assert.True(start("admin", "password"));
-			tap(shown("Home"));
-			frames(1f);
+			open("Home");
 			GameObject scenario = shown("Recorded scene");
 
 			long_press(scenario);
@@ -124,10 +130,8 @@ namespace Eden.Tests
 		public void TheShutterRowWritesItsThreeValuesAndKeepsItsSize()
 		{
 			Assert.True(start("classic", "classic"));
-			tap(shown("Home"));
-			frames(1f);
-			tap(shown("Comfort"));
-			frames(1.5f);
+			open("Home", "Comfort");
+			frames(0.5f);
 			GameObject shutter = shown("Shutter");
 			float width = shutter.GetComponent<BoxCollider>().bounds.size.x;
 
@@ -145,12 +149,7 @@ namespace Eden.Tests
 		public void TheRemoteControlPopUpWritesTheNavigatorsNode()
 		{
 			Assert.True(start("admin", "password"));
-			tap(shown("Home"));
-			frames(1f);
-			tap(shown("Media"));
-			frames(1f);
-			tap(shown("TV"));
-			frames(1f);
+			open("Home", "Media", "TV");
 
 			tap(shown("_axis"));
 			frames(0.5f);
@@ -162,10 +161,7 @@ namespace Eden.Tests
 		public void TheMediaControllerAndTheCheckInBuildTheirRows()
 		{
 			Assert.True(start("admin", "password"));
-			tap(shown("Home"));
-			frames(1f);
-			tap(shown("Media"));
-			frames(1f);
+			open("Home", "Media");
 
 			Assert.NotNull(shown("Media player").GetComponent<syvelinGui3dEveRemoteControlRowPro>());
 			Assert.NotNull(shown("Check-in").GetComponent<syvelinGui3dEveRowCheckInPro>());
