@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Text.RegularExpressions;
 using System.Threading;
-using TcpListener = System.Net.Sockets.TcpListener;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -17,24 +15,13 @@ namespace Eden.Tests
 	/// (as the gateway prints it) and a value set at the gateway, shown by its component.
 	public class ComponentValueTests : GuiScene
 	{
-		readonly string m_folder = Path.Combine(Path.GetTempPath(), "eden-tests-" + Guid.NewGuid().ToString("N"));
 		readonly HashSet<uint> m_read = new HashSet<uint>();
-		readonly EveGateway.Gateway m_gateway;
+		readonly TestGateway m_gateway = new TestGateway();
 		readonly syvelinIEdenClientController m_client;
 		readonly syvelinEdenScenePlant m_plant;
 
 		public ComponentValueTests()
 		{
-			Directory.CreateDirectory(m_folder);
-			Application.persistentDataPath = Path.Combine(m_folder, "client");
-			Directory.CreateDirectory(Application.persistentDataPath);
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			int port = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-			m_gateway = new EveGateway.Gateway(EveGateway.Project.Load(Path.Combine(AppContext.BaseDirectory, "project.json"), Path.Combine(m_folder, "gateway")));
-			m_gateway.Start(port);
-
 			// as eden_main: the plant built from the downloaded project, fed with the client's frames
 			syvelinGui3dSystem.BuildSharedResources();
 			m_client = new GameObject("client").AddComponent<syvelinEdenClient>().syvelinController;
@@ -46,7 +33,7 @@ namespace Eden.Tests
 				m_plant.syvelinController.DispatchData(frame);
 				if (frame.scope == syvelin.EProtocolDataFrameScope.Response) m_read.Add(frame.parameterID);
 			};
-			m_client.LoginStart("127.0.0.1", (ushort)port, "admin", "password");
+			m_client.LoginStart("127.0.0.1", (ushort)m_gateway.port, "admin", "password");
 			Assert.True(until(() => new uint[] { 101, 102, 103, 104, 105, 106, 107, 108, 110, 120 }.All(m_read.Contains)), "no values");
 			frames(2f); // the first page slides in: a tap meanwhile would miss
 			written(0);
@@ -55,7 +42,7 @@ namespace Eden.Tests
 		public override void Dispose()
 		{
 			m_client.LoginStop();
-			m_gateway.Stop();
+			m_gateway.Dispose();
 			base.Dispose();
 		}
 
@@ -151,7 +138,7 @@ namespace Eden.Tests
 			string json = "{\"text\":[{\"name\":\"MWh\",\"x\":\"0.5\",\"y\":\"0.9\",\"r\":\"0\",\"pt\":\"12\",\"s\":\"b\",\"a\":\"mc\",\"rgba\":\"FFFFFFFF\"}],"
 				+ "\"data\":[{\"type\":\"column\",\"min\":\"0\",\"max\":\"10\",\"bg_rgba\":\"00000000\",\"bars\":[{\"w\":\"0.3\",\"x\":\"0.2\",\"steps\":[\"9\"],\"rgba\":[\"FF0000FF\"]}]}]}";
 
-			m_gateway.Set(124, json);
+			m_gateway.gateway.Set(124, json);
 			until(() => chart.GetComponentsInChildren<TextMesh>().Any(t => t.text == "MWh"));
 
 			Assert.Contains(chart.GetComponentsInChildren<TextMesh>(), t => t.text == "MWh");
@@ -211,7 +198,7 @@ namespace Eden.Tests
 			Func<int> shown = () => Enumerable.Range(0, 3).FirstOrDefault(i => mesh.GetGraphicState(i) != null && mesh.GetGraphicState(i).textureOffset == mesh.textureOffset, -1);
 			Assert.NotEqual(state, shown());
 
-			m_gateway.Set(uid, value);
+			m_gateway.gateway.Set(uid, value);
 			until(() => shown() == state);
 
 			Assert.Equal(state, shown());
@@ -235,7 +222,7 @@ namespace Eden.Tests
 			TextMesh mesh = t.GetComponent<TextMesh>();
 			Assert.NotEqual(shown, mesh.text);
 
-			m_gateway.Set(uid, value);
+			m_gateway.gateway.Set(uid, value);
 			until(() => mesh.text == shown);
 
 			Assert.Equal(shown, mesh.text);

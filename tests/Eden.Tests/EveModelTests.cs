@@ -26,6 +26,7 @@ namespace Eden.Tests
 		bool start(string user, string password)
 		{
 			PlayerPrefs.DeleteAll();
+			msUtility.editMode = EEditMode.Normal; // as a new process starts
 			Setting.pathDb = Globals.DirectoryUserData + Globals.DirectorySeparatorChar + "setting.eden";
 			Setting.Create();
 			new syvelinAccounts().AddStorage(new syvelinAccount { name = "Gateway", host = "127.0.0.1", user = user, password = password, color = "FFFFFFFF", colorName = "FFFFFFFF", isFavorite = true });
@@ -100,6 +101,24 @@ namespace Eden.Tests
 			Assert.Equal(new[] { EEditMode.Timer, EEditMode.Info, EEditMode.EditUI }, IconModel.OptionIcons.Select(icon => icon.editMode));
 			Assert.Equal(3, PlayerLoop.Hierarchy().Count(go => go.transform.parent != null && go.transform.parent.name == "_buttonMatrix"
 				&& go.GetComponent<BoxCollider>() != null && go.GetComponent<BoxCollider>().bounds.size.x > 0f));
+		}
+
+		[Fact]
+		public void AnEventAddedInTheSwitchsTimerViewIsSavedAtTheGateway()
+		{
+			Assert.True(start("admin", "password"));
+			open("Home");
+			long_press(shown("_homeButton"));
+			frames(0.5f);
+			tap(shown("0"));
+			frames(0.5f);
+			open("Light", "_btnRight", "M");
+			tap(shown("_btnLeft"));
+			frames(0.5f);
+
+			string saved = Assert.Single(output.ToString().Split('\n'), line => line.StartsWith("116 timer_set"));
+			Assert.Contains("\"pid\":\"101\"", saved);
+			Assert.Contains("\"events\":[{", saved);
 		}
 
 		[Fact]

@@ -2,128 +2,83 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using TcpListener = System.Net.Sockets.TcpListener;
+using System.Linq;
 using System.Threading;
 using syvelin.Eden;
 using UnityEngine;
+using UnityEngine.StandIn;
 using Xunit;
 
 namespace Eden.Tests
 {
-	/// DriverEve against the stand-in gateway on a free loopback port.
+	/// The Eden client of eden_main (syvelinEdenClient) logging in to the stand-in gateway: what its
+	/// driver reports to the error callback that monitor_main reads.
 	public class GatewayTests : GuiScene
 	{
-		readonly string m_folder = Path.Combine(Path.GetTempPath(), "eden-tests-" + Guid.NewGuid().ToString("N"));
-		readonly List<TcpClient.EState> m_states = new List<TcpClient.EState>();
-		EveGateway.Gateway m_gateway;
+		readonly TestGateway m_gateway = new TestGateway();
+		readonly List<TcpClient.EState> m_errors = new List<TcpClient.EState>();
+		readonly syvelinIEdenClientController m_client;
 
 		public GatewayTests()
 		{
-			Directory.CreateDirectory(m_folder);
-			Application.persistentDataPath = Path.Combine(m_folder, "client");
-			Directory.CreateDirectory(Application.persistentDataPath);
-		}
-
-		static int free_port()
-		{
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			int port = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-			return port;
-		}
-
-		int start_gateway()
-		{
-			int port = free_port();
-			EveGateway.Project project = EveGateway.Project.Load(Path.Combine(AppContext.BaseDirectory, "project.json"), Path.Combine(m_folder, "gateway"));
-			m_gateway = new EveGateway.Gateway(project);
-			m_gateway.Start(port);
-			return port;
-		}
-
-		DriverEve driver()
-		{
-			DriverEve d = new DriverEve(false, true);
-			d.onConnectedCallback += (s, eState, info) => m_states.Add(eState);
-			d.onErrorCallback += (s, eType, eState, info) => m_states.Add(eState);
-			return d;
-		}
-
-		static void pump(DriverEve d, Func<bool> until)
-		{
-			Stopwatch w = Stopwatch.StartNew();
-			while (!until() && w.Elapsed.TotalSeconds < 10)
-			{
-				d.UpdateQueueEvents();
-				Thread.Sleep(10);
-			}
-			Assert.True(until(), "timed out");
+			m_client = new GameObject("client").AddComponent<syvelinEdenClient>().syvelinController;
+			m_client.driver.onErrorCallback += (s, eType, eState, info) => m_errors.Add(eState);
 		}
 
 		public override void Dispose()
 		{
-			if (m_gateway != null) m_gateway.Stop();
+			m_client.LoginStop();
+			m_gateway.Dispose();
 			base.Dispose();
 		}
 
-		[Fact]
-		public void LogsInDownloadsTheProjectAndGetsAWriteBackAsResponse()
+		static void until(Func<bool> condition)
 		{
-			int port = start_gateway();
-			DriverEve d = driver();
-			string dbFile = null;
-			IFrame response = null;
-			d.onDbReadyCallback += (s, file, user) => dbFile = file;
-			d.onFrameCallback += (s, frame) => { if (frame.parameterID == 106 && frame.scope == syvelin.EProtocolDataFrameScope.Response) response = frame; };
-
-			d.Start("127.0.0.1", (ushort)port, "admin", "password");
-			pump(d, () => dbFile != null);
-			Assert.Contains(TcpClient.EState.Opened, m_states);
-			Assert.Equal("EVE-STANDIN-0001", d.serial);
-
-			SceneGraph graph = new SceneGraph();
-			graph.Parse(dbFile, "admin");
-			Assert.True(graph.scene.components.ContainsKey("106"));
-
-			d.eve.SendParameterValueAsFloat(106, 42.5f);
-			pump(d, () => response != null);
-			Assert.Equal(42.5f, response.GetAsFloat());
-			d.Stop();
+			Stopwatch w = Stopwatch.StartNew();
+			while (!condition() && w.Elapsed.TotalSeconds < 10)
+			{
+				PlayerLoop.Step(FRAME);
+				Thread.Sleep(5);
+			}
 		}
 
 		[Fact]
-		public void AWrongPasswordIsRefused()
+		public void AWrongPasswordIsReportedAsAnAuthenticationError()
 		{
-			int port = start_gateway();
-			DriverEve d = driver();
-			d.Start("127.0.0.1", (ushort)port, "admin", "not-the-password");
-			pump(d, () => m_states.Contains(TcpClient.EState.AuthenticationFailed));
-			Assert.DoesNotContain(TcpClient.EState.Opened, m_states);
-			Assert.False(d.isReady);
-			d.Stop();
+			m_client.LoginStart("127.0.0.1", (ushort)m_gateway.port, "admin", "not-the-password");
+			until(() => m_errors.Count > 0);
+
+			Assert.Equal(new[] { TcpClient.EState.AuthenticationFailed }, m_errors);
+			Assert.False(m_client.driver.isReady);
+		}
+
+		[Fact]
+		public void NoGatewayOnThePortIsReportedAsAConnectionError()
+		{
+			m_client.LoginStart("127.0.0.1", (ushort)TestGateway.FreePort(), "admin", "password");
+			until(() => m_errors.Count > 0);
+
+			Assert.NotEmpty(m_errors);
+			Assert.DoesNotContain(TcpClient.EState.Opened, m_errors);
+			Assert.False(m_client.driver.isConnected);
 		}
 
 		[Fact]
 		public void ALoginAfterAHostWithNoGatewayOpensOneSession()
 		{
-			int port = start_gateway();
 			StringWriter gateway = new StringWriter();
 			TextWriter error = Console.Error;
 			Console.SetError(gateway);
 			try
 			{
-				syvelinIEdenClientController client = new GameObject("client").AddComponent<syvelinEdenClient>().syvelinController;
-				client.driver.onErrorCallback += (s, eType, eState, info) => m_states.Add(eState);
-				client.LoginStart("127.0.0.1", (ushort)free_port(), "admin", "password");
-				pump(client.driver, () => m_states.Count > 0);
+				m_client.LoginStart("127.0.0.1", (ushort)TestGateway.FreePort(), "admin", "password");
+				until(() => m_errors.Count > 0);
 
 				// the first login retries every 2 s: its worker ends with the next login
-				client.LoginStart("127.0.0.1", (ushort)port, "admin", "password");
+				m_client.LoginStart("127.0.0.1", (ushort)m_gateway.port, "admin", "password");
 				Stopwatch w = Stopwatch.StartNew();
-				pump(client.driver, () => w.Elapsed.TotalSeconds > 3);
-				client.LoginStop();
+				until(() => w.Elapsed.TotalSeconds > 3);
+				m_client.LoginStop();
 			}
 			finally
 			{
@@ -131,17 +86,6 @@ namespace Eden.Tests
 			}
 
 			Assert.Single(gateway.ToString().Split('\n'), line => line.StartsWith("login: admin"));
-		}
-
-		[Fact]
-		public void NoGatewayOnThePortIsAConnectionFailure()
-		{
-			DriverEve d = driver();
-			d.Start("127.0.0.1", (ushort)free_port(), "admin", "password");
-			pump(d, () => m_states.Count > 0);
-			Assert.DoesNotContain(TcpClient.EState.Opened, m_states);
-			Assert.False(d.isConnected);
-			d.Stop();
 		}
 	}
 }
