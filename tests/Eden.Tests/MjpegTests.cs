@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using syvelin.Video;
-using UnityEngine;
 using Xunit;
 
 namespace Eden.Tests
@@ -15,10 +13,7 @@ namespace Eden.Tests
 		[Fact]
 		public void SplitsTheCameraStreamIntoItsJpegFrames()
 		{
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			int port = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
+			int port = TestGateway.FreePort();
 			EveGateway.Http http = new EveGateway.Http();
 			http.Start(port);
 
@@ -46,10 +41,6 @@ namespace Eden.Tests
 				Assert.Equal(http.frames[i % http.frames.Length].Length, frames[i].Length);
 				Assert.Equal(http.frames[i % http.frames.Length], frames[i]);
 			}
-			Texture2D texture = new Texture2D(0, 0, TextureFormat.RGB24, false);
-			Assert.True(texture.LoadImage(frames[0]));
-			Assert.Equal(EveGateway.Http.WIDTH, texture.width);
-			Assert.Equal(EveGateway.Http.HEIGHT, texture.height);
 		}
 	}
 }

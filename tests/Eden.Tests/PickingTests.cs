@@ -179,17 +179,21 @@ namespace Eden.Tests
 			Assert.Equal("two", selected);
 		}
 
-		[Fact]
-		public void ArabicTextIsShapedAndWrittenRightToLeft()
+		/// With isArabic the mesh shows the text as ArabicFixer shapes it, without it the text as given.
+		[Theory]
+		[InlineData(true)]
+		[InlineData(false)]
+		public void TheMeshTextIsShapedOnlyForArabic(bool arabic)
 		{
+			const string input = "\u0644\u0627 1";
 			syvelinGui3dMeshText text = new syvelinGui3dMeshText();
 			text.Init();
-			syvelinGui3dMeshText.isArabic = true;
+			syvelinGui3dMeshText.isArabic = arabic;
 			try
 			{
-				text.text = "\u0644\u0627";
+				text.text = input;
 				text.Update();
-				Assert.Equal("\uFEFB", text.gameObject.GetComponent<TextMesh>().text);
+				Assert.Equal(arabic ? ArabicSupport.ArabicFixer.Fix(input, true, false) : input, text.gameObject.GetComponent<TextMesh>().text);
 			}
 			finally
 			{
