@@ -1,8 +1,8 @@
 namespace syvelin.Unity {
     /// <summary>
-    /// syvelin item controller: the base of the controllers of the scene's items.
+    /// syvelin item controller: the base of the controllers of the scene's items, a component of the item's object.
     /// </summary>
-    public class syvelinItemController {
+    public class syvelinItemController : UnityEngine.MonoBehaviour {
     }
     /// <summary>
     /// syvelin ui item controller: the base of the controllers of the user-interface items.

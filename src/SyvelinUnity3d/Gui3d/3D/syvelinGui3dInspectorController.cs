@@ -6,16 +6,6 @@ using syvelin.Eden;
 using static syvelin.Eden.SceneGraph;
 using syvelin.Unity;
 
-using Node2d = syvelin.Eden.SceneGraph.Nodes2d;
-
-#if UNITY_IOS
-using GifPlayer = syvelin.Video.iOSGifPlayer;
-#else
-using GifPlayer = syvelin.Video.UnityGifPlayer;
-#endif
-using MovieInf = syvelin.Video.UnityMovieInf;
-using MovieInfImage = syvelin.Video.UnityMovieInfImage;
-
 namespace syvelin.Unity {
     /// <summary>
     /// syvelin gui3d image 2d controller.
