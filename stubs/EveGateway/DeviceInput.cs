@@ -11,7 +11,7 @@ using System.Threading;
 
 namespace EveGateway
 {
-	class DeviceInput
+	public class DeviceInput
 	{
 		UdpClient m_udp;
 		TcpListener m_tcp;
@@ -23,6 +23,12 @@ namespace EveGateway
 			m_tcp.Start();
 			new Thread(receive_udp) { IsBackground = true }.Start();
 			new Thread(accept_tcp) { IsBackground = true }.Start();
+		}
+
+		public void Stop()
+		{
+			m_tcp.Stop();
+			m_udp.Close();
 		}
 
 		static void print(string line)

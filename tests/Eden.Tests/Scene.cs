@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -7,7 +8,8 @@ using Xunit;
 
 namespace Eden.Tests
 {
-	/// A fresh scene for each test: the player loop emptied, the console captured.
+	/// A fresh scene for each test: the player loop emptied, the console captured, the screen not yet
+	/// seen by syvelinSystem (its first frame reports a screen change, as in a new process).
 	public abstract class Scene : IDisposable
 	{
 		readonly TextWriter m_console = Console.Out;
@@ -17,6 +19,7 @@ namespace Eden.Tests
 		{
 			PlayerLoop.Reset();
 			Console.SetOut(output);
+			typeof(syvelin.Unity.syvelinSystem).GetField("_lastW", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
 		}
 
 		public virtual void Dispose()
