@@ -190,7 +190,7 @@ public class JalrovexScreenshot : MonoBehaviour {
 			
 			byte[] bytes = screenShot.EncodeToPNG();
 			
-			FileStream stream = File.Open(path  + data.Name, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite);
+			FileStream stream = File.Open(path  + data.Name, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite);
 			stream.Write(bytes, 0, bytes.Length);
 			stream.Flush();
 			stream.Close();
