@@ -68,7 +68,7 @@ namespace syvelin.Eden
             try
             {
                 IPEndPoint ep = (local ? m_socket.Client.LocalEndPoint : m_socket.Client.RemoteEndPoint) as IPEndPoint;
-                return ep == null ? string.Empty : ep.Address.ToString();
+                return ep == null ? string.Empty : (ep.Address.IsIPv4MappedToIPv6 ? ep.Address.MapToIPv4() : ep.Address).ToString();
             }
             catch { return string.Empty; }
         }
