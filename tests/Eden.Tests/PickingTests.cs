@@ -12,8 +12,11 @@ namespace Eden.Tests
 	{
 		protected const float FRAME = 1f / 60f;
 
-		protected GuiScene(syvelinEGui3dSkinPro eSkin = syvelinEGui3dSkinPro.Eve)
+		/// init false: the start class of the test initialises the GUI itself, as in its process.
+		protected GuiScene(syvelinEGui3dSkinPro eSkin = syvelinEGui3dSkinPro.Eve, bool init = true)
 		{
+			if (!init)
+				return;
 			GuiHost host = new GameObject("host").AddComponent<GuiHost>();
 			syvelin.Unity.Gui.System.Init(host, 60, false, eSkin, 0);
 			PlayerLoop.Step(FRAME);

@@ -319,27 +319,27 @@ namespace syvelin.Eden
             }
         }
 
-        // the session can be used: a first time the database is ready, after a pause it resumed,
-        // after a lost connection the values are to be refreshed
+        // the session can be used: a first time the database is ready (also when a pause came
+        // before), after a pause it resumed, after a lost connection the values are to be refreshed
         void ready()
         {
             m_bReady = true;
             EdenEvent e;
-            if (m_bResuming)
-            {
-                m_bResuming = false;
-                e = new EdenEvent(EdenEvent.EType.Resumed);
-            }
-            else if (m_bSessionReady)
-            {
-                e = new EdenEvent(EdenEvent.EType.Refresh);
-            }
-            else
+            if (!m_bSessionReady)
             {
                 m_bSessionReady = true;
                 e = new EdenEvent(EdenEvent.EType.DbReady);
                 e.eventDownloadConfiguration = new EdenEventDownloadConfiguration { dbFile = m_client == null ? string.Empty : m_client.dbFile, user = m_user };
             }
+            else if (m_bResuming)
+            {
+                e = new EdenEvent(EdenEvent.EType.Resumed);
+            }
+            else
+            {
+                e = new EdenEvent(EdenEvent.EType.Refresh);
+            }
+            m_bResuming = false;
             m_events.Enqueue(e);
         }
 

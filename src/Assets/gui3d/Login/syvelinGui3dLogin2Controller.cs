@@ -73,7 +73,7 @@ public class  syvelinGui3dLogin2Controller : syvelinIGui3dLogin2Controller, syve
         newProperties.name = "New Account";
         }
 
-      itemProperties.name = ensure_no_duplicate_name(null,newProperties.name);
+      newProperties.name = ensure_no_duplicate_name(null,newProperties.name);
       
       var oItem = syvelinGui3dSystem.Create3dLogin2Item().syvelinController;
       oItem.item.size = new Vector3(_baseItem.size.x,0.4f,0);
