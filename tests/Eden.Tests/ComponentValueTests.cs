@@ -46,18 +46,6 @@ namespace Eden.Tests
 			base.Dispose();
 		}
 
-		/// Frames in real time until the condition holds or 10 s have passed.
-		static bool until(Func<bool> condition)
-		{
-			Stopwatch w = Stopwatch.StartNew();
-			while (!condition() && w.Elapsed.TotalSeconds < 10)
-			{
-				PlayerLoop.Step(FRAME);
-				Thread.Sleep(5);
-			}
-			return condition();
-		}
-
 		/// The "UID VALUE" lines the gateway printed, once count have come and nothing more follows.
 		string[] written(int count)
 		{

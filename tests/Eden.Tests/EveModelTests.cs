@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using syvelin;
 using static syvelin.Storage.Data;
 using UnityEngine;
@@ -31,19 +29,9 @@ namespace Eden.Tests
 			Setting.Create();
 			new syvelinAccounts().AddStorage(new syvelinAccount { name = "Gateway", host = "127.0.0.1", user = user, password = password, color = "FFFFFFFF", colorName = "FFFFFFFF", isFavorite = true });
 			new GameObject("eve_model").AddComponent<eve_model>();
-			return until(() => shown("Home") != null);
-		}
-
-		static bool until(Func<bool> condition)
-		{
-			Stopwatch w = Stopwatch.StartNew();
-			while (!condition() && w.Elapsed.TotalSeconds < 10)
-			{
-				PlayerLoop.Step(FRAME);
-				Thread.Sleep(5);
-			}
+			bool plant = until(() => shown("Home") != null);
 			frames(0.5f);
-			return condition();
+			return plant;
 		}
 
 		static GameObject shown(string name)

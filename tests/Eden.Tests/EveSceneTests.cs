@@ -1,6 +1,4 @@
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -21,12 +19,7 @@ namespace Eden.Tests
 				new GameObject("eve_scene_main").AddComponent<eve_scene_main>();
 				System.Func<string[]> menu = () => PlayerLoop.Hierarchy().Where(go => go.activeInHierarchy && go.transform.parent != null
 					&& go.transform.parent.name == "syvelin.Unity.Button" && go.GetComponent<TextMesh>() != null).Select(go => go.GetComponent<TextMesh>().text).ToArray();
-				Stopwatch w = Stopwatch.StartNew();
-				while (menu().Length == 0 && w.Elapsed.TotalSeconds < 10)
-				{
-					PlayerLoop.Step(FRAME);
-					Thread.Sleep(5);
-				}
+				until(() => menu().Length > 0);
 
 				Assert.Equal(new[] { "Home" }, menu());
 			}

@@ -32,16 +32,6 @@ namespace Eden.Tests
 			base.Dispose();
 		}
 
-		static void until(Func<bool> condition)
-		{
-			Stopwatch w = Stopwatch.StartNew();
-			while (!condition() && w.Elapsed.TotalSeconds < 10)
-			{
-				PlayerLoop.Step(FRAME);
-				Thread.Sleep(5);
-			}
-		}
-
 		[Fact]
 		public void AWrongPasswordIsReportedAsAnAuthenticationError()
 		{

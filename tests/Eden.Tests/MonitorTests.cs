@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -28,17 +26,6 @@ namespace Eden.Tests
 		static GameObject shown(string name)
 		{
 			return PlayerLoop.Hierarchy().First(go => go.name == name && go.activeInHierarchy && go.GetComponent<BoxCollider>() != null);
-		}
-
-		static bool until(Func<bool> condition)
-		{
-			Stopwatch w = Stopwatch.StartNew();
-			while (!condition() && w.Elapsed.TotalSeconds < 10)
-			{
-				PlayerLoop.Step(FRAME);
-				Thread.Sleep(5);
-			}
-			return condition();
 		}
 
 		/// The texts of the items whose names start with name.

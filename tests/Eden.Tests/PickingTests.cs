@@ -22,6 +22,18 @@ namespace Eden.Tests
 			PlayerLoop.Step(FRAME);
 		}
 
+		/// Frames in real time until the condition holds or 10 s have passed.
+		protected static bool until(System.Func<bool> condition)
+		{
+			System.Diagnostics.Stopwatch w = System.Diagnostics.Stopwatch.StartNew();
+			while (!condition() && w.Elapsed.TotalSeconds < 10)
+			{
+				PlayerLoop.Step(FRAME);
+				System.Threading.Thread.Sleep(5);
+			}
+			return condition();
+		}
+
 		protected static void place(syvelinIGui3dItem item, float w, float h)
 		{
 			item.size = new Vector3(w, h, 0f);
