@@ -43,29 +43,35 @@ namespace Eden.Tests
 		}
 	}
 
-	/// The plant in the Quadera skin, as quadera_main builds it: no Logout item in the dock.
-	public class QuaderaPlantTests : GuiScene
+	/// quadera_main, the Eden client in the Quadera skin, as the player starts it: it connects straight
+	/// away to the stand-in gateway on the port it connects to (18000); its dock has no Logout item.
+	public class QuaderaTests : GuiScene
 	{
-		public QuaderaPlantTests() : base(syvelinEGui3dSkinPro.Quadera) { }
+		public QuaderaTests() : base(init: false) { }
 
 		[Fact]
 		public void TheFirstPageShowsAndASwipeChangesIt()
 		{
-			Assert.NotNull(PlantTests.Build());
-			frames(1.5f);
-			Func<string, bool> shown = name => PlayerLoop.Hierarchy().Any(go => go.name == name && go.activeInHierarchy && go.transform.parent.name == "garvoVan3dDriver");
-			Assert.True(shown("Comfort"));
-			Assert.False(shown("Info"));
+			using (new TestGateway(18000))
+			{
+				PlayerPrefs.DeleteAll();
+				PlayerPrefs.SetString("gateway", "127.0.0.1");
+				new GameObject("quadera_main").AddComponent<quadera_main>();
+				Func<string, bool> shown = name => PlayerLoop.Hierarchy().Any(go => go.name == name && go.activeInHierarchy && go.transform.parent.name == "garvoVan3dDriver");
+				Assert.True(until(() => shown("Comfort")));
+				frames(1.5f);
+				Assert.False(shown("Info"));
 
-			float y = Screen.height * 0.15f;
-			down(new Vector2(Screen.width * 0.85f, y));
-			for (float x = 0.75f; x > 0.4f; x -= 0.1f)
-				move(new Vector2(Screen.width * x, y));
-			up(new Vector2(Screen.width * 0.4f, y));
-			frames(1.5f);
+				float y = Screen.height * 0.15f;
+				down(new Vector2(Screen.width * 0.85f, y));
+				for (float x = 0.75f; x > 0.4f; x -= 0.1f)
+					move(new Vector2(Screen.width * x, y));
+				up(new Vector2(Screen.width * 0.4f, y));
+				frames(1.5f);
 
-			Assert.True(shown("Info"));
-			Assert.False(shown("Comfort"));
+				Assert.True(shown("Info"));
+				Assert.False(shown("Comfort"));
+			}
 		}
 	}
 }
