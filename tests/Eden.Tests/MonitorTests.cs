@@ -13,6 +13,8 @@ namespace Eden.Tests
 
 		public MonitorTests()
 		{
+			PlayerPrefs.DeleteAll();
+			PlayerPrefs.SetString("searchAddress", "127.0.0.1"); // the account popup's auto search asks the stand-in only
 			new GameObject("monitor_main").AddComponent<monitor_main>();
 			frames(1f);
 		}
