@@ -24,6 +24,7 @@ namespace Eden.Tests
 		bool start(string user, string password)
 		{
 			PlayerPrefs.DeleteAll();
+			PlayerPrefs.SetString("notifyServer", "127.0.0.1:" + TestGateway.FreePort()); // no notification service here
 			msUtility.editMode = EEditMode.Normal; // as a new process starts
 			Setting.pathDb = Globals.DirectoryUserData + Globals.DirectorySeparatorChar + "setting.eden";
 			Setting.Create();

@@ -70,7 +70,7 @@ class msNotificationManager
         _username = eveConnection.userName;
         _serverSeriesID = eveConnection.serverSerial;
 
-        string url = string.Format("http://notify.example/services/updaterequest.php?par1={0}&par2={1}&par3={2}&par4={3}", 
+        string url = string.Format("http://" + PlayerPrefs.GetString("notifyServer", "notify.example") + "/services/updaterequest.php?par1={0}&par2={1}&par3={2}&par4={3}", 
             _md5Project, _username, _registrationId, _serverSeriesID);
 
         try
@@ -132,7 +132,7 @@ class msNotificationManager
 
             string hash = msUtility.SHA1HashStringForUTF8String(SystemInfo.deviceUniqueIdentifier + "jalrovex");
 
-            string url = string.Format("http://notify.example/services/clientrequest.php?par1={0}&par2={1}&par3={2}&par4={3}&par5={4}", 
+            string url = string.Format("http://" + PlayerPrefs.GetString("notifyServer", "notify.example") + "/services/clientrequest.php?par1={0}&par2={1}&par3={2}&par4={3}&par5={4}", 
                 SystemInfo.deviceUniqueIdentifier, json, os, brand, hash);
             
             try
