@@ -1257,17 +1257,17 @@ public partial class msSceneController
         return errorRow;
     }
 
-    private static Vector3 IconSize(SceneGraph.Icon icon)
+    internal static Vector3 IconSize(SceneGraph.Icon icon)
     {
         return new Vector3(icon.textureTransform.size[0], icon.textureTransform.size[1]);
     }
 
-    private static Vector3 IconOffset(SceneGraph.Icon icon)
+    internal static Vector3 IconOffset(SceneGraph.Icon icon)
     {
         return new Vector3(icon.textureTransform.offset[0], icon.textureTransform.offset[1]);
     }
 
-    private static Color32 IconColor(SceneGraph.Icon icon, Color32 fallback)
+    internal static Color32 IconColor(SceneGraph.Icon icon, Color32 fallback)
     {
         if (icon.enableColors)
             return new Color32(icon.color.r, icon.color.g, icon.color.b, icon.color.a);

@@ -17,9 +17,9 @@ public partial class remoteControlMVController : IBaseMVController
 
         _popUpGfx = msFactory.CreatePopUp();
         _popUpGfx.iconTexture = _m_resources.GetTexture2D(tmpIcon.srcId);
-        _popUpGfx.iconColor = icon_color(tmpIcon);
-        _popUpGfx.iconTextureOffset = new Vector2(tmpIcon.textureTransform.offset[0], tmpIcon.textureTransform.offset[1]);
-        _popUpGfx.iconTextureSize = new Vector2(tmpIcon.textureTransform.size[0], tmpIcon.textureTransform.size[1]);
+        _popUpGfx.iconColor = msSceneController.IconColor(tmpIcon, Color.white);
+        _popUpGfx.iconTextureOffset = msSceneController.IconOffset(tmpIcon);
+        _popUpGfx.iconTextureSize = msSceneController.IconSize(tmpIcon);
         _popUpGfx.title = _remoteNode.name;
 
         _remotePopUpGfx = msFactory.CreateRemoteControl(remote);
@@ -139,16 +139,11 @@ public partial class remoteControlMVController : IBaseMVController
         {
             Icon icon = node.icons[0];
             Icon selected = node.icons.Count > 1 ? node.icons[1] : icon;
-            model.Init(_m_resources.GetTexture2D(icon.srcId), new Vector3(icon.textureTransform.size[0], icon.textureTransform.size[1]), new Vector3(icon.textureTransform.offset[0], icon.textureTransform.offset[1]), icon_color(icon),
-                _m_resources.GetTexture2D(selected.srcId), new Vector3(selected.textureTransform.size[0], selected.textureTransform.size[1]), new Vector3(selected.textureTransform.offset[0], selected.textureTransform.offset[1]), icon_color(selected),
+            model.Init(_m_resources.GetTexture2D(icon.srcId), msSceneController.IconSize(icon), msSceneController.IconOffset(icon), msSceneController.IconColor(icon, Color.white),
+                _m_resources.GetTexture2D(selected.srcId), msSceneController.IconSize(selected), msSceneController.IconOffset(selected), msSceneController.IconColor(selected, Color.white),
                 node.name, node is Switch, is_on(node), repeatTime);
         }
         return model;
-    }
-
-    private static Color32 icon_color(Icon icon)
-    {
-        return icon.enableColors ? new Color32(icon.color.r, icon.color.g, icon.color.b, icon.color.a) : (Color32)Color.white;
     }
 
     private static Base navigator_node(NavigationPad pad, ENavigatorCommand command)
