@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using static syvelin.Storage.Data;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -42,15 +40,10 @@ namespace Eden.Tests
 			start();
 		}
 
-		/// Frames in real time until the condition holds or the time has passed.
-		static bool until(Func<bool> condition, double seconds = 10)
+		/// Frames until the condition holds (10 s at most), then half a second for what it sets going.
+		static bool settled(Func<bool> condition)
 		{
-			Stopwatch w = Stopwatch.StartNew();
-			while (!condition() && w.Elapsed.TotalSeconds < seconds)
-			{
-				PlayerLoop.Step(FRAME);
-				Thread.Sleep(5);
-			}
+			until(condition);
 			frames(0.5f);
 			return condition();
 		}
@@ -135,7 +128,7 @@ namespace Eden.Tests
 			start();
 			add_login(host, "admin", "password");
 			tap(login("New Account"));
-			return until(plant);
+			return settled(plant);
 		}
 
 		[Fact]
@@ -176,10 +169,10 @@ namespace Eden.Tests
 				restart();
 				m_gateway.gateway.Stop();
 				tap(login("New Account"));
-				Assert.True(until(() => driver().address == "127.0.0.1"));
+				Assert.True(settled(() => driver().address == "127.0.0.1"));
 
 				m_gateway.gateway.Start(18000);
-				Assert.True(until(plant));
+				Assert.True(settled(plant));
 			}
 			finally
 			{
@@ -197,7 +190,7 @@ namespace Eden.Tests
 			m_gateway.gateway.Set(106, "0.75");
 			PlayerLoop.Broadcast("OnApplicationPause", false);
 
-			Assert.True(until(() => level.text == "75 %"));
+			Assert.True(settled(() => level.text == "75 %"));
 		}
 
 		[Fact]
@@ -212,7 +205,7 @@ namespace Eden.Tests
 			m_gateway.gateway.Start(18000);
 			PlayerLoop.Broadcast("OnApplicationPause", false);
 
-			Assert.True(until(plant));
+			Assert.True(settled(plant));
 		}
 
 		[Fact]
@@ -239,7 +232,7 @@ namespace Eden.Tests
 			Assert.True(connect());
 
 			m_gateway.gateway.Alert("Door open");
-			Assert.True(until(() => shown("syvelinGui3dMessageBoxPro") != null));
+			Assert.True(settled(() => shown("syvelinGui3dMessageBoxPro") != null));
 			Assert.Equal("Door open", shown("syvelinGui3dMessageBoxPro").transform.Find("_textItem").GetComponent<TextMesh>().text);
 			Assert.Equal(0f, Time.timeScale);
 

@@ -1,5 +1,3 @@
-using System.Diagnostics;
-using System.Threading;
 using syvelin.Eden;
 using syvelin.Unity;
 using UnityEngine;
@@ -9,9 +7,11 @@ using Xunit;
 namespace Eden.Tests
 {
 	/// eve_main, the Eve SDK sample, against the stand-in gateway of PlayerPrefs `gateway` on 18000.
-	public class EveMainTests : Scene
+	public class EveMainTests : GuiScene
 	{
 		readonly TestGateway m_gateway = new TestGateway(18000);
+
+		public EveMainTests() : base(init: false) { }
 
 		public override void Dispose()
 		{
@@ -27,22 +27,14 @@ namespace Eden.Tests
 			GameObject root = new GameObject("eve_main");
 			root.AddComponent<eve_main>();
 			IEveClientController eve = root.GetComponent<EveClient>().syvelinController;
-			float level = 0f;
-
-			Stopwatch w = Stopwatch.StartNew();
-			while (level != 42f && w.Elapsed.TotalSeconds < 10)
-			{
-				PlayerLoop.Step(1f / 60f);
-				Thread.Sleep(5);
-				if (eve.scene != null && eve.scene.components.ContainsKey("106"))
-					level = ((SceneGraph.Slider)eve.scene.components["106"][0]).value;
-			}
+			System.Func<float> level = () => eve.scene != null && eve.scene.components.ContainsKey("106") ? ((SceneGraph.Slider)eve.scene.components["106"][0]).value : 0f;
+			until(() => level() == 42f);
 
 			string printed = output.ToString();
 			Assert.Contains("-> [MainBar] type=MainBar,reference=,name=Home", printed);
 			Assert.Contains("---- [Switch] type=Switch,reference=101,name=Light", printed);
 			Assert.Contains("\n153\n", printed.Replace("\r", ""));
-			Assert.Equal(42f, level);
+			Assert.Equal(42f, level());
 		}
 	}
 }
