@@ -162,7 +162,7 @@ namespace Eden.Tests
 		}
 
 		[Fact]
-		public void ATapOnTheWidgetThermostatOpensItsClima()
+		public void ATapOnTheWidgetThermostatOpensItsClimaShowingTheLatestTemperature()
 		{
 			GameObject clima = component("Room climate").transform.Find("syvelinGui3dClima").gameObject;
 			Assert.False(clima.activeInHierarchy);
@@ -170,6 +170,10 @@ namespace Eden.Tests
 			tap(component("Room climate"));
 
 			Assert.True(clima.activeInHierarchy);
+			TextMesh temperature = clima.transform.Find("_temperature").Find("syvelinGui3dMeshText").GetComponent<TextMesh>();
+			m_gateway.gateway.Set(120, "5");
+			until(() => temperature.text == "5 °C");
+			Assert.Equal("5 °C", temperature.text);
 		}
 
 		/// The icon shows the graphic state of the value.

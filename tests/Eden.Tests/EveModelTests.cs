@@ -166,6 +166,39 @@ namespace Eden.Tests
 		}
 
 		[Fact]
+		public void TheListViewsRowsLieInsideItsListAndTheirSwitchWrites()
+		{
+			Assert.True(start("admin", "password"));
+			open("Home", "Media", "Device list");
+			Transform rows = shown("list").transform.Find("_driver");
+			Bounds list = shown("list").GetComponent<BoxCollider>().bounds;
+
+			foreach (Transform row in rows)
+				Assert.InRange(row.GetComponent<BoxCollider>().bounds.max.x, list.min.x, list.max.x + 0.001f);
+			tap(rows.Find("Light").Find("_switch").gameObject);
+			frames(0.5f);
+
+			Assert.Equal(new[] { "101 1" }, written("101"));
+		}
+
+		[Fact]
+		public void ARightDragOfTheNavigatorsJoystickWritesRight()
+		{
+			Assert.True(start("admin", "password"));
+			open("Home", "Media", "TV");
+			Vector2 p = screen(shown("_remoteControllerButton"));
+
+			down(p);
+			for (int i = 1; i <= 5; i++)
+				move(p + Vector2.right * 20f * i);
+			up(p + Vector2.right * 100f);
+			frames(0.5f);
+
+			Assert.Empty(written("137"));
+			Assert.Equal("138 1", written("138").First());
+		}
+
+		[Fact]
 		public void TheMediaControllerAndTheCheckInBuildTheirRows()
 		{
 			Assert.True(start("admin", "password"));

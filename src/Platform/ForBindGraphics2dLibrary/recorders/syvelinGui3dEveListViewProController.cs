@@ -167,11 +167,11 @@ public class syvelinGui3dEveListViewProController : syvelinIGui3dEveListViewProC
 
             if (item as syvelinIGui3dEveRowRGBProController == null)
             {
-                item.item.size = new Vector3(_base.item.size.x, msUtility.CalculateHeightRow());
+                item.item.size = new Vector3(_list.item.size.x, msUtility.CalculateHeightRow());
             }
             else
             {
-                item.item.size = new Vector3(_base.item.size.x, msUtility.CalculateHeightRow() * 2);
+                item.item.size = new Vector3(_list.item.size.x, msUtility.CalculateHeightRow() * 2);
             }
             item.Update();
         }

@@ -179,7 +179,7 @@ public class syvelinEdenWThermostat : MonoBehaviour
         _btn.text.Update();
 
         _widget.temperature.text.text = string.IsNullOrEmpty(temp) ? string.Empty : temp + " °C";
-        _widget.temperature.Update();
+        _widget.temperature.text.Update();
     }
 
     private void syvelin_OnSetPointChanged(syvelinSelectionManager.SelectionData oData)
@@ -231,7 +231,7 @@ public class syvelinEdenWThermostat : MonoBehaviour
     private void syvelin_eden_OnDataWorkStatus(IFrame iFrame)
     {
         _widget.workStatus.text.text = iFrame.GetAsObject().ToString();
-        _widget.workStatus.Update();
+        _widget.workStatus.text.Update();
     }
 
     private void syvelin_eden_OnDataSpeed(IFrame iFrame)
@@ -244,7 +244,7 @@ public class syvelinEdenWThermostat : MonoBehaviour
     {
         _widget.humidity.item.isActive = true;
         _widget.humidity.text.text = iFrame.GetAsObject() + " %";
-        _widget.humidity.Update();
+        _widget.humidity.text.Update();
     }
 
     private syvelinEdenParameterController get_waiting_response()

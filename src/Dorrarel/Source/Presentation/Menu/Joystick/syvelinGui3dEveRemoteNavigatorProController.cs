@@ -589,7 +589,7 @@ public class syvelinGui3dEveRemoteNavigatorProController : syvelinIGui3dEveRemot
                 localPosition.x = maxX;
                 if(sendCommand)
                 {
-                    co_Manager(ENavigatorCommand.left);
+                    co_Manager(ENavigatorCommand.rigth);
                     sendCommand = false;
                 }
             }
@@ -598,7 +598,7 @@ public class syvelinGui3dEveRemoteNavigatorProController : syvelinIGui3dEveRemot
                 localPosition.x = -maxX;
                 if(sendCommand)
                 {
-                    co_Manager(ENavigatorCommand.rigth);
+                    co_Manager(ENavigatorCommand.left);
                     sendCommand = false;
                 }
             }
