@@ -1,8 +1,9 @@
 // Stand-in for the Eve/Eden gateway (home-automation server): the server. It speaks the protocol
 // written at the top of src/SyvelinUnity3d/Eden/DriverEve.cs with the clients' own frames
 // (EdenFrame, read by their TcpClient): the login against the project's users, the scene database
-// (its md5, then its download), the values (a Read is answered with a Response; a Write or
-// Physical is kept, printed as "<uid> <value>" and sent to every client as a Response), the JSON
+// (its md5, then its download), the parameters' UIDs and configurations, the values (a Read is
+// answered with a Response; a Write or Physical is kept, printed as "<uid> <value>" and sent to
+// every client as a Response), the JSON
 // logic messages of EdenLogicParser on the logic parameters (week timers, remote scenarios: kept and
 // answered, never played), and the discovery of EveSearch on UDP ("EVE?" answered "EVE <serial>"). Only on 127.0.0.1.
 using System;
@@ -55,7 +56,6 @@ namespace EveGateway
 		// logic state: week timers by "tid/pid" (the args of timer_set), remote scenarios by UId
 		readonly Dictionary<string, Dictionary<string, object>> m_timers = new Dictionary<string, Dictionary<string, object>>();
 		readonly Dictionary<uint, string> m_scenarioValues = new Dictionary<uint, string>();
-		readonly Dictionary<uint, Dictionary<string, object>> m_scenarioRecords = new Dictionary<uint, Dictionary<string, object>>();
 		TcpListener m_listener;
 		UdpClient m_discovery;
 
@@ -113,6 +113,12 @@ namespace EveGateway
 			broadcast(EdenFrame.FromString((uint)EEveCommand.CmdEdenMessage, EProtocolDataFrameScope.Physical, xml));
 		}
 
+		/// The project changed (CmdSystemReload): the clients may ask for its parameters again.
+		public void Reload()
+		{
+			broadcast(EdenFrame.FromString((uint)EEveCommand.CmdSystemReload, EProtocolDataFrameScope.Physical, string.Empty));
+		}
+
 		/// A command of the gateway to the clients' shell (the logic parameter of the project's shell).
 		public void Shell(uint uid, string command, string jsonArgs)
 		{
@@ -129,7 +135,7 @@ namespace EveGateway
 			thread.Start();
 		}
 
-		void broadcast(IFrame frame, Session except = null)
+		void broadcast(IFrame frame)
 		{
 			Session[] sessions;
 			lock (m_lock)
@@ -138,8 +144,7 @@ namespace EveGateway
 			}
 			foreach (Session session in sessions)
 			{
-				if (session != except)
-					session.Send(frame);
+				session.Send(frame);
 			}
 		}
 
@@ -248,7 +253,7 @@ namespace EveGateway
 				uint id = frame.parameterID;
 				if (frame.scope == EProtocolDataFrameScope.Read)
 				{
-					read(session, id);
+					read(session, frame);
 				}
 				else if (frame.typeValue == EValue.CharString && m_project.logicParameters.Contains(id))
 				{
@@ -273,8 +278,30 @@ namespace EveGateway
 			}
 		}
 
-		void read(Session session, uint id)
+		void read(Session session, IFrame frame)
 		{
+			uint id = frame.parameterID;
+			if (id == (uint)EEveCommand.CmdQueryParametersUID)
+			{
+				// the UIDs of the project's parameters, uint32 each
+				List<byte> uids = new List<byte>();
+				foreach (uint uid in m_project.names.Keys)
+				{
+					uids.AddRange(BitConverter.GetBytes(uid));
+				}
+				session.Send(new EdenFrame(id, EProtocolDataFrameScope.Response, EValue.BinaryData, uids.ToArray()));
+				return;
+			}
+			if (id == (uint)EEveCommand.CmdQueryParameterConfiguration)
+			{
+				// the parameter (its UId the argument) as XML: <parameter id="UID"><name>NAME</name></parameter>
+				string name;
+				if (m_project.names.TryGetValue(frame.GetAsUInt(), out name))
+				{
+					session.Send(EdenFrame.FromString(id, EProtocolDataFrameScope.Response, "<parameter id=\"" + frame.GetAsUInt() + "\"><name>" + SecurityElement.Escape(name) + "</name></parameter>"));
+				}
+				return;
+			}
 			if (id == (uint)EEveCommand.CmdQueryDbMd5)
 			{
 				session.Send(EdenFrame.FromString(id, EProtocolDataFrameScope.Response, m_project.md5));
@@ -308,8 +335,9 @@ namespace EveGateway
 
 		// A logic message {"src","fid","msg":{"mid","cmd","args"}} is acked to its sender; a command
 		// that has an answer gets it with the same mid (what the client's parser takes for the reply):
-		// to the sender for a *_get, to every client for a *_set, and to the other clients for a *_value_set
-		// (its sender asks for no return). An ack from a client (no "msg") ends there.
+		// to the sender for a *_get, to every client for a *_set, and to every client for a *_value_set
+		// that changes the stored value (default "0"; none when it is the same). An ack from a client
+		// (no "msg") ends there.
 		void logic(Session session, uint id, string text)
 		{
 			Dictionary<string, object> root = null;
@@ -332,7 +360,6 @@ namespace EveGateway
 
 			Dictionary<string, object> reply = null;
 			bool toAll = false;
-			bool toOthers = false;
 			lock (m_lock)
 			{
 				switch (command)
@@ -364,13 +391,19 @@ namespace EveGateway
 					}
 					break;
 					case "remotescenario_value_set":
-						m_scenarioValues[id] = args.ContainsKey("value") ? args["value"].ToString() : "0";
-						reply = new Dictionary<string, object>();
-						reply["value"] = m_scenarioValues[id];
-						toOthers = true;
-						break;
+					{
+						string value = args.ContainsKey("value") ? args["value"].ToString() : "0";
+						string previous;
+						if ((m_scenarioValues.TryGetValue(id, out previous) ? previous : "0") != value)
+						{
+							m_scenarioValues[id] = value;
+							reply = new Dictionary<string, object>();
+							reply["value"] = value;
+							toAll = true;
+						}
+					}
+					break;
 					case "remotescenario_set":
-						m_scenarioRecords[id] = args;
 						reply = new Dictionary<string, object>();
 						reply["error"] = "0";
 						break;
@@ -384,9 +417,9 @@ namespace EveGateway
 			string frame;
 			EdenLogicProtocol.BuildMessageReturn(command, fastJSON.JSON.ToJSON(reply), int.Parse(message["mid"].ToString()), out fid, out frame);
 			EdenFrame answer = EdenFrame.FromString(id, EProtocolDataFrameScope.Response, frame);
-			if (toAll || toOthers)
+			if (toAll)
 			{
-				broadcast(answer, toOthers ? session : null);
+				broadcast(answer);
 			}
 			else
 			{

@@ -10,6 +10,7 @@
 //   set UID VALUE   a device changed in the field (VALUE as Value.Parse reads it)
 //   alert TEXT      a broadcast message at level Alert
 //   shell CMD [JSON] a command to the clients' shell (UID 999), with its JSON arguments
+//   reload          the project changed (CmdSystemReload): clients may ask for its parameters again
 //   quit
 // Without standard input it serves until it is stopped.
 using System;
@@ -80,13 +81,17 @@ namespace EveGateway
 				{
 					gateway.Shell(999, words[1], words.Length > 2 ? words[2] : "{}");
 				}
+				else if (words[0] == "reload")
+				{
+					gateway.Reload();
+				}
 				else if (words[0] == "alert" && words.Length > 1)
 				{
 					gateway.Alert(line.Trim().Substring(6));
 				}
 				else if (words[0].Length > 0)
 				{
-					Console.Error.WriteLine("commands: set UID VALUE, alert TEXT, shell CMD [JSON], quit");
+					Console.Error.WriteLine("commands: set UID VALUE, alert TEXT, shell CMD [JSON], reload, quit");
 				}
 			}
 			if (line == null)

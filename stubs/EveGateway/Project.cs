@@ -92,6 +92,8 @@ namespace EveGateway
 	{
 		/// name -> password
 		public readonly Dictionary<string, string> users = new Dictionary<string, string>();
+		/// the components' names, by UId
+		public readonly SortedDictionary<uint, string> names = new SortedDictionary<uint, string>();
 		/// the components' initial values, by UId
 		public readonly Dictionary<uint, Value> values = new Dictionary<uint, Value>();
 		/// the parameters that carry JSON logic messages (week timers, remote scenarios, the shell)
@@ -143,6 +145,7 @@ namespace EveGateway
 			{
 				uint uid = uint.Parse(text(component, "UId"));
 				string type = text(component, "type");
+				project.names[uid] = text(component, "name") ?? string.Empty;
 				EValue? valueType = value_type(type);
 				if (valueType.HasValue)
 				{

@@ -176,6 +176,19 @@ namespace Eden.Tests
 			Assert.Equal("5 °C", temperature.text);
 		}
 
+		[Fact]
+		public void ATapOnTheRemoteScenarioIsAnsweredAndTurnsItsIcon()
+		{
+			syvelinIGui3dMesh mesh = component("Recorded scene").GetComponent<syvelinGui3dButton>().syvelinController.item.mesh;
+			Func<bool> started = () => mesh.textureOffset == mesh.GetGraphicState(1).textureOffset;
+			Assert.False(started());
+
+			tap(component("Recorded scene"));
+			until(started);
+
+			Assert.True(started());
+		}
+
 		/// The icon shows the graphic state of the value.
 		[Theory]
 		[InlineData(101, "1", "Light", 1)]

@@ -86,6 +86,17 @@ namespace Eden.Tests
 		}
 
 		[Fact]
+		public void AfterTheGatewaysReloadTheLinesCarryTheParametersNames()
+		{
+			connect("password");
+			Assert.True(until(() => texts("bar").Contains("Monitor 127.0.0.1")));
+
+			m_gateway.gateway.Reload();
+
+			Assert.True(until(() => texts("logRow_").Any(line => line.Contains("\t101\tLight\t"))));
+		}
+
+		[Fact]
 		public void AWrongPasswordShowsTheAuthenticationTextInTheLoader()
 		{
 			connect("wrong");
