@@ -181,16 +181,17 @@ namespace Eden.Tests
 		}
 
 		[Fact]
-		public void AValueChangedAtTheGatewayDuringAPauseIsShownAfterTheResume()
+		public void APauseClosesTheSessionAndTheResumeLogsInAgainAndShowsAValueChangedMeanwhile()
 		{
 			Assert.True(connect());
 			TextMesh level = shown("Light level").transform.Find("syvelinGui3dSlider").Find("_textItem").GetComponent<TextMesh>();
 
 			PlayerLoop.Broadcast("OnApplicationPause", true);
+			Assert.False(driver().isConnected);
 			m_gateway.gateway.Set(106, "0.75");
 			PlayerLoop.Broadcast("OnApplicationPause", false);
 
-			Assert.True(settled(() => level.text == "75 %"));
+			Assert.True(settled(() => driver().isConnected && level.text == "75 %"));
 		}
 
 		[Fact]
@@ -203,6 +204,9 @@ namespace Eden.Tests
 
 			PlayerLoop.Broadcast("OnApplicationPause", true);
 			m_gateway.gateway.Start(18000);
+			System.Diagnostics.Stopwatch w = System.Diagnostics.Stopwatch.StartNew();
+			until(() => plant() || w.Elapsed.TotalSeconds > 4); // longer than the reconnect worker's 2 s retry
+			Assert.False(plant());
 			PlayerLoop.Broadcast("OnApplicationPause", false);
 
 			Assert.True(settled(plant));

@@ -14,6 +14,8 @@ namespace Eden.Tests
 	{
 		readonly TestGateway m_gateway = new TestGateway(18000);
 
+		public EveModelTests() : base(init: false) { }
+
 		public override void Dispose()
 		{
 			m_gateway.Dispose();

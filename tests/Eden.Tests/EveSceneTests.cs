@@ -9,6 +9,8 @@ namespace Eden.Tests
 	/// on the port it connects to (18000).
 	public class EveSceneTests : GuiScene
 	{
+		public EveSceneTests() : base(init: false) { }
+
 		[Fact]
 		public void TheScenesMenuListsTheProjectsTopLevelNodes()
 		{

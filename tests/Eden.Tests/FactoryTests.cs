@@ -10,6 +10,8 @@ namespace Eden.Tests
 	/// msFactory, the widget demo, as the player starts it.
 	public class FactoryTests : GuiScene
 	{
+		public FactoryTests() : base(init: false) { }
+
 		[Fact]
 		public void ATapOnTheBrowseButtonAddsThreeItemsToTheList()
 		{

@@ -38,7 +38,6 @@ namespace Eden.Tests
 			Assert.Equal(6, frames.Count);
 			for (int i = 0; i < frames.Count; i++)
 			{
-				Assert.Equal(http.frames[i % http.frames.Length].Length, frames[i].Length);
 				Assert.Equal(http.frames[i % http.frames.Length], frames[i]);
 			}
 		}

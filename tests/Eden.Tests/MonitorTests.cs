@@ -11,7 +11,7 @@ namespace Eden.Tests
 	{
 		readonly TestGateway m_gateway = new TestGateway(18000);
 
-		public MonitorTests()
+		public MonitorTests() : base(init: false)
 		{
 			PlayerPrefs.DeleteAll();
 			PlayerPrefs.SetString("searchAddress", "127.0.0.1"); // the account popup's auto search asks the stand-in only

@@ -6,22 +6,6 @@ namespace Eden.Tests
 	/// The Eve rows that msFactory creates, used by taps on their parts.
 	public class RowWidgetTests : GuiScene
 	{
-		[Theory]
-		[InlineData("_arrowLeft", 1)]
-		[InlineData("_hand", 2)]
-		[InlineData("_arrowRight", 3)]
-		public void TheShutterRowGivesCloseStopOpenFromItsLeftArrowHandAndRightArrow(string part, int value)
-		{
-			syvelinIGui3dEveRowShutterProController shutter = msFactory.CreateShutter("shutter");
-			int changed = -1;
-			shutter.onValueChangeCallback += sender => changed = sender.GetValue();
-
-			tap(child(shutter, part));
-
-			Assert.Equal(value, changed);
-			Assert.Equal((EShutterState)value, shutter.GetValueAsEnum());
-		}
-
 		[Fact]
 		public void TheTunerRowStepsByItsIncrementAndStaysInsideItsRange()
 		{

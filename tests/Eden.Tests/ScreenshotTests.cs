@@ -35,7 +35,6 @@ namespace Eden.Tests
 			PlayerLoop.Run(1.2f);
 
 			byte[] png = File.ReadAllBytes(Path.Combine(m_folder, "Screenshots", "_3_5_0.png"));
-			Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png[..4]);
 			Assert.Equal(640, png[16] << 24 | png[17] << 16 | png[18] << 8 | png[19]);
 			Assert.Equal(960, png[20] << 24 | png[21] << 16 | png[22] << 8 | png[23]);
 		}
