@@ -3,9 +3,9 @@
 // (EdenFrame, read by their TcpClient): the login against the project's users, the scene database
 // (its md5, then its download), the parameters' UIDs and configurations, the values (a Read is
 // answered with a Response; a Write or Physical is kept, printed as "<uid> <value>" and sent to
-// every client as a Response), the JSON
-// logic messages of EdenLogicParser on the logic parameters (week timers, remote scenarios: kept and
-// answered, never played), and the discovery of EveSearch on UDP ("EVE?" answered "EVE <serial>"). Only on 127.0.0.1.
+// every client as a Response), the JSON logic messages of EdenLogicParser on the logic parameters
+// (week timers, remote scenarios: kept and answered, never played), and the discovery of EveSearch
+// on UDP ("EVE?" answered "EVE <serial>"). Only on 127.0.0.1.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -295,10 +295,11 @@ namespace EveGateway
 			if (id == (uint)EEveCommand.CmdQueryParameterConfiguration)
 			{
 				// the parameter (its UId the argument) as XML: <parameter id="UID"><name>NAME</name></parameter>
+				uint uid = frame.GetAsUInt();
 				string name;
-				if (m_project.names.TryGetValue(frame.GetAsUInt(), out name))
+				if (m_project.names.TryGetValue(uid, out name))
 				{
-					session.Send(EdenFrame.FromString(id, EProtocolDataFrameScope.Response, "<parameter id=\"" + frame.GetAsUInt() + "\"><name>" + SecurityElement.Escape(name) + "</name></parameter>"));
+					session.Send(EdenFrame.FromString(id, EProtocolDataFrameScope.Response, "<parameter id=\"" + uid + "\"><name>" + SecurityElement.Escape(name) + "</name></parameter>"));
 				}
 				return;
 			}
