@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using fastJSON;
 using UnityEngine;
 
@@ -314,12 +315,12 @@ public class syvelinGui3dChartProController : syvelinIGui3dChartProController, s
                             Color fontColor							= syvelinGui3dSystem.cursorColor;
                             string strText                          = string.Empty;
 
-                            if (!float.TryParse(oText["x"].ToString(), out position.x))
+                            if (!float.TryParse(oText["x"].ToString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out position.x))
                             {
                                 position.x                          = 0;
                             }
 
-                            if (!float.TryParse(oText["y"].ToString(), out position.y))
+                            if (!float.TryParse(oText["y"].ToString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out position.y))
                             {
                                 position.y                          = 0;
                             }
@@ -329,7 +330,7 @@ public class syvelinGui3dChartProController : syvelinIGui3dChartProController, s
                             if (float.IsNaN(position.y))
                                 position.y                          = 0;
 
-                            rotation.z                              = float.Parse(oText["r"].ToString());
+                            rotation.z                              = float.Parse(oText["r"].ToString(), CultureInfo.InvariantCulture);
 
                             fontSize                                = int.Parse(oText["pt"].ToString());
 
@@ -436,6 +437,13 @@ public class syvelinGui3dChartProController : syvelinIGui3dChartProController, s
                         }
                     }
                     SetChartsCount(oCharts.Count);
+                    if (oCharts.Count == 0)
+                    {
+                        backgroundColor         = Color.clear;
+                        meshChart.Clear();
+                        meshChart.Update();
+                        Update();
+                    }
                     
                     for (int i = 0; i < oCharts.Count; ++i)
                     {
@@ -466,8 +474,8 @@ public class syvelinGui3dChartProController : syvelinIGui3dChartProController, s
                                 break;
                         }
 
-                        min                         = float.Parse(oChart["min"].ToString());
-                        max                         = float.Parse(oChart["max"].ToString());
+                        min                         = float.Parse(oChart["min"].ToString(), CultureInfo.InvariantCulture);
+                        max                         = float.Parse(oChart["max"].ToString(), CultureInfo.InvariantCulture);
                         if (Mathf.Abs(max-min) == 0)
                         {
                             min = 0;
@@ -489,10 +497,10 @@ public class syvelinGui3dChartProController : syvelinIGui3dChartProController, s
                                         List<object> steps = bar["steps"] as List<object>;
                                         List<object> colors = bar["rgba"] as List<object>;
                                         int stepCount = steps.Count;
-                                        meshChart.SetBarProperties(b, float.Parse(bar["w"].ToString()), float.Parse(bar["x"].ToString()), stepCount);
+                                        meshChart.SetBarProperties(b, float.Parse(bar["w"].ToString(), CultureInfo.InvariantCulture), float.Parse(bar["x"].ToString(), CultureInfo.InvariantCulture), stepCount);
                                         for (int s = 0; s < stepCount; ++s)
                                         {
-                                            meshChart.SetBarStepProperties(b, s, float.Parse(steps[s].ToString()), syvelinMathUtility.ColorFromHex(colors[s].ToString()));
+                                            meshChart.SetBarStepProperties(b, s, float.Parse(steps[s].ToString(), CultureInfo.InvariantCulture), syvelinMathUtility.ColorFromHex(colors[s].ToString()));
                                         }
                                     }
                                 }
@@ -516,7 +524,7 @@ public class syvelinGui3dChartProController : syvelinIGui3dChartProController, s
                                     for (int p = 0; p < points.Count; ++p)
                                     {
                                         Dictionary<string, object> point = points[p] as Dictionary<string, object>;
-                                        points2d[p] = new Vector3(float.Parse(point["x"].ToString()), float.Parse(point["y"].ToString()), 0);
+                                        points2d[p] = new Vector3(float.Parse(point["x"].ToString(), CultureInfo.InvariantCulture), float.Parse(point["y"].ToString(), CultureInfo.InvariantCulture), 0);
                                     }
                                     meshChart.SetAreaLine(points2d, Color.white);
                                     meshChart.color = areaStartColor;
@@ -544,7 +552,7 @@ public class syvelinGui3dChartProController : syvelinIGui3dChartProController, s
                                     for (int p = 0; p < points.Count; ++p)
                                     {
                                         Dictionary<string, object> point = points[p] as Dictionary<string, object>;
-                                        points2d[p] = new Vector3(float.Parse(point["x"].ToString()), float.Parse(point["y"].ToString()), 0);
+                                        points2d[p] = new Vector3(float.Parse(point["x"].ToString(), CultureInfo.InvariantCulture), float.Parse(point["y"].ToString(), CultureInfo.InvariantCulture), 0);
                                         colors[p] = syvelinMathUtility.ColorFromHex(oColors[p].ToString());
                                     }
                                 }
@@ -553,7 +561,7 @@ public class syvelinGui3dChartProController : syvelinIGui3dChartProController, s
                                     for (int p=0;p<points.Count;++p)
                                     {
                                         Dictionary<string, object> point    = points[p] as Dictionary<string, object>;
-                                        points2d[p]                         = new Vector3(float.Parse(point["x"].ToString()), float.Parse(point["y"].ToString()),0);
+                                        points2d[p]                         = new Vector3(float.Parse(point["x"].ToString(), CultureInfo.InvariantCulture), float.Parse(point["y"].ToString(), CultureInfo.InvariantCulture),0);
                                         colors[p]                           = Color.white;
                                     }
                                     meshChart.color = lineColor;
@@ -585,8 +593,8 @@ public class syvelinGui3dChartProController : syvelinIGui3dChartProController, s
                                     for (int p = 0; p < points.Count; ++p)
                                     {
                                         Dictionary<string, object> point    = points[p] as Dictionary<string, object>;
-                                        points2d[id]                        = new Vector3(float.Parse(point["x0"].ToString()), float.Parse(point["y0"].ToString()), 0);
-                                        points2d[id+1]                      = new Vector3(float.Parse(point["x1"].ToString()), float.Parse(point["y1"].ToString()), 0);
+                                        points2d[id]                        = new Vector3(float.Parse(point["x0"].ToString(), CultureInfo.InvariantCulture), float.Parse(point["y0"].ToString(), CultureInfo.InvariantCulture), 0);
+                                        points2d[id+1]                      = new Vector3(float.Parse(point["x1"].ToString(), CultureInfo.InvariantCulture), float.Parse(point["y1"].ToString(), CultureInfo.InvariantCulture), 0);
                                         colors[id]                          = syvelinMathUtility.ColorFromHex(oColors[p].ToString());
                                         colors[id+1]                        = colors[id];
                                         id                                  += 2;
@@ -597,8 +605,8 @@ public class syvelinGui3dChartProController : syvelinIGui3dChartProController, s
                                     for (int p=0;p<points.Count;++p)
                                     {
                                         Dictionary<string, object> point    = points[p] as Dictionary<string, object>;
-                                        points2d[id]                        = new Vector3(float.Parse(point["x0"].ToString()), float.Parse(point["y0"].ToString()),0);
-                                        points2d[id+1]                      = new Vector3(float.Parse(point["x1"].ToString()), float.Parse(point["y1"].ToString()), 0);
+                                        points2d[id]                        = new Vector3(float.Parse(point["x0"].ToString(), CultureInfo.InvariantCulture), float.Parse(point["y0"].ToString(), CultureInfo.InvariantCulture),0);
+                                        points2d[id+1]                      = new Vector3(float.Parse(point["x1"].ToString(), CultureInfo.InvariantCulture), float.Parse(point["y1"].ToString(), CultureInfo.InvariantCulture), 0);
                                         colors[id]                          = colors[id+1] = lineColor;
                                         id                                  += 2;
                                     }
