@@ -106,6 +106,7 @@ public class msUtility
             camPivotController.onStopedTween += OnStopedTweenCallback;
 		}
 		
+		GlobalParameters.instance.cameraPivotController.onStartedTween -= OnStartedTweenCallback;
 		msSyvelinUtility.CloseBackgroundMap("Menu_modelo", true);
 	}
 	
