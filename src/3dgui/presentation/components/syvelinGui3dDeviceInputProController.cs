@@ -175,7 +175,11 @@ public class syvelinGui3dDeviceInputProController : syvelinIGui3dDeviceInputProC
                         break;
                     case TouchPhase.Ended:
                         _trakState &= ~0x01;
-                        if( (_trakState & 0x02) != 0x2 ) {
+                        if( (_trakState & 0x10) == 0x10 ) {
+                            onMouseLeftUp(Input.GetTouch(0).position, Input.GetTouch(0).deltaPosition );
+                            _trakState &= ~0x10;
+                        }
+                        else if( (_trakState & 0x02) != 0x2 ) {
                             onMouseLeftClick( Input.GetTouch(0).position, Input.GetTouch(0).deltaPosition ); // imitate single click
                         }
                         else {
@@ -254,7 +258,6 @@ public class syvelinGui3dDeviceInputProController : syvelinIGui3dDeviceInputProC
                     case TouchPhase.Ended:
                         break;
                     case TouchPhase.Moved:
-                        onMouseLeftUp(Input.GetTouch(0).position, Input.GetTouch(0).deltaPosition );
                         onMouseMove( Input.GetTouch(0).position, Input.GetTouch(0).deltaPosition );
                         break;
                 }
