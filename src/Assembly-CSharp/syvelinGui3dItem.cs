@@ -246,6 +246,10 @@ public class    syvelinGui3dItem : syvelinIGui3dItem
                 _onShowEndCallback (bShow);
             }        
             isActive        = bShow;
+            if (bShow == true)
+            {
+                this.transparency   = 0.0f;
+            }
         }
         
     }
