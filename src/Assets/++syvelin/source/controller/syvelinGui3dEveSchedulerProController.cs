@@ -595,7 +595,7 @@ public class syvelinGui3dEveSchedulerProController : syvelinIGui3dEveSchedulerPr
     //------------------SUNDAY
     _sundayButton.item.size = new Vector3(tempHeight / 7, tempHeight / 7);
     previousPositionY -= _sundayButton.item.size.y;
-    _sundayButton.item.transform.localPosition = new Vector3(0, previousPositionY, -0.001f);
+    _sundayButton.item.transform.localPosition = new Vector3(0, previousPositionY, -0.005f);
     _sundayButton.text.fontSize = msUtility.CalculateFontSize(_sundayButton.item.size, msUtility.EFontSize.large, 1f);
     _sundayButton.text.Update();
     _sundayButton.item.mesh.scale = new Vector3(0.75f, 0.75f);
