@@ -22,7 +22,7 @@ public class syvelinGui3dTunerController :syvelinIGui3dTunerController, syvelinI
 	public syvelinIGui3dSliderController	tuner { get { return _tuner; } }
 	public syvelinIGui3dButtonController	add { get { return _add; } }
 	public syvelinIGui3dButtonController	sub { get { return _sub; } }
-	public float				step { get { return _tuner.step; } set { _tuner.step=value; _strFormatStep=_tuner.step.ToString();int n=_strFormatStep.LastIndexOf('.');if(n<0) _strFormatStep="F0"; else _strFormatStep="F"+_strFormatStep.Substring(n+1).Length; } }
+	public float				step { get { return _tuner.step; } set { _tuner.step=value; _strFormatStep=_tuner.step.ToString(System.Globalization.CultureInfo.InvariantCulture);int n=_strFormatStep.LastIndexOf('.');if(n<0) _strFormatStep="F0"; else _strFormatStep="F"+_strFormatStep.Substring(n+1).Length; } }
 	public float				min { get { return _tuner.min; } set { _tuner.min=value; } }
 	public float				max { get { return _tuner.max; } set { _tuner.max=value; } }
 	public float				value { get { return _tuner.value; } set { _tuner.value=value; } }
