@@ -51,14 +51,14 @@ public class syvelinGui3dListProController : syvelinIGui3dListProController, syv
             //--------------------------------------
             if (_bHorizontal)
             {
-                _list.scrollHorizontal = true;
+                _list.scrollHorizontal = _bScrollable;
                 _list.scrollVertical = false;
                 _scrollBar.orientation = EScrollBarOrientation.BottomHorizontal;
             }
             else
             {
                 _list.scrollHorizontal = false;
-                _list.scrollVertical = true;
+                _list.scrollVertical = _bScrollable;
                 _scrollBar.orientation = EScrollBarOrientation.RightVertical;
             }
         }
