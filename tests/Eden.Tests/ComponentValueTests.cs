@@ -213,6 +213,7 @@ namespace Eden.Tests
 		[Theory]
 		[InlineData(106, "0.75", "Light level", "syvelinGui3dSlider/_textItem", "75 %")]
 		[InlineData(106, "0.75", "Dimmer", "syvelinGui3dDimmer/_intensity/_textItem", "75 %")]
+		[InlineData(101, "1", "Dimmer", "syvelinGui3dMeshText", "50 %")]
 		[InlineData(107, "45", "Volume", "syvelinGui3dTuner/_tuner/_textItem", "45 ")]
 		[InlineData(108, "19", "Thermostat", "syvelinGui3dTuner/_tuner/_textItem", "19.0 °C")]
 		[InlineData(120, "18.5", "Room climate", "syvelinGui3dMeshText", "18°")]

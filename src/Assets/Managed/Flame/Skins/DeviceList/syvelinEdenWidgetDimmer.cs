@@ -269,6 +269,7 @@ public class syvelinEdenWidgetDimmer : MonoBehaviour
         _btn.syvelinController.item.mesh.textureSize = oUsedSwitch.item.mesh.textureSize;
         _btn.syvelinController.item.mesh.texture = oUsedSwitch.item.mesh.texture;
         _btn.syvelinController.item.mesh.color = oUsedSwitch.item.mesh.color;
+        _btn.syvelinController.text.text = strUsedText;
         _btn.syvelinController.text.Update();
 
         switch (_componentGui.viewMode)
