@@ -93,6 +93,7 @@ public class syvelinGui3dVideoStreamController : syvelinIGui3dVideoStreamControl
 		if( _mjpeg != null )
 		{
 			_mjpeg.Stop();
+			_mjpeg = null;
 		}
 		if( _www != null )
 		{
@@ -184,8 +185,12 @@ public class syvelinGui3dVideoStreamController : syvelinIGui3dVideoStreamControl
 		{
 			if( _www.isDone == true )
 			{
-				_www.LoadImageIntoTexture( _image.item.mesh.texture );
-				update_presentation();
+				bool bError = string.IsNullOrEmpty( _www.error ) == false;
+				if( bError == false )
+				{
+					_www.LoadImageIntoTexture( _image.item.mesh.texture );
+					update_presentation();
+				}
 				_www.Dispose();
 				_www = null;
 
@@ -204,7 +209,7 @@ public class syvelinGui3dVideoStreamController : syvelinIGui3dVideoStreamControl
 					_www = new WWW( _strUrlNoAuth, form.data, headers );
 				}
 
-				if( _bFirstFrameDone == false )
+				if( _bFirstFrameDone == false && bError == false )
 				{
 					_bFirstFrameDone = true;
 					_loader.item.Show( false, false, 0f, true );
