@@ -94,8 +94,6 @@ public class syvelinGui3dButtonsBoxController : syvelinIGui3dButtonsBoxControlle
 				id = 0;
 			}
     		oButton = _buttons[ id ];
-    		deselect_button( oButton, id );
-    		_selectedButton = id;
     	}
     	return oButton;
     }
@@ -268,6 +266,10 @@ public class syvelinGui3dButtonsBoxController : syvelinIGui3dButtonsBoxControlle
     }
 
     private void update_bestfit(){
+    	if( _horizontalCount > 0 ){
+    		ReorderButtons( _horizontalCount );
+    		return;
+    	}
     	Vector3 oTextSize = Vector3.zero;
     	if( _textItem.text != string.Empty ){
 			oTextSize = _textItem.textBounds.size;
