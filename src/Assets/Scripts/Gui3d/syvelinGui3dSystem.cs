@@ -779,7 +779,7 @@ public class syvelinGui3dSystem : object
         {
             oCam.gameObject.layer = nLayer;
             oCam.cullingMask = 1 << nLayer;
-            if(Camera.main != null)
+            if(Camera.main != null && nLayer != _layerID)
             {
                 Camera.main.cullingMask &= ~oCam.cullingMask;
             }
@@ -840,7 +840,7 @@ public class syvelinGui3dSystem : object
             {
                 cropCamera.gameObject.layer = nLayer;
                 cropCamera.cullingMask = 1 << nLayer;
-                if(Camera.main != null)
+                if(Camera.main != null && nLayer != _layerID)
                 {
                     Camera.main.cullingMask &= ~cropCamera.cullingMask;
                 }
