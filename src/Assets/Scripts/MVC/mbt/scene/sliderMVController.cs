@@ -189,7 +189,7 @@ public class sliderMVController: IBaseMVController
 						syvelinIGui3dEveEventSummaryProController oSummary = sender.AddEvent (o.daysMask, o.hour, o.minutes, ((o.daysMask & 0x80) == 0x80) ? false : true);
 						sender.SetEventUserData(oSummary, o);
 
-						float previousValue = float.Parse(o.value);
+						float previousValue = float.Parse(o.value, System.Globalization.CultureInfo.InvariantCulture);
 						syvelinIGui3dEveRowSliderProController sliderUnit = CloneComponent();
 						sliderUnit.SetValue(previousValue*sliderUnit.max);
 						oSummary.AddComponent(sliderUnit);
@@ -253,7 +253,7 @@ public class sliderMVController: IBaseMVController
 						byte mask=o.daysMask;
 						timerWeek.RemoveEvent(o);
 
-						string value = (float.Parse(summary.GetValue())/_sliderNode.max).ToString();
+						string value = (float.Parse(summary.GetValue())/_sliderNode.max).ToString(System.Globalization.CultureInfo.InvariantCulture);
 						syvelin.Eden.SceneWeekTimer.Event o2 = timerWeek.AddEvent(hour, minutes, 0, mask, value);
 						sender.SetEventUserData(summary, o2);
 						_sliderNode.SetTimer(timerWeek);
