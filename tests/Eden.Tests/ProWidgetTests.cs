@@ -50,6 +50,25 @@ namespace Eden.Tests
 		}
 
 		[Fact]
+		public void TheNumericPadReadsBackTheValueItShowsInTheUsersLocale()
+		{
+			syvelinGui3dMeshText.locale = "it-IT";
+			try
+			{
+				syvelinIGui3dEveNumericPadProController pad = msFactory.CreateEveNumericPad("pad");
+				pad.SetText(21.5);
+
+				bool correct;
+				Assert.Equal(21.5, pad.GetValue(out correct), 6);
+				Assert.True(correct);
+			}
+			finally
+			{
+				syvelinGui3dMeshText.locale = "en-US";
+			}
+		}
+
+		[Fact]
 		public void TheDaysPickerMaskAddsDaysOrKeepsOneAsSet()
 		{
 			syvelinIGui3dDaysProController days = syvelin.Unity.Gui.System.CreateDays();

@@ -294,7 +294,7 @@ public class syvelinGui3dEveNumericPadProController : syvelinIGui3dEveNumericPad
                         string minusSign = string.Empty;
                         if (_textValue.text.text.Contains("-")) if (!value.ToString().Contains("-")) minusSign = "-";
 
-                        _textValue.text.text = minusSign + value.ToString().Replace(".", _cultureInfo.NumberFormat.NumberDecimalSeparator);
+                        _textValue.text.text = minusSign + value.ToString(_cultureInfo).Replace(".", _cultureInfo.NumberFormat.NumberDecimalSeparator);
                     }
 
                     if (sender.ID == _cultureInfo.NumberFormat.NumberDecimalSeparator && !_textValue.text.text.Contains(_cultureInfo.NumberFormat.NumberDecimalSeparator) && _textValue.text.text != string.Empty) _textValue.text.text += _cultureInfo.NumberFormat.NumberDecimalSeparator;
@@ -463,7 +463,7 @@ public class syvelinGui3dEveNumericPadProController : syvelinIGui3dEveNumericPad
         string textvalue = _textValue.text.text;
 
         //If stored value has unit, substract it
-        if (_unit != string.Empty && _textValue.text.text != string.Empty)
+        if (_unit != string.Empty && _textValue.text.text != string.Empty && _textValue.text.text.EndsWith(_unit))
         {
             textvalue = _textValue.text.text.Substring(0, (_textValue.text.text.Length - _unit.Length));
         }
@@ -483,11 +483,11 @@ public class syvelinGui3dEveNumericPadProController : syvelinIGui3dEveNumericPad
     {
         if (_unit != string.Empty)
         {
-            _textValue.text.text = value.ToString() + " " + _unit;
+            _textValue.text.text = value.ToString(_cultureInfo) + " " + _unit;
         }
         else
         {
-            _textValue.text.text = value.ToString();
+            _textValue.text.text = value.ToString(_cultureInfo);
         }
 
         _textValue.text.Update();
