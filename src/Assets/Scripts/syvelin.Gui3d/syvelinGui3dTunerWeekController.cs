@@ -85,9 +85,8 @@ public class syvelinGui3dTunerWeekController : syvelinIGui3dTunerWeekController,
 
 	public syvelinIGui3dButtonController GetDay(byte id)
 	{
-		_currentDay = id;
-		if(_currentDay > 6) _currentDay = 6;
-		return _days[_currentDay];
+		if(id > 6) id = 6;
+		return _days[id];
 	}
 
 	public void SelectToday()
@@ -107,13 +106,24 @@ public class syvelinGui3dTunerWeekController : syvelinIGui3dTunerWeekController,
 			{
 				_multiDays &= (byte)(~selectDay);
 				_days[id].item.mesh.color = syvelinGui3dSystem.backgroundColor;
+				if(_currentDay == id)
+				{
+					for(byte d = 0; d < 7; d++)
+					{
+						if((_multiDays & (1 << d)) != 0)
+						{
+							_currentDay = d;
+							break;
+						}
+					}
+				}
 			}
 			else // was not selected, add it
 			{
 				_multiDays |= selectDay;
 				_days[id].item.mesh.color = syvelinGui3dSystem.skin.selectionColor;
+				_currentDay = id;
 			}
-			_currentDay = id;
 		}
 		else
 		{
