@@ -858,12 +858,6 @@ public class syvelinGui3dEveMapNavigatorProController : syvelinIGui3dEveMapNavig
 			empty.syvelinAnimationClip.Destroy();
 		}
 
-		//callback start animation
-		if(_onStartAnimation != null)
-		{
-			_onStartAnimation(this,true);
-		}
-
 		//flag is starting an animation
 		isOnAnimation = true;
 
@@ -896,7 +890,7 @@ public class syvelinGui3dEveMapNavigatorProController : syvelinIGui3dEveMapNavig
 		{
 			_zoomableContainer.item.transparency = 1f - easeDelta;
 			isOnAnimation = false;
-			_isHide = !_isHide;
+			_isHide = false;
 							
 			if(dispatchEvent == true && _onEndAnimation != null)
 			{
@@ -962,7 +956,7 @@ public class syvelinGui3dEveMapNavigatorProController : syvelinIGui3dEveMapNavig
 			_zoomableContainer.item.transparency = easeDelta;
 			isOnAnimation = false;
 			_zoomableContainer.item.isActive = false;
-			_isHide = !_isHide;
+			_isHide = true;
 			
 			if(dispatchEvent == true && _onEndAnimation != null)
 			{
