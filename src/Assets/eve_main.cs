@@ -52,7 +52,7 @@ public class eve_main : MonoBehaviour
 
     private void Start()
     {
-        m_eve.Start(PlayerPrefs.GetString("gateway", "10.0.0.252"), 18000, "admin", "password", "Connection Name");
+        m_eve.Start(PlayerPrefs.GetString("gateway", "10.0.0.252"), 18000, PlayerPrefs.GetString("user", "admin"), PlayerPrefs.GetString("password", "password"), "Connection Name");
     }
 
     private void onInfo(IEveClientController sender, EState eState, string strInfo)
