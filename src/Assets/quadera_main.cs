@@ -46,7 +46,7 @@ public class quadera_main : MonoBehaviour
         {
             m_scene.autoConnect = false;
             m_scene.login.item.isActive = false;
-            m_scene.client.driver.Start(PlayerPrefs.GetString("gateway", "gateway.example"), 18000, "admin", "password");
+            m_scene.client.driver.Start(PlayerPrefs.GetString("gateway", "gateway.example"), 18000, PlayerPrefs.GetString("user", "admin"), PlayerPrefs.GetString("password", "password"));
         }
     }
     
