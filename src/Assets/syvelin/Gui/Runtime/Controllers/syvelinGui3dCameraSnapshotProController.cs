@@ -340,6 +340,7 @@ public class syvelinGui3dCameraSnapshotProController : syvelinIGui3dCameraSnapsh
     /// </summary>
     public void onDestroy()
     {
+		destroy_webtexture();
 		_upBorder.Term();
 		_downBorder.Term();
 		_textItem.Term();
@@ -385,6 +386,8 @@ public class syvelinGui3dCameraSnapshotProController : syvelinIGui3dCameraSnapsh
 		_textItem.gameObject.layer			= oObj.layer;
 		_cameraDeleteSnapshot.item.layer	= oObj.layer;
 		_cameraFrontFacing.item.layer		= oObj.layer;
+		_cameraSnapshot.item.layer			= oObj.layer;
+		_image.item.layer					= oObj.layer;
 		_upBorder.gameObject.layer			= oObj.layer;
 		ccc.layer							= oObj.layer;
 	}
