@@ -461,6 +461,7 @@ public class syvelinGui3dLogin2ItemViewController : syvelinIGui3dLogin2ItemViewC
         
         
         _colorPiker.item.layer = nLayer;
+        _imageSnap.item.layer = nLayer;
         
         _bgImage.item.layer = nLayer;
         _bgColorText.item.layer = nLayer;
