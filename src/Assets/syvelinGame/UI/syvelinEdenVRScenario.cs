@@ -116,8 +116,7 @@ public class syvelinEdenVRScenario : MonoBehaviour
 
     private void syvelin_OnBox_Select(syvelinIGui3dButtonController oBtn, int id)
     {
-        if (_value == 0) set_value(1);
-        else set_value(0);
+        set_value((byte)id);
 
         StopAllCoroutines();
         StartCoroutine("co_fade_out", oBtn);
