@@ -123,7 +123,7 @@ public class tecno_main : MonoBehaviour
             c.item.mesh.Update();
     
             Vector3 op = m_show.transform.position;
-            op.x -= m_options.transform.position.x;
+            op.x = _show ? 0.0f : (m_options.transform.IsChildOf(m_show) ? op.x : 0.0f) - m_options.transform.position.x;
             m_show.transform.position = op;
     
             rt = m_text.GetComponent<RectTransform>();
@@ -258,9 +258,11 @@ public class tecno_main : MonoBehaviour
     void onChangeStart(bool isOn)
     {
         PlayerPrefs.SetInt("start", isOn == true ? 1 : 0);
+        m_alwaysStart = isOn;
         
         if (isOn)
         {
+            save_setting(m_gateway.text);
             string t = PlayerPrefs.GetString("type");
             string s = PlayerPrefs.GetString("gateway");
             ushort p = (ushort)PlayerPrefs.GetInt("gateway_port");
@@ -335,7 +337,10 @@ public class tecno_main : MonoBehaviour
         }
         else if (a < lengh)
         {
-            m_deviceInput.SendKeyboardVirtualKey(EVirtualKey.Back);
+            for (int i = a; i < lengh; i++)
+            {
+                m_deviceInput.SendKeyboardVirtualKey(EVirtualKey.Back);
+            }
         }
     
         m_lastString = text;
