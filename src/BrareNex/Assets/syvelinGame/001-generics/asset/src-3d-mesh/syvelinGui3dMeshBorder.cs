@@ -413,7 +413,7 @@ public class syvelinGui3dMeshBorder : syvelinIGui3dMeshBorder
         
          float sizeX = _size.x * _scale.x;
          float sizeY = _size.y * _scale.y;
-        _meshFilter.mesh = MeshFactory.CreateBorder( _size.x , _size.y , _thickness , _isInner ,  
+        _meshFilter.mesh = MeshFactory.CreateBorder( sizeX , sizeY , _thickness , _isInner ,  
               _cornerRadius , _cornerResolution , _cornersMask , _fade , _meshFilter.mesh );
         
          if ( _scale != Vector3.one )
