@@ -108,6 +108,10 @@ public class syvelinEdenInfoColor : MonoBehaviour
     private void refresh_gui() {
         int state = _value;
 
+        Color textColor = _btn.text.color;
+        textColor.a = 1f;
+        _btn.text.color = textColor;
+
         syvelinGui3dMeshGraphicState graphicState = _btn.item.mesh.GetGraphicState(state);
 
         if (graphicState != null) {
