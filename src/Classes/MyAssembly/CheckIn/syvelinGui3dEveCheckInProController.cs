@@ -255,7 +255,7 @@ public class syvelinGui3dEveCheckInProController : syvelinIGui3dEveCheckInProCon
                 var user = item as syvelinIGui3dEveRowUserProController;
                 if( user != null )
                 {
-                    if( user.data.id == userData.id )
+                    if( object.ReferenceEquals( user.data, userData ) )
                     {
                         user.data = new CheckInUserModel( userData.id, name, surname, from, to, checkInWeek );
 
