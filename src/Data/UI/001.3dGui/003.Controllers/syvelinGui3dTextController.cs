@@ -254,7 +254,7 @@ public class syvelinGui3dTextController :syvelinIGui3dTextController, syvelinIGu
 
 	private void	update_cursor ()
 	{
-		if(!_cursor.item.gameObject.activeSelf)
+		if(!_cursor.item.gameObject.activeSelf || _currentCursorTextObject!=this)
 		{
 			return;
 		}
