@@ -20,6 +20,8 @@ namespace syvelin.Eden
 		{
 			if( source!=null )
 			{
+				m_defaultTimer = source.m_defaultTimer;
+				m_defaultTimerID = source.m_defaultTimerID;
 				// Copy Timers
 				foreach( KeyValuePair<string,SceneWeekTimer> oItem in source.m_timers )
 				{
