@@ -205,6 +205,7 @@ namespace syvelin.Eden
 				if( !m_days.ContainsKey(key) ){
 					m_days.Add( key, tid );
 				}else{
+					if( m_days[key]!=tid && m_daysID.ContainsKey(m_days[key]) ){ m_daysID[m_days[key]].Remove(key); }
 					m_days[key] = tid;	// Update timer
 				}
 
