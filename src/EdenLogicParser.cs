@@ -153,6 +153,7 @@ namespace syvelin.Eden
                     if (m_onZombieCallback != null)
                         m_onZombieCallback(this, frame);
                 }
+                listZombies.Clear();
 
                 Dictionary<string, object> jsonRoot = null, jsonMessage = null;
                 int srcFid = 0, srcMid = 0;
@@ -223,6 +224,7 @@ namespace syvelin.Eden
                             if (m_onZombieCallback != null)
                                 m_onZombieCallback(this, frame);
                         }
+                        listZombies.Clear();
                     }
                     else if (jsonMessage.ContainsKey("mid"))
                     {
@@ -271,9 +273,10 @@ namespace syvelin.Eden
                             if (m_onZombieCallback != null)
                                 m_onZombieCallback(this, frame);
                         }
+                        listZombies.Clear();
 
                         // handled command
-                        EdenLogicFrame iFrameCall = new EdenLogicFrame(srcMid, srcCmd, jsonArgs.ToString(), String.Empty, m_msExpiringFrameTime);
+                        EdenLogicFrame iFrameCall = new EdenLogicFrame(srcMid, srcCmd, jsonArgs != null ? fastJSON.JSON.ToJSON(jsonArgs) : "null", String.Empty, m_msExpiringFrameTime);
                         if (m_onSendAckMessageCallback != null)
                         {
                             string strFrameAck = EdenLogicProtocol.BuildMessageAck(srcFid);
