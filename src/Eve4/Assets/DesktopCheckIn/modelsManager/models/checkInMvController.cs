@@ -125,6 +125,7 @@ public class checkInMVController : IBaseMVController
                     _popUpGfx = null;
                 };
                 
+                _checkInRow.onClickComponentCallback -= new syvelinGui3dEveRowChildComponentProEvent(onBuildOptions);
                 _checkInRow.onClickComponentCallback += new syvelinGui3dEveRowChildComponentProEvent(onBuildOptions);
 
                 Gui.System.ShowLayerPopUp(_popUpGfx);
