@@ -206,12 +206,17 @@ public class syvelinGui3dEveRemoteControlButtonProController : syvelinIGui3dEveR
                 {
                     if (icon2 != null)
                     {
+                        _iconTexture = _icon.image as Texture2D;
+                        _iconColor = _icon.imageColor;
+                        _iconTextureOffset = _icon.imageTextureOffset;
+                        _iconTextureSize = _icon.imageTextureSize;
                         _icon.image = _icon2;
                         _icon.imageColor = _iconColor2;
                         _icon.imageTextureOffset = _iconTextureOffset2;
                         _icon.imageTextureSize = _iconTextureSize2;
                     }
                 }
+                _switchState = !_switchState;
 		    }
 
             //---
@@ -228,6 +233,10 @@ public class syvelinGui3dEveRemoteControlButtonProController : syvelinIGui3dEveR
             {
                 if (icon2 != null)
                 {
+                    _iconTexture = _icon.image as Texture2D;
+                    _iconColor = _icon.imageColor;
+                    _iconTextureOffset = _icon.imageTextureOffset;
+                    _iconTextureSize = _icon.imageTextureSize;
                     _icon.image = _icon2;
                     _icon.imageColor = _iconColor2;
                     _icon.imageTextureOffset = _iconTextureOffset2;
