@@ -25,7 +25,7 @@ public partial class msSceneController
 
 
 
-                if (mainList == null || (mainList.ChildCount != 0 && (model.children[0] as syvelin.Eden.SceneGraph.Base).uiLevel != 0))
+                if (mainList == null || (mainList.ChildCount != 0 && model.children.Count > 0 && (model.children[0] as syvelin.Eden.SceneGraph.Base).uiLevel != 0))
                 {
 
 
@@ -813,17 +813,17 @@ public partial class msSceneController
                             _mapNavigator.isZoomableAreaGesturable = (baseNode.children[0] as TabBar).isGesturable;
                         }
                     }
-                    for (int j = 0; j < baseNode.children.Count; j++)
+                    for (int j = 0; baseNode != null && j < baseNode.children.Count; j++)
                     {
                         syvelinIGui3dBaseController component = CreateGfxComponent(baseNode.children[j] as syvelin.Eden.SceneGraph.Base, m_resources);
                         _mapNavigator.addItem(component, EComponentType.TabList);
                     }
                     _mapNavigator.lastTabIconClicked = 0;
-                    if (model.scene.defaultLocaltion.x > 0 && model.scene.defaultLocaltion.y > 0)
+                    if (baseNode != null && model.scene.defaultLocaltion.x > 0 && model.scene.defaultLocaltion.y > 0)
                     {
                         _glnode = (baseNode.children[model.scene.defaultLocaltion.y - 1] as syvelin.Eden.SceneGraph.Base);
                     }
-                    else
+                    else if (baseNode != null && baseNode.children.Count > 0)
                     {
                         _glnode = (baseNode.children[0] as syvelin.Eden.SceneGraph.Base);
                     }
@@ -852,8 +852,8 @@ public partial class msSceneController
                         {
                             _mapNavigator.isZoomableAreaGesturable = (model.children[0] as TabBar).isGesturable;
                         }
-                        TabBar tabBar = model.children[0] as TabBar;
-                        if (!tabBar.isTransparent)
+                        TabBar tabBar = model.children.Count > 0 ? model.children[0] as TabBar : null;
+                        if (tabBar != null && !tabBar.isTransparent)
                         {
                             ColorByte barColor = tabBar.color;
                             _mapNavigator.backgroundColor = new Color32(barColor.r, barColor.g, barColor.b, 255);
@@ -868,7 +868,10 @@ public partial class msSceneController
                             _mapNavigator.addItem(component, EComponentType.TabList);
                         }
                         _mapNavigator.lastTabIconClicked = 0;
-                        _glnode = (model.children[0] as syvelin.Eden.SceneGraph.Base);
+                        if (model.children.Count > 0)
+                        {
+                            _glnode = (model.children[0] as syvelin.Eden.SceneGraph.Base);
+                        }
                         CreateSafeButton(ESafeButtonMode.Normal);
                         _mapNavigator.Update();
                         _mapNavigator.Hide(true);
