@@ -189,6 +189,9 @@ public class JalrovexScreenshot : MonoBehaviour {
 			RenderTexture.active = null;
 			
 			byte[] bytes = screenShot.EncodeToPNG();
+			rt.Release();
+			Destroy(rt);
+			Destroy(screenShot);
 			
 			FileStream stream = File.Open(path  + data.Name, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite);
 			stream.Write(bytes, 0, bytes.Length);
