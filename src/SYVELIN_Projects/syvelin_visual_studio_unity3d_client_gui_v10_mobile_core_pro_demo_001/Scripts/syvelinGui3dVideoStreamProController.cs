@@ -42,6 +42,7 @@ public class syvelinGui3dVideoStreamProController : syvelinIGui3dVideoStreamProC
                 _imageStream = new ImageStream();
                 _imageStream.onErrorCallback = new ImageStream.PtrOnErrorCallback(onImageError);
             }
+            _mjpegStream = null;
             _imageStream.source = _url;
             _imageStream.Start(AddressFamily.InterNetwork);
         }
