@@ -3562,7 +3562,7 @@ public class SceneGraph
 							}
 							else if(infoColor != null)
 							{
-								if(SceneMath.SimpleLogic(SceneMath.EOperands.Equal,infoColor.value,this.hideIconValue))
+								if(SceneMath.SimpleLogic(SceneMath.EOperands.Equal,infoColor.value,this.disableIconValue))
 								{
 									this.isDisable = true;
 								}
@@ -3573,7 +3573,7 @@ public class SceneGraph
 							}
 							else if(infoText != null)
 							{
-								if(SceneMath.SimpleLogic(SceneMath.EOperands.Equal,infoText.value,this.hideIconValue))
+								if(SceneMath.SimpleLogic(SceneMath.EOperands.Equal,infoText.value,this.disableIconValue))
 								{
 									this.isDisable = true;
 								}
@@ -3682,7 +3682,7 @@ public class SceneGraph
 									}
 									else if(infoColor != null)
 									{
-										if(SceneMath.SimpleLogic(SceneMath.EOperands.Equal,infoColor.value,this.hideIconValue))
+										if(SceneMath.SimpleLogic(SceneMath.EOperands.Equal,infoColor.value,this.disableIconValue))
 										{
 											this.isDisable = true;
 										}
@@ -3693,7 +3693,7 @@ public class SceneGraph
 									}
 									else if(infoText != null)
 									{
-										if(SceneMath.SimpleLogic(SceneMath.EOperands.Equal,infoText.value,this.hideIconValue))
+										if(SceneMath.SimpleLogic(SceneMath.EOperands.Equal,infoText.value,this.disableIconValue))
 										{
 											this.isDisable = true;
 										}
@@ -4909,7 +4909,7 @@ public class SceneGraph
 			
 			public override bool HasValueEqualTo(string strCompare)
 			{
-				return (m_value == strCompare.ToLower());
+				return (m_value.ToLower() == strCompare.ToLower());
 			}
 			
 			public string							value
