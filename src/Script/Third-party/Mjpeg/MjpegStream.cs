@@ -647,6 +647,11 @@ namespace syvelin.Video
 					else
 					{
 						m_strBoundary = strKey.Substring(endIndex + 1);
+						int nEndOfLine = m_strBoundary.IndexOfAny(new char[] {'\r', '\n'});
+						if (nEndOfLine != -1)
+						{
+							m_strBoundary = m_strBoundary.Substring(0, nEndOfLine);
+						}
 						m_strBoundary = m_strBoundary.Trim(new char[] {' ', '\"'});
 						m_boundary = Globals.encoding.GetBytes(m_strBoundary);
 					}
