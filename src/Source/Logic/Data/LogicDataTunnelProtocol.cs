@@ -54,14 +54,14 @@ internal class LogicDataTunnelProtocol
         {
             message = "{ \"plugin\":\"" + _plugin.ToString().ToLower() +
                                 "\",\"command\":\"" + _command.ToString().ToLower() +
-                                "\",\"sender\":\"" + _senderID +
-                                "\",\"receiver\":\"" + _receiverID +
+                                "\",\"sender\":\"" + JsonEscape(_senderID) +
+                                "\",\"receiver\":\"" + JsonEscape(_receiverID) +
                                 "\",\"timestamp\":\"" + DateTime.Now.ToString() +
-                                "\",\"componentreference\":\"" + _componentReference +
+                                "\",\"componentreference\":\"" + JsonEscape(_componentReference) +
                                 "\",\"parameters\":[";
             foreach (KeyValuePair<string, string> item in parameters)
             {
-                message += "{\"key\":\"" + item.Key + "\",\"value\":\"" + item.Value + "\"},";
+                message += "{\"key\":\"" + JsonEscape(item.Key) + "\",\"value\":\"" + JsonEscape(item.Value) + "\"},";
             }
             message = message.Substring(0, message.Length - 1);
             message += "]}";
@@ -71,12 +71,17 @@ internal class LogicDataTunnelProtocol
         {
             message = "{ \"plugin\":\"" + _plugin.ToString().ToLower() +
                                  "\",\"command\":\"" + _command.ToString().ToLower() +
-                                 "\",\"sender\":\"" + _senderID +
-                                 "\",\"receiver\":\"" + _receiverID +
+                                 "\",\"sender\":\"" + JsonEscape(_senderID) +
+                                 "\",\"receiver\":\"" + JsonEscape(_receiverID) +
                                  "\",\"timestamp\":\"" + DateTime.Now.ToString() +
-                                 "\",\"componentreference\":\"" + _componentReference + "\"}";
+                                 "\",\"componentreference\":\"" + JsonEscape(_componentReference) + "\"}";
         }
         return message;
+    }
+    private static string JsonEscape(string value)
+    {
+        if (value == null) return null;
+        return value.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\t", "\\t");
     }
     public static LogicDataTunnelProtocol ToLogicDataTunnelProtocol(string json, string id)
     {
