@@ -80,6 +80,7 @@ public class MediaStreamManager : MonoBehaviour
             if (item.itemsCount == 0)
             {
                 streaming.Remove(item.url);
+                item.Destroy();
             }
             else
             {
@@ -225,7 +226,7 @@ public class VideoStreaming
     {
         get
         {
-            return this._strUrl;
+            return this._url;
         }
         set
         {
