@@ -216,7 +216,7 @@ public class syvelinGui3dEveRowLockProController : syvelinIGui3dEveRowLockProCon
         oText.Update();
       
         //edit mode visual style
-        if(_baseItem.item.eVisualStyle == syvelinGui3dItem.EVisualStyle.SummaryStyle && _baseItem.isMapStyle)
+        if(_baseItem.item.eVisualStyle == syvelinGui3dItem.EVisualStyle.IconStyle && _baseItem.isMapStyle)
         {
           Vector3 p = _baseItem.item.transform.position;
           p = new Vector3(p.x + _baseItem.item.size.x / 2 * _baseItem.item.transform.lossyScale.x, 
