@@ -276,10 +276,12 @@ public class syvelinImageManipulatorCallbacks {
     float scale = vDelta.magnitude / m_vDelta.magnitude;
     
     Vector3 lastScale = m_scale * scale;
+    m_lastScale = lastScale;
     m_lastRotation = m_rot;
     
     Vector3 revPosition = m_position - m_vAverage;
     Vector3 lastPosition = vAverage + revPosition * scale;
+    m_lastPosition = lastPosition;
     
     if (_onTransformCallback != null) {
       _onTransformCallback (this, lastScale, m_lastRotation, lastPosition);
