@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using fastJSON;
 
@@ -569,11 +570,11 @@ public class syvelinGui3dChartController : syvelinIGui3dChartController, syvelin
 						Color color = syvelinGui3dSystem.cursorColor;
 						string name = string.Empty;
 
-						if ( !float.TryParse( text[ "x" ].ToString(), out o.x ) )
+						if ( !float.TryParse( text[ "x" ].ToString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out o.x ) )
 						{
 							o.x = 0;
 						}
-						if ( !float.TryParse( text[ "y" ].ToString(), out o.y ) )
+						if ( !float.TryParse( text[ "y" ].ToString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out o.y ) )
 						{
 							o.y = 0;
 						}
@@ -587,7 +588,7 @@ public class syvelinGui3dChartController : syvelinIGui3dChartController, syvelin
 							o.y = 0;
 						}
 
-						c.z = float.Parse( text[ "r" ].ToString() );
+						c.z = float.Parse( text[ "r" ].ToString(), CultureInfo.InvariantCulture );
 						pt = int.Parse( text[ "pt" ].ToString() );
 
 						if ( text.ContainsKey ("rgba" ) )
@@ -631,6 +632,13 @@ public class syvelinGui3dChartController : syvelinIGui3dChartController, syvelin
 				if ( chartList != null )
 				{
 					SetChartsCount( chartList.Count );
+					if ( chartList.Count == 0 )
+					{
+						backgroundColor = Color.clear;
+						meshChart.Clear();
+						meshChart.Update();
+						Update();
+					}
 
 					for ( int i = 0; i < chartList.Count; i++ )
 					{
@@ -654,8 +662,8 @@ public class syvelinGui3dChartController : syvelinIGui3dChartController, syvelin
 						{
 							ct = EChartType.MixedLine;
 						}
-						min = float.Parse( chart[ "min" ].ToString() );
-						max = float.Parse( chart[ "max" ].ToString() );
+						min = float.Parse( chart[ "min" ].ToString(), CultureInfo.InvariantCulture );
+						max = float.Parse( chart[ "max" ].ToString(), CultureInfo.InvariantCulture );
 
 						if ( Mathf.Abs( max - min ) == 0 )
 						{
@@ -681,11 +689,11 @@ public class syvelinGui3dChartController : syvelinIGui3dChartController, syvelin
 										List<object> stepList = bar[ "steps" ] as List<object>;
 										List<object> colorList = bar[ "rgba" ] as List<object>;
 										int count = stepList.Count;
-										meshChart.SetBarProperties( j, float.Parse( bar[ "w" ].ToString() ), float.Parse( bar[ "x" ].ToString() ), count );
+										meshChart.SetBarProperties( j, float.Parse( bar[ "w" ].ToString(), CultureInfo.InvariantCulture ), float.Parse( bar[ "x" ].ToString(), CultureInfo.InvariantCulture ), count );
 
 										for ( int k = 0; k < count; k++ )
 										{
-											meshChart.SetBarStepProperties( j, k, float.Parse( stepList[ k ].ToString() ), syvelinMathUtility.ColorFromHex( colorList[ k ].ToString() ) );
+											meshChart.SetBarStepProperties( j, k, float.Parse( stepList[ k ].ToString(), CultureInfo.InvariantCulture ), syvelinMathUtility.ColorFromHex( colorList[ k ].ToString() ) );
 										}
 									}
 								}
@@ -705,7 +713,7 @@ public class syvelinGui3dChartController : syvelinIGui3dChartController, syvelin
 								for ( int j = 0; j < pointList.Count; j++ )
 								{
 									Dictionary<string,object> point = pointList[ j ] as Dictionary<string,object>;
-									points[ j ] = new Vector3( float.Parse( point[ "x" ].ToString() ), float.Parse( point[ "y" ].ToString() ), 0 );
+									points[ j ] = new Vector3( float.Parse( point[ "x" ].ToString(), CultureInfo.InvariantCulture ), float.Parse( point[ "y" ].ToString(), CultureInfo.InvariantCulture ), 0 );
 								}
 								meshChart.SetAreaLine( points, color );
 							}
@@ -729,7 +737,7 @@ public class syvelinGui3dChartController : syvelinIGui3dChartController, syvelin
 									for ( int j = 0; j < pointList.Count; j++ )
 									{
 										Dictionary<string,object> point = pointList[ j ] as Dictionary<string,object>;
-										points[ j ] = new Vector3( float.Parse( point[ "x" ].ToString() ), float.Parse( point[ "y" ].ToString() ), 0 );
+										points[ j ] = new Vector3( float.Parse( point[ "x" ].ToString(), CultureInfo.InvariantCulture ), float.Parse( point[ "y" ].ToString(), CultureInfo.InvariantCulture ), 0 );
 										colors[ j ] = syvelinMathUtility.ColorFromHex( colorList[ j ].ToString() );
 									}
 								}
@@ -738,7 +746,7 @@ public class syvelinGui3dChartController : syvelinIGui3dChartController, syvelin
 									for ( int j = 0; j < pointList.Count; j++ )
 									{
 										Dictionary<string,object> point = pointList[ j ] as Dictionary<string,object>;
-										points[ j ] = new Vector3( float.Parse( point[ "x" ].ToString() ), float.Parse( point[ "y" ].ToString() ), 0 );
+										points[ j ] = new Vector3( float.Parse( point[ "x" ].ToString(), CultureInfo.InvariantCulture ), float.Parse( point[ "y" ].ToString(), CultureInfo.InvariantCulture ), 0 );
 										colors[ j ] = referenceColor;
 									}
 								}
@@ -767,8 +775,8 @@ public class syvelinGui3dChartController : syvelinIGui3dChartController, syvelin
 									while ( j < pointList.Count )
 									{
 										Dictionary<string,object> point = pointList[ j ] as Dictionary<string,object>;
-										points[ p ] = new Vector3( float.Parse( point[ "x0" ].ToString() ), float.Parse( point[ "y0" ].ToString() ), 0 );
-										points[ p + 1 ] = new Vector3( float.Parse( point[ "x1" ].ToString() ), float.Parse( point[ "y1" ].ToString() ), 0 );
+										points[ p ] = new Vector3( float.Parse( point[ "x0" ].ToString(), CultureInfo.InvariantCulture ), float.Parse( point[ "y0" ].ToString(), CultureInfo.InvariantCulture ), 0 );
+										points[ p + 1 ] = new Vector3( float.Parse( point[ "x1" ].ToString(), CultureInfo.InvariantCulture ), float.Parse( point[ "y1" ].ToString(), CultureInfo.InvariantCulture ), 0 );
 										colors[ p ] = syvelinMathUtility.ColorFromHex( colorList[ j ].ToString() );
 										colors[ p + 1 ] = colors[ p ];
 										j++;
@@ -781,8 +789,8 @@ public class syvelinGui3dChartController : syvelinIGui3dChartController, syvelin
 									while ( j < pointList.Count )
 									{
 										Dictionary<string,object> point = pointList[ j ] as Dictionary<string,object>;
-										points[ p ] = new Vector3( float.Parse( point[ "x0" ].ToString() ), float.Parse( point[ "y0" ].ToString() ), 0 );
-										points[ p + 1 ] = new Vector3( float.Parse( point[ "x1" ].ToString() ), float.Parse( point[ "y1" ].ToString() ), 0 );
+										points[ p ] = new Vector3( float.Parse( point[ "x0" ].ToString(), CultureInfo.InvariantCulture ), float.Parse( point[ "y0" ].ToString(), CultureInfo.InvariantCulture ), 0 );
+										points[ p + 1 ] = new Vector3( float.Parse( point[ "x1" ].ToString(), CultureInfo.InvariantCulture ), float.Parse( point[ "y1" ].ToString(), CultureInfo.InvariantCulture ), 0 );
 										colors[ p ] = colors[ p + 1 ] = referenceColor;
 										j++;
 										p += 2;
