@@ -332,6 +332,7 @@ namespace syvelin.Video
 				if (received > 0)
 				{
 					myself.m_bufferEnd += received;
+					if (myself.m_bufferEnd + myself.m_bufferChunkSize > myself.m_buffer.Length) { System.Array.Resize(ref myself.m_buffer, myself.m_buffer.Length * 2); }
 					myself.add_async_result(myself.m_so.BeginReceive(myself.m_buffer, myself.m_bufferEnd, myself.m_bufferChunkSize, SocketFlags.None, new AsyncCallback(on_receive_http_response), myself));
 				}
 				else
