@@ -34,7 +34,10 @@ public class syvelinGui3dEveDaysProController : syvelinIGui3dEveDaysProControlle
                 _selectedDayList = new List<int>(7);
             }
 
-            _selectedDayList.Add(_selectedDay);
+            if (!_selectedDayList.Contains(_selectedDay))
+            {
+                _selectedDayList.Add(_selectedDay);
+            }
         }
     }
 
