@@ -566,21 +566,21 @@ public class syvelinGui3dEveRowProController : syvelinIGui3dEveRowProController,
             _lines.isTrasparent = false;
         }
 
-        if (_isDisable)
+        if (_isDisable && !_isHide)
         {
-            _textItem.transparency = 0.5f;
-            _feedbackBar.transparency = 0.5f;
-            _arrowSubMenu.transparency = 0.5f;
-            _timerIcon.transparency = 0.5f;
-            _lines.transparency = 0.5f;
+            _textItem.transparency = Mathf.Max(0.5f, _baseItem.transparency);
+            _feedbackBar.transparency = Mathf.Max(0.5f, _baseItem.transparency);
+            _arrowSubMenu.transparency = Mathf.Max(0.5f, _baseItem.transparency);
+            _timerIcon.transparency = Mathf.Max(0.5f, _baseItem.transparency);
+            _lines.transparency = Mathf.Max(0.5f, _baseItem.transparency);
         }
-        else
+        else if (!_isHide)
         {
-            _textItem.transparency = 0f;
-            _feedbackBar.transparency = 0;
-            _arrowSubMenu.transparency = 0f;
-            _timerIcon.transparency = 0f;
-            _lines.transparency =0f;
+            _textItem.transparency = _baseItem.transparency;
+            _feedbackBar.transparency = _baseItem.transparency;
+            _arrowSubMenu.transparency = _baseItem.transparency;
+            _timerIcon.transparency = _baseItem.transparency;
+            _lines.transparency = _baseItem.transparency;
         }
     }
 
