@@ -77,7 +77,7 @@ namespace GarvoTix.libs.Charts
         {
             double lastX = points[points.Count - 1].x;
 
-            for (int i = points.Count - 2; i > 2; i--)
+            for (int i = points.Count - 2; i >= 0; i--)
             {
                 points[i + 1].x = points[i].x;
             }
