@@ -17,6 +17,7 @@ public class syvelinGui3dEveDynamicProController : syvelinIGui3dEveDynamicProCon
 	
 	private bool _isHide;												// is hidden
 	private bool _isDisable;											// is disable
+	private bool _isReadOnly;											// is read only
 
 	private bool _useTimerUI;											// use timer ui
 	private bool _isTimerMode;											// is in timer mode
@@ -173,6 +174,7 @@ public class syvelinGui3dEveDynamicProController : syvelinIGui3dEveDynamicProCon
 		get { return !_dropDown.item.isInteractive; }
 		set 
 		{
+			_isReadOnly = value;
 			_dropDown.item.isInteractive = !value;
 			
 			if (!_dropDown.item.isInteractive)
@@ -491,7 +493,7 @@ public class syvelinGui3dEveDynamicProController : syvelinIGui3dEveDynamicProCon
 		else
 		{
 			_dropDown.item.transparency = 0.0f;
-			_dropDown.item.isInteractive = true;
+			_dropDown.item.isInteractive = !_isReadOnly && !_isTimerMode;
 		}
 		
 		// Update
