@@ -214,7 +214,8 @@ public class syvelinEdenPulse : MonoBehaviour
             case syvelinEEdenConponentGuiViewMode.TextOnly:
                 _btn.item.mesh.isTrasparent = _background.item.mesh.isTrasparent = true;
                 _btn.item.size = _btn.text.textBounds.size;
-                _btn.text.color = graphicState.color;
+                if (graphicState != null)
+                    _btn.text.color = graphicState.color;
                 _btn.text.transparency = _componentGui.isHide ? 1 : 0;
                 _btn.item.isInteractive = _componentGui.isInteractive;
                 if (!_componentGui.isInteractive)
