@@ -4008,7 +4008,7 @@ public class syvelinEdenScenePlantController : syvelinIEdenScenePlantController
                             lEViewMode = (syvelinEEdenConponentGuiViewMode)int.Parse(component["viewmode"].ToString());
 
                         string strReferenceComponentID = component["reference"].ToString();
-                        Dictionary<string, object> componentSource = mapComponents[strReferenceComponentID];
+                        Dictionary<string, object> componentSource = mapComponents.ContainsKey(strReferenceComponentID) ? mapComponents[strReferenceComponentID] : null;
 
                         Dictionary<string, object> componentPosition = component["position"] as Dictionary<string, object>;
                         List<object> componentIcons = component["icons"] as List<object>;

@@ -10,11 +10,19 @@ namespace Eden.Tests
 	/// The Eden plant built from the stand-in gateway's project file.
 	public class PlantTests : GuiScene
 	{
-		/// The plant built from the project as eden_main builds it after the download; null if it did not end.
-		internal static syvelinEdenScenePlant Build()
+		/// The plant built from the project (changed by edit) as eden_main builds it after the download; null if it did not end.
+		internal static syvelinEdenScenePlant Build(Func<string, string> edit = null)
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "eden-tests-" + Guid.NewGuid().ToString("N"));
-			EveGateway.Project project = EveGateway.Project.Load(Path.Combine(AppContext.BaseDirectory, "project.json"), folder);
+			string file = Path.Combine(AppContext.BaseDirectory, "project.json");
+			if (edit != null)
+			{
+				string json = edit(File.ReadAllText(file));
+				File.WriteAllText(file = Path.Combine(AppContext.BaseDirectory, Path.GetFileName(folder) + ".json"), json);
+			}
+			EveGateway.Project project = EveGateway.Project.Load(file, folder);
+			if (edit != null)
+				File.Delete(file);
 			syvelinGui3dSystem.BuildSharedResources();
 			syvelinIEdenClientController client = new GameObject("client").AddComponent<syvelinEdenClient>().syvelinController;
 			syvelinEdenScenePlant plant = new GameObject("plant").AddComponent<syvelinEdenScenePlant>();
@@ -40,6 +48,15 @@ namespace Eden.Tests
 			Assert.Contains("Info", names);
 			Assert.Contains("Light", names);
 			Assert.Contains("Shutter", names);
+		}
+
+		[Fact]
+		public void AComponentReferringToNoParameterIsLeftOutAndTheRestIsBuilt()
+		{
+			syvelinEdenScenePlant plant = Build(json => json.Replace("\"reference\": \"101\"", "\"reference\": \"4242\""));
+
+			Assert.NotNull(plant);
+			Assert.Contains(PlayerLoop.Hierarchy(), go => go.name == "Bell" && go.transform.IsChildOf(plant.transform));
 		}
 	}
 
