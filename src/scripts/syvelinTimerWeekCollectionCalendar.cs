@@ -155,6 +155,11 @@ public class syvelinTimerWeekCollectionCalendar
 			}
 			else
 			{
+				uint oldTid = m_days[key];
+				if(oldTid!=tid && m_daysID.ContainsKey(oldTid)==true)
+				{
+					m_daysID[oldTid].Remove(key);
+				}
 				m_days[key] = tid;
 			}
 			
