@@ -133,6 +133,7 @@ public class syvelinGui3dEveRowSeekerProController : syvelinIGui3dEveRowSeekerPr
 			{
 				if (_baseItem.item.eVisualStyle == syvelinGui3dItem.EVisualStyle.SummaryStyle)
 				{
+					_editMode = false;
 					_baseItem.item.layer = syvelin.Unity.Gui.System.mainLayerID;
 					syvelin.Unity.Gui.System.ShowOverlayCamera(false);
 					
@@ -352,12 +353,7 @@ public class syvelinGui3dEveRowSeekerProController : syvelinIGui3dEveRowSeekerPr
 				
 				if (_editMode == true)
 				{
-					item.eVisualStyle = syvelinGui3dItem.EVisualStyle.IconStyle;
-					item.layer = syvelin.Unity.Gui.System.mainLayerID;
-					syvelin.Unity.Gui.System.ShowOverlayCamera(false);
-					
-					update_presentation();
-					_editMode = false;	
+					_onCloseSeekerMode();
 				}	
 			}
 			break;
