@@ -364,6 +364,7 @@ public class syvelinGui3dEveRowSliderProController : syvelinIGui3dEveRowSliderPr
             {
                 if (this.item.eVisualStyle==syvelinGui3dItem.EVisualStyle.SummaryStyle)
                 {
+                    _editMode=false;
                     item.layer=syvelin.Unity.Gui.System.mainLayerID;
 
                     syvelin.Unity.Gui.System.ShowOverlayCamera(false,false,null);
@@ -584,9 +585,10 @@ public class syvelinGui3dEveRowSliderProController : syvelinIGui3dEveRowSliderPr
             case syvelinGui3dItem.EVisualStyle.IconStyle:
 
                 
+                bool wasActive=_sliderValue.item.isActive;
                 _sliderValue.item.isActive=true;
 
-                if (!_sliderValue.item.isActive)
+                if (!wasActive)
                 {
                     if (!_baseItem.isMapStyle)
                     {
@@ -633,6 +635,8 @@ public class syvelinGui3dEveRowSliderProController : syvelinIGui3dEveRowSliderPr
 
                 if (_editMode)
                 {
+                    _onCloseSliderMode();
+
                     item.eVisualStyle= syvelinGui3dItem.EVisualStyle.IconStyle;
 
                     update_presentation();
