@@ -84,6 +84,7 @@ public class syvelinGui3dEveRowDropDownProController : syvelinIGui3dEveRowDropDo
 
 	bool _isHide = false;
 	bool _isDisable = false;
+	bool _isReadOnly = false;
 
 	bool _useTimerUI = false;
 	bool _isTimerMode = false;
@@ -165,6 +166,7 @@ public class syvelinGui3dEveRowDropDownProController : syvelinIGui3dEveRowDropDo
 			return !_dropDown.item.isInteractive;
 		}
 		set {
+			_isReadOnly = value;
 			_dropDownOverButton.item.isInteractive = value;
 			_dropDown.item.isInteractive = !value;
 
@@ -511,7 +513,7 @@ public class syvelinGui3dEveRowDropDownProController : syvelinIGui3dEveRowDropDo
 		} else {
 			_dropDown.item.transparency = 0.0f;
 
-			if ( isReadOnly == false )
+			if ( _isReadOnly == false && _isTimerMode == false )
 				_dropDown.item.isInteractive = true;
 		}
 
