@@ -385,7 +385,7 @@ public class syvelinGui3dMeshText : syvelinIGui3dMeshText {
 				update_owerflow( _placeholderText );
 
 			if (isArabic && !_meshText.richText)
-				_meshText.text = ArabicFixer.Fix(_placeholderText, true, false);
+				_meshText.text = ArabicFixer.Fix(_meshText.text, true, false);
 		}else
 		{	
 		    _meshText.color = _textColor;
@@ -406,7 +406,7 @@ public class syvelinGui3dMeshText : syvelinIGui3dMeshText {
 				   update_owerflow(strText);
 
 			    if(isArabic && !_meshText.richText)
-				    _meshText.text = ArabicFixer.Fix(strText, true, false);
+				    _meshText.text = ArabicFixer.Fix(_meshText.text, true, false);
 			}
 		}
 		
