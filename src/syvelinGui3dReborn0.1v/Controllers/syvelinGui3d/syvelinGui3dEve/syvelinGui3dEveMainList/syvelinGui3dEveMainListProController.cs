@@ -274,14 +274,14 @@ public class syvelinGui3dEveMainListProController: syvelinIGui3dEveMainListProCo
             syvelinIAnimationClip clip = tmpClip.syvelinAnimationClip;
             clip.duration  = 0.25f;
             clip.easeType  = syvelinAnimatorEase.EType.OutLinear;
-            syvelinIGui3dEveIconProController firstItem = _list.children[0] as syvelinIGui3dEveIconProController;
+            syvelinIGui3dEveIconProController firstItem = _list.children.Count > 0 ? _list.children[0] as syvelinIGui3dEveIconProController : null;
             Vector3 tmpPosition  = _base.item.transform.position;
-            tmpPosition.x = firstItem.content.item.transform.position.x;
+            tmpPosition.x = firstItem != null ? firstItem.content.item.transform.position.x : tmpPosition.x;
             _base.item.transform.position = tmpPosition;
             
             Vector3 tmpSize = _base.item.size;
             tmpSize   = _base.item.size;
-            tmpSize.x = firstItem.content.item.size.x;
+            tmpSize.x = firstItem != null ? firstItem.content.item.size.x : tmpSize.x;
             _base.item.size = tmpSize;
             clip.start     =   new Vector3[] { item.transform.position, Vector3.one, item.size };
             clip.end       =   new Vector3[] {    new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewMin.x, 1.0f - msUtility.CalculateHeightRow(0.0f),
