@@ -243,7 +243,7 @@ public class syvelinGui3dEveRowScenarioProController : syvelinIGui3dEveRowScenar
 		
 		_scenario.onGfxStateCallback = delegate (syvelinIGui3dButtonProController sender, syvelinGui3dButtonProController.EGfxState eState) {
 
-			if(!_isTimerMode)
+			if(!_isTimerMode && _iconScenario != null)
 			{
 
 				switch (eState)
