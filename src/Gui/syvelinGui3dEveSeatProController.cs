@@ -398,7 +398,7 @@ public class syvelinGui3dEveSeatProController : syvelinIGui3dEveSeatProControlle
 		else
 		{
 			_dropDown.item.transparency = 0;
-			_dropDown.item.isInteractive = true;
+			_dropDown.item.isInteractive = !_isTimerMode;
 		}
 		
 		_dropDown.Update();
