@@ -104,6 +104,10 @@ public class syvelinEdenInfoTextColor : MonoBehaviour
     }
 
     private void refresh_gui() {
+        Color textColor = _btn.text.color;
+        textColor.a = 1f;
+        _btn.text.color = textColor;
+
         switch (_componentGui.viewMode) {
         case syvelinEEdenConponentGuiViewMode.TextOnly:
             {
