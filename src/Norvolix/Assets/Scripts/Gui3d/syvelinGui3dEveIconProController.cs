@@ -334,7 +334,8 @@ public class syvelinGui3dEveIconProController : syvelinIGui3dEveIconProControlle
         if (_isDisable)
         {
             _iconMesh.transparency = 0.5f;
-            _base.text.transparency = 0.5f;
+            if (!_isHide)
+                _base.text.transparency = 0.5f;
         }
         else
         {
