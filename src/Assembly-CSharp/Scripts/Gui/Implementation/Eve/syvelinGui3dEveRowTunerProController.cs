@@ -755,7 +755,7 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 				this._actualValue = (double)this.maxValue;
 			}
 		}
-		string text = this._actualValue.ToString().Replace(".", this._cultureInfo.NumberFormat.NumberDecimalSeparator);
+		string text = this._actualValue.ToString(this._cultureInfo).Replace(".", this._cultureInfo.NumberFormat.NumberDecimalSeparator);
 		bool flag3 = !this._baseItem.isMapStyle;
 		if (flag3)
 		{
