@@ -690,6 +690,13 @@ public class syvelinEdenSwitch : MonoBehaviour
 		int id	= (int)_value;
 		var oStateGfx = _btn.item.mesh.GetGraphicState(id);
 
+		// Restore opacity after waiting state
+		var oMeshCol	= _btn.item.mesh.color;
+		var oTextCol	= _btn.text.color;
+		oMeshCol.a = oTextCol.a = 1.0f;
+		_btn.item.mesh.color	= oMeshCol;
+		_btn.text.color			= oTextCol;
+
 		//
 		// Background
 		//
