@@ -155,6 +155,11 @@ public class syvelinEdenShutter : MonoBehaviour {
     }
     void refresh_gui() {
         var state = _value-1;
+        Color mesh_color = _btn.item.mesh.color;
+        Color text_color = _btn.text.color;
+        mesh_color.a =  text_color.a = 1.0f;
+        _btn.item.mesh.color = mesh_color;
+        _btn.text.color = text_color;
 
         var graphicstate = _btn.item.mesh.GetGraphicState(state);
         if( graphicstate != null ) {
