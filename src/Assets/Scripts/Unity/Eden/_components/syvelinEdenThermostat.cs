@@ -224,6 +224,12 @@ public class syvelinEdenThermostat : MonoBehaviour {
 
     private void refresh_gui()
     {
+        var pColor = _btn.item.mesh.color;
+        var pTextColor = _btn.text.color;
+        pColor.a = pTextColor.a = 1.0f;
+        _btn.item.mesh.color = pColor;
+        _btn.text.color = pTextColor;
+
         var mode = (int)syvelinEden.Gui.EOnOffState.Off;
         var graphicState = _btn.item.mesh.GetGraphicState(mode);
         if (graphicState != null)
