@@ -267,6 +267,8 @@ public class syvelinEdenTuner : MonoBehaviour
 
     private void refresh_gui()
     {
+        Color c = _btn.item.mesh.color; Color ct = _btn.text.color; c.a = ct.a = 1.0f; _btn.item.mesh.color = c; _btn.text.color = ct;
+
         int state = 0;
 
         syvelinGui3dMeshGraphicState oGraphicState = _btn.item.mesh.GetGraphicState(state);
