@@ -11,6 +11,7 @@ public class syvelinGui3dTextProController: syvelinIGui3dTextProController, syve
   private float _zHeight;
   private syvelinKeyboardManagerEvent _onKeyboardCallback;
   private syvelinIGui3dEveCursorProController _cursor;
+  private static syvelinGui3dTextProController _cursorOwner;
 
   public syvelinIGui3dItem item
   {
@@ -178,6 +179,7 @@ public class syvelinGui3dTextProController: syvelinIGui3dTextProController, syve
     {
       syvelinGuiSystem.ShowKeyboard(this, true);
 
+      _cursorOwner = this;
       _cursor.Start();
       update_cursor();
     }
@@ -193,6 +195,8 @@ public class syvelinGui3dTextProController: syvelinIGui3dTextProController, syve
   
   void update_cursor()
   {
+    if (_cursorOwner != this) return;
+
     Vector3 cMaxPos = Vector3.zero;  
     Vector3 cTextSize = Vector3.zero;
     
