@@ -270,8 +270,7 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 		}
 		set
 		{
-			bool flag = this._isHide != value;
-			if (flag)
+			if (this._isHide != value)
 			{
 				this._isHide = value;
 				this._baseItem.IsHide = value;
@@ -288,8 +287,7 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 		}
 		set
 		{
-			bool flag = this._isDisable != value;
-			if (flag)
+			if (this._isDisable != value)
 			{
 				this._isDisable = value;
 				this._baseItem.IsDisable = value;
@@ -338,58 +336,52 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 		this._baseItem.item.onLayerChangedCallback += new syvelinOnLayerChangedCallback(this.onLayerChanged);
 		this._baseItem.item.onSizeChangedCallback += new syvelinOnSizeChangedCallback(this.onSizeChanged);
 		this._baseItem.item.onTransparencyCallback += new syvelinOnTransparencyCallback(this.onTransparencyChanged);
-		Vector3 vector = new Vector3(0f, 0f, -0.001f);
+		Vector3 relativePositionZ = new Vector3(0f, 0f, -0.001f);
 		this._buttonLeft = syvelin.Unity.Gui.System.CreateButton();
 		this._buttonLeft.item.name = "_buttonLeft";
 		this._buttonLeft.item.gameObject.transform.parent = this._baseItem.item.transform;
-		this._buttonLeft.item.gameObject.transform.localPosition = new Vector3(this._buttonLeft.item.gameObject.transform.localPosition.x, this._buttonLeft.item.gameObject.transform.localPosition.y, vector.z);
+		this._buttonLeft.item.gameObject.transform.localPosition = new Vector3(this._buttonLeft.item.gameObject.transform.localPosition.x, this._buttonLeft.item.gameObject.transform.localPosition.y, relativePositionZ.z);
 		this._buttonLeft.text.text = string.Empty;
 		this._buttonLeft.item.mesh.texture = syvelin.Unity.Gui.System.skin.eveIcons.texture;
-		Vector4 vector2 = syvelin.Unity.Gui.System.skin.eveIcons.Get("less");
-		this._buttonLeft.item.mesh.textureSize = new Vector2(vector2.x, vector2.y);
-		this._buttonLeft.item.mesh.textureOffset = new Vector2(vector2.z, vector2.w);
+		Vector4 iconRect = syvelin.Unity.Gui.System.skin.eveIcons.Get("less");
+		this._buttonLeft.item.mesh.textureSize = new Vector2(iconRect.x, iconRect.y);
+		this._buttonLeft.item.mesh.textureOffset = new Vector2(iconRect.z, iconRect.w);
 		this._buttonLeft.item.mesh.scale = new Vector3(0.7f, 0.7f, 0f);
 		this._buttonLeft.onGfxStateCallback = delegate(syvelinIGui3dButtonProController _, syvelinGui3dButtonProController.EGfxState eState)
 		{
-			bool flag = !this._isTimerMode;
-			if (flag)
+			if (!this._isTimerMode)
 			{
-				bool flag2 = this._leftIcon == null;
-				if (flag2)
+				if (this._leftIcon == null)
 				{
-					bool flag3 = eState == syvelinGui3dButtonProController.EGfxState.Selected;
-					if (flag3)
+					if (eState == syvelinGui3dButtonProController.EGfxState.Selected)
 					{
 						this._buttonLeft.item.mesh.texture = syvelin.Unity.Gui.System.skin.eveIconsSelected.texture;
-						Vector4 vector5 = syvelin.Unity.Gui.System.skin.eveIconsSelected.Get("less");
-						this._buttonLeft.item.mesh.textureSize = new Vector2(vector5.x, vector5.y);
-						this._buttonLeft.item.mesh.textureOffset = new Vector2(vector5.z, vector5.w);
+						Vector4 selectedIconRect = syvelin.Unity.Gui.System.skin.eveIconsSelected.Get("less");
+						this._buttonLeft.item.mesh.textureSize = new Vector2(selectedIconRect.x, selectedIconRect.y);
+						this._buttonLeft.item.mesh.textureOffset = new Vector2(selectedIconRect.z, selectedIconRect.w);
 						this._buttonLeft.item.mesh.color = syvelin.Unity.Gui.System.skin.eveSelectionColor;
 					}
 					else
 					{
-						bool flag4 = eState == syvelinGui3dButtonProController.EGfxState.NotSelected;
-						if (flag4)
+						if (eState == syvelinGui3dButtonProController.EGfxState.NotSelected)
 						{
 							this._buttonLeft.item.mesh.texture = syvelin.Unity.Gui.System.skin.eveIcons.texture;
-							Vector4 vector6 = syvelin.Unity.Gui.System.skin.eveIcons.Get("less");
-							this._buttonLeft.item.mesh.textureSize = new Vector2(vector6.x, vector6.y);
-							this._buttonLeft.item.mesh.textureOffset = new Vector2(vector6.z, vector6.w);
+							Vector4 normalIconRect = syvelin.Unity.Gui.System.skin.eveIcons.Get("less");
+							this._buttonLeft.item.mesh.textureSize = new Vector2(normalIconRect.x, normalIconRect.y);
+							this._buttonLeft.item.mesh.textureOffset = new Vector2(normalIconRect.z, normalIconRect.w);
 							this._buttonLeft.item.mesh.color = Color.white;
 						}
 					}
 				}
 				else
 				{
-					bool flag5 = eState == syvelinGui3dButtonProController.EGfxState.Selected;
-					if (flag5)
+					if (eState == syvelinGui3dButtonProController.EGfxState.Selected)
 					{
 						this._buttonLeft.item.mesh.color = this._leftIcon.IconSelectedTextureColor;
 					}
 					else
 					{
-						bool flag6 = eState == syvelinGui3dButtonProController.EGfxState.NotSelected;
-						if (flag6)
+						if (eState == syvelinGui3dButtonProController.EGfxState.NotSelected)
 						{
 							this._buttonLeft.item.mesh.color = this._leftIcon.IconTextureColor;
 						}
@@ -399,22 +391,19 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 		};
 		this._buttonLeft.onDownCallback = delegate(syvelinIGui3dButtonProController _)
 		{
-			bool flag = !this._isTimerMode;
-			if (flag)
+			if (!this._isTimerMode)
 			{
-				this._actualValue -= (double)this.increment;
+				this._actualValue -= this.increment;
 				this.SetValue(syvelinMathUtility.RoundWithStep(this._actualValue, this._increment, 6));
 				this.co_Manager(ECommandTuner.MouseDownMinus);
 			}
 		};
 		this._buttonLeft.onUpCallback = delegate(syvelinIGui3dButtonProController _)
 		{
-			bool flag = !this._isTimerMode;
-			if (flag)
+			if (!this._isTimerMode)
 			{
 				this.co_Manager(ECommandTuner.MouseUpMinus);
-				bool flag2 = this._onValueChangeCallback != null;
-				if (flag2)
+				if (this._onValueChangeCallback != null)
 				{
 					this._onValueChangeCallback(this);
 				}
@@ -423,53 +412,47 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 		this._buttonRight = syvelin.Unity.Gui.System.CreateButton();
 		this._buttonRight.item.name = "_buttonRight";
 		this._buttonRight.item.gameObject.transform.parent = this._baseItem.item.transform;
-		this._buttonRight.item.gameObject.transform.localPosition = new Vector3(this._buttonRight.item.gameObject.transform.localPosition.x, this._buttonRight.item.gameObject.transform.localPosition.y, vector.z);
+		this._buttonRight.item.gameObject.transform.localPosition = new Vector3(this._buttonRight.item.gameObject.transform.localPosition.x, this._buttonRight.item.gameObject.transform.localPosition.y, relativePositionZ.z);
 		this._buttonRight.text.text = string.Empty;
 		this._buttonRight.item.mesh.texture = syvelin.Unity.Gui.System.skin.eveIcons.texture;
-		vector2 = syvelin.Unity.Gui.System.skin.eveIcons.Get("plus");
-		this._buttonRight.item.mesh.textureSize = new Vector2(vector2.x, vector2.y);
-		this._buttonRight.item.mesh.textureOffset = new Vector2(vector2.z, vector2.w);
+		iconRect = syvelin.Unity.Gui.System.skin.eveIcons.Get("plus");
+		this._buttonRight.item.mesh.textureSize = new Vector2(iconRect.x, iconRect.y);
+		this._buttonRight.item.mesh.textureOffset = new Vector2(iconRect.z, iconRect.w);
 		this._buttonRight.onGfxStateCallback = delegate(syvelinIGui3dButtonProController _, syvelinGui3dButtonProController.EGfxState eState)
 		{
-			bool flag = !this._isTimerMode;
-			if (flag)
+			if (!this._isTimerMode)
 			{
-				bool flag2 = this._rightIcon == null;
-				if (flag2)
+				if (this._rightIcon == null)
 				{
-					bool flag3 = eState == syvelinGui3dButtonProController.EGfxState.Selected;
-					if (flag3)
+					if (eState == syvelinGui3dButtonProController.EGfxState.Selected)
 					{
 						this._buttonRight.item.mesh.texture = syvelin.Unity.Gui.System.skin.eveIconsSelected.texture;
-						Vector4 vector5 = syvelin.Unity.Gui.System.skin.eveIconsSelected.Get("plus");
-						this._buttonRight.item.mesh.textureSize = new Vector2(vector5.x, vector5.y);
-						this._buttonRight.item.mesh.textureOffset = new Vector2(vector5.z, vector5.w);
+						Vector4 selectedIconRect = syvelin.Unity.Gui.System.skin.eveIconsSelected.Get("plus");
+						this._buttonRight.item.mesh.textureSize = new Vector2(selectedIconRect.x, selectedIconRect.y);
+						this._buttonRight.item.mesh.textureOffset = new Vector2(selectedIconRect.z, selectedIconRect.w);
 						this._buttonRight.item.mesh.color = syvelin.Unity.Gui.System.skin.eveSelectionColor;
 					}
 					else
 					{
-						bool flag4 = eState == syvelinGui3dButtonProController.EGfxState.NotSelected;
-						if (flag4)
+						if (eState == syvelinGui3dButtonProController.EGfxState.NotSelected)
 						{
 							this._buttonRight.item.mesh.texture = syvelin.Unity.Gui.System.skin.eveIcons.texture;
-							Vector4 vector6 = syvelin.Unity.Gui.System.skin.eveIcons.Get("plus");
-							this._buttonRight.item.mesh.textureSize = new Vector2(vector6.x, vector6.y);
-							this._buttonRight.item.mesh.textureOffset = new Vector2(vector6.z, vector6.w);
+							Vector4 normalIconRect = syvelin.Unity.Gui.System.skin.eveIcons.Get("plus");
+							this._buttonRight.item.mesh.textureSize = new Vector2(normalIconRect.x, normalIconRect.y);
+							this._buttonRight.item.mesh.textureOffset = new Vector2(normalIconRect.z, normalIconRect.w);
 							this._buttonRight.item.mesh.color = Color.white;
 						}
 					}
 				}
 				else
 				{
-					bool flag5 = eState == syvelinGui3dButtonProController.EGfxState.Selected;
-					if (flag5)
+					if (eState == syvelinGui3dButtonProController.EGfxState.Selected)
 					{
 						this._buttonRight.item.mesh.color = this._rightIcon.IconSelectedTextureColor;
 					}
 					else
 					{
-						bool flag6 = eState == syvelinGui3dButtonProController.EGfxState.NotSelected;
-						if (flag6)
+						if (eState == syvelinGui3dButtonProController.EGfxState.NotSelected)
 						{
 							this._buttonRight.item.mesh.color = this._rightIcon.IconTextureColor;
 						}
@@ -480,22 +463,19 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 		this._buttonRight.item.mesh.scale = new Vector3(0.7f, 0.7f, 0f);
 		this._buttonRight.onDownCallback = delegate(syvelinIGui3dButtonProController _)
 		{
-			bool flag = !this._isTimerMode;
-			if (flag)
+			if (!this._isTimerMode)
 			{
-				this._actualValue += (double)this.increment;
+				this._actualValue += this.increment;
 				this.SetValue(syvelinMathUtility.RoundWithStep(this._actualValue, this._increment, 6));
 				this.co_Manager(ECommandTuner.MouseDownPlus);
 			}
 		};
 		this._buttonRight.onUpCallback = delegate(syvelinIGui3dButtonProController _)
 		{
-			bool flag = !this._isTimerMode;
-			if (flag)
+			if (!this._isTimerMode)
 			{
 				this.co_Manager(ECommandTuner.MouseUpPlus);
-				bool flag2 = this._onValueChangeCallback != null;
-				if (flag2)
+				if (this._onValueChangeCallback != null)
 				{
 					this._onValueChangeCallback(this);
 				}
@@ -516,11 +496,9 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 		this._textValue.item.isInteractive = true;
 		this._textValue.item.selectionCallbacks.onClickedCallback += delegate(syvelinSelectionManager.SelectionData oData)
 		{
-			bool flag = !this._isTimerMode;
-			if (flag)
+			if (!this._isTimerMode)
 			{
-				bool flag2 = this._numericPad == null;
-				if (flag2)
+				if (this._numericPad == null)
 				{
 					this._numericPad = msFactory.CreateEveNumericPad("_numPad");
 					this._numericPad.unit = this._measurementUnit;
@@ -534,14 +512,12 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 					};
 					this._numericPad.onSaveNumericPad = delegate(syvelinIGui3dEveNumericPadProController sender)
 					{
-						bool flag3;
-						double num = sender.GetValue(out flag3);
-						bool flag4 = flag3;
-						if (flag4)
+						bool correctValue;
+						double value = sender.GetValue(out correctValue);
+						if (correctValue)
 						{
-							this.SetValue(num);
-							bool flag5 = this._onValueChangeCallback != null;
-							if (flag5)
+							this.SetValue(value);
+							if (this._onValueChangeCallback != null)
 							{
 								this._onValueChangeCallback(this);
 							}
@@ -554,14 +530,13 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 			}
 			else
 			{
-				bool flag6 = this._onClickComponentCallback != null;
-				if (flag6)
+				if (this._onClickComponentCallback != null)
 				{
 					this._onClickComponentCallback();
 				}
 			}
 		};
-		this._zHeight = vector.z;
+		this._zHeight = relativePositionZ.z;
 	}
 
 	public void onDestroy()
@@ -576,8 +551,7 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 
 	private void onLayerChanged(GameObject oObj, int previousLayer)
 	{
-		bool flag = this._numericPad != null;
-		if (flag)
+		if (this._numericPad != null)
 		{
 			this._numericPad.item.layer = oObj.layer;
 		}
@@ -605,14 +579,12 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 			this._buttonRight.item.gameObject.transform.localPosition = new Vector3(this._baseItem.item.size.x - this._buttonRight.item.size.x, -size.y / 2f + this._buttonRight.item.size.y / 2f, this._buttonRight.item.gameObject.transform.localPosition.z);
 			this._buttonRight.item.mesh.scale = msUtility.CalculateScale(this._buttonRight.item.size, 0.75f);
 			this._buttonRight.item.mesh.Update();
-			bool flag = !this._forceTextValueFontSize;
-			if (flag)
+			if (!this._forceTextValueFontSize)
 			{
 				this._textValue.text.fontSize = msUtility.CalculateHeightRow(0f) * 0.3f;
 			}
 			this._textValue.text.anchor = TextAnchor.MiddleCenter;
-			bool flag2 = this._buttonRight.item.size.x > this._buttonRight.item.size.y;
-			if (flag2)
+			if (this._buttonRight.item.size.x > this._buttonRight.item.size.y)
 			{
 				this._textValue.item.size = new Vector3(this._baseItem.item.size.x / 2f - this._buttonRight.item.size.y * 2f, this._baseItem.item.size.y, 0f);
 			}
@@ -633,8 +605,7 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 			list.Add(this._buttonLeft.item.size.x);
 			this._baseItem.overflowScale = msUtility.TextOverFlowScale(list, this._baseItem.item.size.x);
 			this._baseItem.text.Update();
-			bool flag3 = this._numericPad != null;
-			if (flag3)
+			if (this._numericPad != null)
 			{
 				this._numericPad.item.size = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x, msScreen.AppHeight);
 				this._numericPad.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
@@ -644,34 +615,29 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 		}
 		case syvelinGui3dItem.EVisualStyle.IconStyle:
 		{
-			Vector3 size2 = this._baseItem.item.size;
-			bool isActive = this._buttonRight.item.isActive;
-			if (isActive)
+			Vector3 size = this._baseItem.item.size;
+			if (this._buttonRight.item.isActive)
 			{
 				this._buttonRight.item.isActive = false;
 			}
-			bool flag4 = !this._forceTextValueFontSize;
-			if (flag4)
+			if (!this._forceTextValueFontSize)
 			{
-				float num = this._baseItem.item.size.x * 0.2f;
-				bool flag5 = msUtility.CalculateHeightRow(0f) * 0.3f < num;
-				if (flag5)
+				float fontSize = this._baseItem.item.size.x * 0.2f;
+				if (msUtility.CalculateHeightRow(0f) * 0.3f < fontSize)
 				{
-					num = msUtility.CalculateHeightRow(0f) * 0.3f;
+					fontSize = msUtility.CalculateHeightRow(0f) * 0.3f;
 				}
-				this._textValue.text.fontSize = num;
+				this._textValue.text.fontSize = fontSize;
 			}
 			this._textValue.text.anchor = TextAnchor.MiddleCenter;
 			this._textValue.item.size = new Vector3(this._baseItem.item.size.x, this._baseItem.item.size.y);
-			this._textValue.item.gameObject.transform.localPosition = new Vector3((this._baseItem.item.size.x - this._textValue.item.size.x) / 2f, -size2.y / 2f + this._textValue.item.size.y / 2f, this._buttonRight.item.gameObject.transform.localPosition.z);
+			this._textValue.item.gameObject.transform.localPosition = new Vector3((this._baseItem.item.size.x - this._textValue.item.size.x) / 2f, -size.y / 2f + this._textValue.item.size.y / 2f, this._buttonRight.item.gameObject.transform.localPosition.z);
 			this._textValue.text.Update();
-			bool isActive2 = this._buttonLeft.item.isActive;
-			if (isActive2)
+			if (this._buttonLeft.item.isActive)
 			{
 				this._buttonLeft.item.isActive = false;
 			}
-			bool flag6 = this._numericPad != null;
-			if (flag6)
+			if (this._numericPad != null)
 			{
 				this._numericPad.item.size = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x, msScreen.AppHeight);
 				this._numericPad.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
@@ -681,28 +647,24 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 		}
 		case syvelinGui3dItem.EVisualStyle.SummaryStyle:
 		{
-			Vector3 size3 = this._baseItem.item.size;
-			bool isActive3 = this._buttonRight.item.isActive;
-			if (isActive3)
+			Vector3 size = this._baseItem.item.size;
+			if (this._buttonRight.item.isActive)
 			{
 				this._buttonRight.item.isActive = false;
 			}
-			bool flag7 = !this._forceTextValueFontSize;
-			if (flag7)
+			if (!this._forceTextValueFontSize)
 			{
 				this._textValue.text.fontSize = msUtility.CalculateHeightRow(0f) * 0.3f;
 			}
 			this._textValue.text.anchor = TextAnchor.MiddleCenter;
 			this._textValue.item.size = new Vector3(this._baseItem.item.size.x, this._baseItem.item.size.y);
-			this._textValue.item.gameObject.transform.localPosition = new Vector3((this._baseItem.item.size.x - this._textValue.item.size.x) / 2f, -size3.y / 2f + this._textValue.item.size.y / 2f, this._buttonRight.item.gameObject.transform.localPosition.z);
+			this._textValue.item.gameObject.transform.localPosition = new Vector3((this._baseItem.item.size.x - this._textValue.item.size.x) / 2f, -size.y / 2f + this._textValue.item.size.y / 2f, this._buttonRight.item.gameObject.transform.localPosition.z);
 			this._textValue.text.Update();
-			bool isActive4 = this._buttonLeft.item.isActive;
-			if (isActive4)
+			if (this._buttonLeft.item.isActive)
 			{
 				this._buttonLeft.item.isActive = false;
 			}
-			bool flag8 = this._numericPad != null;
-			if (flag8)
+			if (this._numericPad != null)
 			{
 				this._numericPad.item.size = new Vector3(syvelin.Unity.Gui.System.mainCamera.worldViewDelta.x, msScreen.AppHeight);
 				this._numericPad.item.AlignToScreen(syvelinAlignUtility.EMode.Center);
@@ -711,8 +673,7 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 			break;
 		}
 		}
-		bool isHide = this._isHide;
-		if (isHide)
+		if (this._isHide)
 		{
 			this._textValue.item.transparency = 1f;
 		}
@@ -720,16 +681,14 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 		{
 			this._textValue.item.transparency = 0f;
 		}
-		bool isDisable = this._isDisable;
-		if (isDisable)
+		if (this._isDisable)
 		{
 			this._textValue.item.transparency = 0.5f;
 			this._textValue.item.isInteractive = false;
 		}
 		else
 		{
-			bool flag9 = !this._isHide;
-			if (flag9)
+			if (!this._isHide)
 			{
 				this._textValue.item.transparency = 0f;
 			}
@@ -742,25 +701,21 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 	public void SetValue(double newValue)
 	{
 		this._actualValue = syvelinMathUtility.RoundWithStep(newValue, this._increment, this._numberOfDigit);
-		bool flag = this._actualValue < (double)this.minValue;
-		if (flag)
+		if (this._actualValue < this.minValue)
 		{
-			this._actualValue = (double)this.minValue;
+			this._actualValue = this.minValue;
 		}
 		else
 		{
-			bool flag2 = this._actualValue > (double)this.maxValue;
-			if (flag2)
+			if (this._actualValue > this.maxValue)
 			{
-				this._actualValue = (double)this.maxValue;
+				this._actualValue = this.maxValue;
 			}
 		}
 		string text = this._actualValue.ToString(this._cultureInfo).Replace(".", this._cultureInfo.NumberFormat.NumberDecimalSeparator);
-		bool flag3 = !this._baseItem.isMapStyle;
-		if (flag3)
+		if (!this._baseItem.isMapStyle)
 		{
-			bool flag4 = this.measurementUnit != string.Empty;
-			if (flag4)
+			if (this.measurementUnit != string.Empty)
 			{
 				this._textValue.text.text = text + " " + this.measurementUnit;
 			}
@@ -783,8 +738,7 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 
 	private void co_Manager(ECommandTuner eCommand)
 	{
-		bool flag = this._behaviour != null;
-		if (flag)
+		if (this._behaviour != null)
 		{
 			switch (eCommand)
 			{
@@ -815,24 +769,21 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 		this._componentIcon = componentIcon;
 		this._leftIcon = leftIcon;
 		this._rightIcon = rightIcon;
-		bool flag = this._leftIcon != null;
-		if (flag)
+		if (this._leftIcon != null)
 		{
 			this._buttonLeft.item.mesh.texture = this._leftIcon.Icon;
 			this._buttonLeft.item.mesh.color = this._leftIcon.IconTextureColor;
 			this._buttonLeft.item.mesh.textureOffset = this._leftIcon.IconTextureOffset;
 			this._buttonLeft.item.mesh.textureSize = this._leftIcon.IconTextureSize;
 		}
-		bool flag2 = this._rightIcon != null;
-		if (flag2)
+		if (this._rightIcon != null)
 		{
 			this._buttonRight.item.mesh.texture = this._rightIcon.Icon;
 			this._buttonRight.item.mesh.color = this._rightIcon.IconTextureColor;
 			this._buttonRight.item.mesh.textureOffset = this._rightIcon.IconTextureOffset;
 			this._buttonRight.item.mesh.textureSize = this._rightIcon.IconTextureSize;
 		}
-		bool flag3 = this._componentIcon != null && this._baseItem.isMapStyle;
-		if (flag3)
+		if (this._componentIcon != null && this._baseItem.isMapStyle)
 		{
 			this._textValue.item.mesh.texture = this._componentIcon.Icon;
 			this._textValue.item.mesh.textureOffset = this._componentIcon.IconTextureOffset;
@@ -845,8 +796,7 @@ public class syvelinGui3dEveRowTunerProController : syvelinIGui3dEveRowTunerProC
 
 	public void DispatchEvents()
 	{
-		bool flag = this._onValueChangeCallback != null;
-		if (flag)
+		if (this._onValueChangeCallback != null)
 		{
 			this._onValueChangeCallback(this);
 		}
