@@ -1,5 +1,5 @@
 // Stand-in for the Eve/Eden gateway (home-automation server): the server. It speaks the protocol
-// written at the top of src/SyvelinUnity3d/Eden/DriverEve.cs with the clients' own frames
+// written at the top of src/syvelin/Eden/DriverEve.cs with the clients' own frames
 // (EdenFrame, read by their TcpClient): the login against the project's users, the scene database
 // (its md5, then its download), the parameters' UIDs and configurations, the values (a Read is
 // answered with a Response; a Write or Physical is kept, printed as "<uid> <value>" and sent to
