@@ -106,14 +106,14 @@ public class syvelinGui3dEveTreeNavigatorProController : syvelinIGui3dEveTreeNav
       -( _base.item.size.y - _list.item.size.y ) / 2f,
       -0.001f
     );
-    bool flag = true;
+    bool isColorA = true;
     foreach ( syvelinIGui3dBaseController child in _list.children ) {
-      if ( flag ) {
+      if ( isColorA ) {
         child.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorA;
       } else {
         child.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorB;
       }//if//
-      flag = !flag;
+      isColorA = !isColorA;
     }//foreach//
     _list.Reorder( false );
     _list.Update();
