@@ -629,16 +629,9 @@ public class syvelinGui3dChartController : syvelinIGui3dChartController, syvelin
 					chartList = main[ "data" ] as List<object>;
 				}
 				
-				if ( chartList != null )
+				if ( chartList != null && chartList.Count > 0 )
 				{
 					SetChartsCount( chartList.Count );
-					if ( chartList.Count == 0 )
-					{
-						backgroundColor = Color.clear;
-						meshChart.Clear();
-						meshChart.Update();
-						Update();
-					}
 
 					for ( int i = 0; i < chartList.Count; i++ )
 					{
