@@ -48,7 +48,7 @@ public class eden_main : MonoBehaviour
         {
             m_scene.autoConnect = false;
             m_scene.login.item.isActive = false;
-            m_scene.client.driver.Start("gateway.example", 18000, "admin", "password");
+            m_scene.client.driver.Start("gateway.example", 18000, PlayerPrefs.GetString("user", "admin"), PlayerPrefs.GetString("password", "password"));
         }
     }
 

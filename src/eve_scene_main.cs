@@ -34,6 +34,6 @@ public class eve_scene_main : MonoBehaviour
 
     private void Start()
     {
-        m_scene.GetComponent<EveClient>().syvelinController.Start(PlayerPrefs.GetString("gateway", "127.0.0.1"), 18000, "admin", "password", "EveScene");
+        m_scene.GetComponent<EveClient>().syvelinController.Start(PlayerPrefs.GetString("gateway", "127.0.0.1"), 18000, PlayerPrefs.GetString("user", "admin"), PlayerPrefs.GetString("password", "password"), "EveScene");
     }
 }
