@@ -38,6 +38,8 @@ namespace Eden.Tests
 			BarChart bars = new BarChart();
 			bars.setMinMax(0, 4);
 			bars.makeDistribution(new List<double> { 1, 3 }, 0.1, 0.0);
+			AreaChart area = new AreaChart();
+			area.makeDistribution(new List<double> { 1, 3 });
 			ChartContainer container = new ChartContainer();
 			container.Add(line);
 			container.Add(bars);
@@ -51,6 +53,7 @@ namespace Eden.Tests
 			Assert.Equal("7.25", data[0].GetProperty("points")[1].GetProperty("y").GetString());
 			Assert.Equal("column", data[1].GetProperty("type").GetString());
 			Assert.Equal("3", data[1].GetProperty("bars")[1].GetProperty("steps")[0].GetString());
+			Assert.Equal("0.5", JsonDocument.Parse(area.toJSONString()).RootElement.GetProperty("points")[1].GetProperty("x").GetString());
 		}
 
 		[Fact]

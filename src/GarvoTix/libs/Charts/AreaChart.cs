@@ -29,7 +29,7 @@ public class AreaChart : ChartBase
             double d;
             d = dati[i];
             AddPoint(passo, d);
-            passo = i * (1.0f / dati.Count);
+            passo += 1.0f / dati.Count;
         }
     }
 
