@@ -131,6 +131,8 @@ public class syvelinGui3dEveTreeNavigatorProController : syvelinIGui3dEveTreeNav
       _list.RemoveAllItems( true );
       foreach ( syvelin.Tree child in tree.children ) {
         syvelinIGui3dEveRowUserProController rowUser = msFactory.CreateRowUser( "test" );
+        rowUser.data = new CheckInUserModel( );
+        rowUser.data.id = id.ToString();
         if ( child is syvelin.Eden.SceneGraph.Base ) {
           syvelin.Eden.SceneGraph.Base sceneGraph = child as syvelin.Eden.SceneGraph.Base;
           rowUser.item.name = sceneGraph.name;
@@ -148,8 +150,6 @@ public class syvelinGui3dEveTreeNavigatorProController : syvelinIGui3dEveTreeNav
             rowUser.SetIcon( oIconData );
           }//if//
           rowUser.text.Update();
-          rowUser.data = new CheckInUserModel( );
-          rowUser.data.id = id.ToString();
           msUtility.EInterfaceType type = msUtility.EInterfaceType.List;
           if ( sceneGraph.scene.isGuiMapStyle ) {
             type = msUtility.EInterfaceType.Map;
