@@ -481,9 +481,8 @@ public class syvelinGui3dEveRowRGBProController : syvelinIGui3dEveRowRGBProContr
 
 	public void SetIcon(IconModel icon)
 	{
-		this._iconSwitch = icon;
-		
 		if (icon !=null) {
+			this._iconSwitch = icon;
 
 			if (this._switchState) {
 						this._switch.item.mesh.texture = this._iconSwitch.IconSelected;
