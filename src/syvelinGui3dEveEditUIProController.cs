@@ -288,13 +288,13 @@ public class syvelinGui3dEveEditUIProController : syvelinIGui3dEveEditUIProContr
 	#region Public methods
 	public void SetIcons(List<syvelin.Eden.SceneGraph.Icon> icons)
 	{
+		// Clean list
+		if (_listIcons.children.Count > 0)
+			_listIcons.RemoveAllItems(true);
+		
 		// Create icon buttons
 		if (icons != null && icons.Count > 0)
 		{
-			// Clean list
-			if (_listIcons.children.Count > 0)
-				_listIcons.RemoveAllItems(true);
-			
 			// Load icons
 			for (int i = 0; i < icons.Count; ++i)
 			{
