@@ -55,6 +55,7 @@ public class msLinkAnimationTween : MonoBehaviour
 				uidObj = GetNodeButton(gameObject);
 			}
 
+			m_uidButton = uidObj;
 			m_nodeButton = estusInstance.instance.scene.FindNodeByUid(uidObj);
 		}
 		
